@@ -1,0 +1,81 @@
+using UnityEngine;
+
+/// <summary>
+/// Opens a quit prompt on the back (Escape) key and closes it on the next press.
+/// </summary>
+public class BackPressedControl : MonoBehaviour {
+
+    public Dialog backPressedControlDialog;
+    public Vector3 targetLocalPosition = Vector3.up * -2000;
+
+    public bool inshow;
+
+    // Use this for initialization
+    void Start ()
+    {
+        if (backPressedControlDialog != null)
+            backPressedControlDialog.gameObject.SetActive(false);
+        transform.localPosition = targetLocalPosition;
+    }
+
+    // Update is called once per frame
+    void Update ()
+    {
+        if (Input.GetKeyUp(KeyCode.Escape))
+        {
+            // Checks inShowing as well as inshow because the dialog can be closed by its own
+            // buttons or Escape handling, which leaves inshow set.
+            if(inshow && GetBackPressDialog() != null && GetBackPressDialog().inShowing)
+            {
+                Hide();
+            }
+            else
+            {
+                Show();
+            }
+
+        }
+    }
+
+    public Dialog GetBackPressDialog()
+    {
+        if (backPressedControlDialog != null)
+            return backPressedControlDialog;
+        else
+            return Dialog.GetDialogWithoutCreate();
+    }
+
+    public void Toggle()
+    {
+        if (inshow)
+            Hide();
+        else
+            Show();
+    }
+
+    public void Show()
+    {
+        inshow = true;
+        if (backPressedControlDialog == null)
+        {
+            // Passing Quit as the yes action makes the dialog show the yes/no pair, with yes on
+            // the left.
+            Dialog.ShowDialog(DialogMessage.quitTheGame, Quit, null, null, null, true);
+        }
+        else
+        {
+            backPressedControlDialog.CurrentDialogShowDialog(DialogMessage.quitTheGame, Quit, null, null, null, true);
+        }
+    }
+
+    public void Hide()
+    {
+        inshow = false;
+        GetBackPressDialog().CloseDialog(null);
+    }
+
+    public void Quit(UnityEngine.UI.Button evt)
+    {
+        ExtensionMethod.Quit();
+    }
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class BatchScene : MonoBehaviour
+{
+
+
+
+    // Use this for initialization
+    void Start()
+    {
+        // Combines static-flagged children into batches at start. Combined meshes cannot be moved
+        // afterwards.
+        StaticBatchingUtility.Combine(gameObject);
+    }
+
+
+    [ContextMenu("clear")]
+    void ClearPre()
+    {
+        PrefabEvolution.EvolvePrefab[] preOnes = transform.GetComponentsInChildren<PrefabEvolution.EvolvePrefab>();
+        for (int i = 0; i < preOnes.Length; i++)
+        {
+            // DestroyImmediate is needed because Destroy is not allowed outside play mode.
+            DestroyImmediate(preOnes[i]);
+        }
+    }
+
+}

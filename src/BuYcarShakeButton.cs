@@ -1,0 +1,21 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class BuYcarShakeButton : MonoBehaviour
+{
+    public BuYcarShakeButton()
+    {
+    }
+
+    private void Start()
+    {
+        
+    }
+    /// <summary>
+    /// Plays the tween registered under "Shake".
+    /// </summary>
+    public void Shake()
+    {
+        UITween.ShowTween("Shake");
+    }
+}

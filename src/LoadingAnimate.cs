@@ -1,0 +1,23 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+
+/// <summary>
+/// Holds references for the loading screen animation.
+/// </summary>
+public class LoadingAnimate : MonoBehaviour
+{
+
+    public Loading loading;
+    public RectTransform car;
+
+    // Use this for initialization
+    void Start()
+    {
+    }
+
+    // Update is called once per frame
+    void Update()
+    {  
+    }
+}
