@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using FluffyUnderware.Curvy;
 
 /// <summary>
 /// Curvy控制的AI车辆，移动方式

@@ -83,6 +83,7 @@ public class GameWindowInterface : MonoBehaviour {
 
         WindowInfo.Add(GameWindow.LevelSelect, new GameWindowInfo(GameWindow.LevelSelect.ToString(), "LevelWindow", false)); //普通
         WindowInfo.Add(GameWindow.Setting,new GameWindowInfo(GameWindow.Setting.ToString(),"SettingWindow",false));//普通
+        WindowInfo.Add(GameWindow.Help, new GameWindowInfo(GameWindow.Help.ToString(), "HelpWindow", false)); //普通
 
 
         #endregion

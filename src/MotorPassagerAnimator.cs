@@ -1,5 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
+using FluffyUnderware.Curvy;
 
 /// <summary>
 /// Walks a passenger along a Curvy spline to board or leave the bike, then switches the Animator

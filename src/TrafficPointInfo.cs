@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using FluffyUnderware.Curvy;
 
 public class TrafficPointInfo : MonoBehaviour
 {

@@ -1,0 +1,9 @@
+public enum GameWindow
+{
+    None,
+    Shop,
+    DailyBonus,
+    LevelSelect,
+    Setting,
+    Help
+}

@@ -1,0 +1,4 @@
+public static class TimeManager
+{
+    public static float scale = 1;
+}
