@@ -17,6 +17,9 @@ public static partial class Scenes
         RegisterSceneSelect();
         RegisterWindows();
         RegisterPrefabs();
+        RegisterShop();
+        RegisterLevelWindow();
+        RegisterTools();
     }
 
     static partial void RegisterCover();
@@ -28,6 +31,9 @@ public static partial class Scenes
     static partial void RegisterSceneSelect();
     static partial void RegisterWindows();
     static partial void RegisterPrefabs();
+    static partial void RegisterShop();
+    static partial void RegisterLevelWindow();
+    static partial void RegisterTools();
 
     public static GameObject Obj(string name, Transform parent = null)
     {

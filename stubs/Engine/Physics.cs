@@ -10,8 +10,6 @@ namespace UnityEngine
         public bool enabled = true;
         public bool isTrigger;
 
-        static Collider() => Physics.Hook();
-
         public Rigidbody attachedRigidbody
         {
             get
@@ -61,8 +59,6 @@ namespace UnityEngine
         Vector3 linearVelocity;
         bool sleeping;
 
-        static Rigidbody() => Physics.Hook();
-
         public Vector3 velocity
         {
             get => linearVelocity;
@@ -78,8 +74,6 @@ namespace UnityEngine
     {
         public Vector3 point;
         public Vector3 normal;
-        public Collider thisCollider;
-        public Collider otherCollider;
     }
 
     public class Collision
@@ -99,14 +93,12 @@ namespace UnityEngine
         public float distance;
         public Collider collider;
         public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
     }
 
     public static class Physics
     {
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
 
         static readonly bool[,] ignoredLayers = new bool[32, 32];
         static HashSet<Pair> triggerPairs = new HashSet<Pair>();
@@ -116,13 +108,6 @@ namespace UnityEngine
         {
             ignoredLayers[layer1, layer2] = ignore;
             ignoredLayers[layer2, layer1] = ignore;
-        }
-
-        // The first collider or rigidbody made joins the physics to the host's fixed step.
-        internal static void Hook()
-        {
-            EngineHost.PhysicsStep -= Simulate;
-            EngineHost.PhysicsStep += Simulate;
         }
 
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
@@ -136,9 +121,6 @@ namespace UnityEngine
                 if (!found || hit.distance < hitInfo.distance) { hitInfo = hit; found = true; }
             return found;
         }
-
-        public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers) =>
-            Linecast(start, end, out RaycastHit _, layerMask);
 
         public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers) =>
             Raycast(start, end - start, out hitInfo, (end - start).magnitude, layerMask);
@@ -223,7 +205,7 @@ namespace UnityEngine
             collider = other,
             rigidbody = otherBody,
             relativeVelocity = (otherBody != null ? otherBody.velocity : Vector3.zero) - (selfBody != null ? selfBody.velocity : Vector3.zero),
-            contacts = new[] { new ContactPoint { point = point, normal = normal, thisCollider = self, otherCollider = other } },
+            contacts = new[] { new ContactPoint { point = point, normal = normal } },
         };
 
         static void Send(Collider collider, string message, object argument)

@@ -155,7 +155,6 @@ namespace UnityEngine
         public bool loop;
         public bool playOnAwake = true;
         public float volume = 1f;
-        public float pitch = 1f;
 
         public bool isPlaying { get; private set; }
 
@@ -173,25 +172,18 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
-        readonly Vector3[] ikPositions = new Vector3[4];
-        readonly Quaternion[] ikRotations = new Quaternion[4];
-        readonly float[] ikPositionWeights = new float[4];
-        readonly float[] ikRotationWeights = new float[4];
-
         // Host side (not Unity's API): the state last asked for by Play or CrossFade.
         public string currentStateName { get; private set; }
 
         public void Play(string stateName) => currentStateName = stateName;
         public void CrossFade(string stateName, float transitionDuration) => currentStateName = stateName;
 
-        public void SetLayerWeight(int layerIndex, float weight) => layerWeights[layerIndex] = weight;
-        public float GetLayerWeight(int layerIndex) => layerWeights.TryGetValue(layerIndex, out float weight) ? weight : layerIndex == 0 ? 1f : 0f;
+        public void SetLayerWeight(int layerIndex, float weight) { }
 
-        public void SetIKPosition(AvatarIKGoal goal, Vector3 goalPosition) => ikPositions[(int)goal] = goalPosition;
-        public void SetIKRotation(AvatarIKGoal goal, Quaternion goalRotation) => ikRotations[(int)goal] = goalRotation;
-        public void SetIKPositionWeight(AvatarIKGoal goal, float value) => ikPositionWeights[(int)goal] = value;
-        public void SetIKRotationWeight(AvatarIKGoal goal, float value) => ikRotationWeights[(int)goal] = value;
+        public void SetIKPosition(AvatarIKGoal goal, Vector3 goalPosition) { }
+        public void SetIKRotation(AvatarIKGoal goal, Quaternion goalRotation) { }
+        public void SetIKPositionWeight(AvatarIKGoal goal, float value) { }
+        public void SetIKRotationWeight(AvatarIKGoal goal, float value) { }
     }
 
     public class ParticleSystem : Component
