@@ -10,6 +10,8 @@ public class BackPressedControl : MonoBehaviour {
 
     public bool inshow;
 
+    bool wasShowing;
+
     // Use this for initialization
     void Start ()
     {
@@ -21,11 +23,13 @@ public class BackPressedControl : MonoBehaviour {
     // Update is called once per frame
     void Update ()
     {
+        // The dialog closes itself on Escape's key-down, so whether it was up is taken then, not at key-up.
+        if (Input.GetKeyDown(KeyCode.Escape)) wasShowing = inshow && GetBackPressDialog() != null && GetBackPressDialog().inShowing;
         if (Input.GetKeyUp(KeyCode.Escape))
         {
             // Checks inShowing as well as inshow because the dialog can be closed by its own
             // buttons or Escape handling, which leaves inshow set.
-            if(inshow && GetBackPressDialog() != null && GetBackPressDialog().inShowing)
+            if(wasShowing)
             {
                 Hide();
             }

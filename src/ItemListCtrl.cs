@@ -16,8 +16,7 @@ public class ItemListCtrl : MonoBehaviour
     public List<GameObject> list = new List<GameObject>();
 
     /// <summary>
-    /// -1 means nothing selected yet; FreashCarData indexes itemlist with it, so it must be set
-    /// before that runs.
+    /// -1 means nothing selected yet.
     /// </summary>
     public int NowItemIndex=-1;
 
@@ -106,9 +105,11 @@ public class ItemListCtrl : MonoBehaviour
     public void FreashData(List<GameDataEditor.GDEItemData> datas)
     {
         isFreash = true;
-        for (int i = 0; i < datas.Count; i++)
+        for (int i = 0; i < itemlist.Count; i++)
         {
-            itemlist[i].LoadData(datas[i]);
+            // A car with fewer items than the list was built for hides the rest.
+            itemlist[i].gameObject.SetActive(i < datas.Count);
+            if (i < datas.Count) itemlist[i].LoadData(datas[i]);
         }
     }
 
@@ -133,7 +134,7 @@ public class ItemListCtrl : MonoBehaviour
     }
     public void FreashCarData()
     {
-        itemlist[NowItemIndex].LoadData(CreateItemData(Garage.garage.GetNowCar()));
+        itemlist[Garage.garage.nowCar].LoadData(CreateItemData(Garage.garage.GetNowCar()));
     }
 
     public GameDataEditor.GDEItemData CreateItemData(GameDataEditor.GDECarData data)

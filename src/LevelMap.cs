@@ -64,6 +64,7 @@ public class LevelMap : MonoBehaviour {
 		if (root == null) {
 			return;
 		}
+		motorMissionPointList.Clear ();
 		SearchChildrenTrashPointList (root, ref motorMissionPointList);
 	}
 

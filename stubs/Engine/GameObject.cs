@@ -57,7 +57,7 @@ namespace UnityEngine
             return c;
         }
 
-        internal Component AddComponent(Type type)
+        public Component AddComponent(Type type)
         {
             foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
                 if (GetComponent(require.m_Type0) == null) AddComponent(require.m_Type0);

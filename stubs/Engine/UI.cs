@@ -27,7 +27,8 @@ namespace UnityEngine.Events
                     foreach (MethodInfo method in type.GetMethods(flags | BindingFlags.DeclaredOnly))
                         if (method.Name == methodName && Fits(method.GetParameters(), tried))
                         {
-                            method.Invoke(target, tried);
+                            // Parameters past the given ones are optional: they take their defaults.
+                            method.Invoke(target, Pad(method.GetParameters(), tried));
                             return;
                         }
             throw new MissingMethodException(target.GetType().Name, methodName);
@@ -35,11 +36,18 @@ namespace UnityEngine.Events
 
         static bool Fits(ParameterInfo[] parameters, object[] args)
         {
-            if (parameters.Length != args.Length) return false;
+            if (parameters.Length < args.Length || (parameters.Length > args.Length && !parameters[args.Length].IsOptional)) return false;
             for (int i = 0; i < args.Length; i++)
                 if (args[i] != null ? !parameters[i].ParameterType.IsInstanceOfType(args[i]) : parameters[i].ParameterType.IsValueType)
                     return false;
             return true;
+        }
+
+        static object[] Pad(ParameterInfo[] parameters, object[] args)
+        {
+            var full = new object[parameters.Length];
+            for (int i = 0; i < full.Length; i++) full[i] = i < args.Length ? args[i] : parameters[i].DefaultValue;
+            return full;
         }
     }
 

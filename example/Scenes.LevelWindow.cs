@@ -1,0 +1,111 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+// The level select window (prefab "Window/LevelWindow", DESIGN.md section 6, job 5): LevelSelect with the map of level
+// icons (LevelListMaker copies the LevelIcon template), the day/night switch and background, the task panel, the
+// free-mode tip and the lives (LifeSlider); and the lives panel it opens (prefab "PPAddCanvas", PPAdderCanvas).
+// PPAdder itself is the game's own singleton (PPAdder.GetSington), made on first use.
+public static partial class Scenes
+{
+    static partial void RegisterLevelWindow()
+    {
+        EngineHost.RegisterPrefab("Window/LevelWindow", LevelWindowBuild);
+        EngineHost.RegisterPrefab("PPAddCanvas", LevelWindowBuildLives);
+    }
+
+    static GameObject LevelWindowBuild()
+    {
+        GameObject root = Ui("LevelWindow", null);
+        Transform w = root.transform;
+        LevelSelect select = Add<LevelSelect>(root);
+        select.windowType = GameWindow.LevelSelect;
+        select.dayNightBG = Img("Background", w);
+        select.daySp = new Sprite { name = "LevelDayBg" };
+        select.nightSp = new Sprite { name = "LevelNightBg" };
+
+        Button dayNight = Btn("DayNight", w, select, "isDay");
+        LevelWindowTween(Ui("Switch", dayNight.transform), "dayTween", new Vector2(-40, 0), new Vector2(40, 0));
+        LevelWindowTween(Ui("DayNightColor", w), "daynightColor", new Vector2(0, 0), new Vector2(0, 0));
+
+        GameObject map = Ui("Map", w);
+        select.mapPanel = map.GetComponent<RectTransform>();
+        GameObject levels = Ui("Levels", map.transform);
+        select.maker = Add<LevelListMaker>(levels);
+        select.maker.template = LevelWindowIcon(levels.transform);
+
+        Btn("Back", w, select, "Back");
+
+        GameObject task = Ui("TaskPanel", w);
+        LevelWindowTween(task, "TaskPanel", new Vector2(0, -800), Vector2.zero);
+        select.Task1Text = Label("Task1", task.transform);
+        select.Task2Text = Label("Task2", task.transform);
+        select.Task3Text = Label("Task3", task.transform);
+        Btn("Close", task.transform, select, "OnCloseTaskPanel");
+
+        Btn("TipIcon", w, select, "OnShowTipIconClick");
+        GameObject tip = Ui("FreeModeTip", w);
+        LevelWindowTween(tip, "LevelSceneFreeModeTip", new Vector2(0, -800), Vector2.zero);
+        select.tipText = Label("Text", tip.transform, "Win stars to open the free mode");
+        Btn("Close", tip.transform, select, "OnHideTipIconClick");
+        select.LockFreemodeImage = Img("LockFreemode", tip.transform).gameObject;
+
+        GameObject lives = Ui("Lives", w);
+        LifeSlider slider = Add<LifeSlider>(lives);
+        slider.cells = new Image[Main.Sington().GetUserData().maxPP];
+        for (int i = 0; i < slider.cells.Length; i++)
+            slider.cells[i] = Img("Cell" + (i + 1), lives.transform);
+        slider.timeText = Label("Time", lives.transform, "00:00");
+        Btn("Add", lives.transform, slider, "OnBuy");
+        return root;
+    }
+
+    // The icon the list copies (inactive itself): its Image and Button, number, lock, stars and chosen background.
+    static GameObject LevelWindowIcon(Transform parent)
+    {
+        Button button = Btn("LevelIcon", parent, null, null);
+        GameObject go = button.gameObject;
+        LevelIcon icon = Add<LevelIcon>(go);
+        button.onClick.AddPersistentListener(icon, "OnClick");
+        icon.bgImage = Img("Bg", go.transform);
+        icon.choosedbgSprite = new Sprite { name = "LevelChoosedBg" };
+        icon.nomalbgSprite = new Sprite { name = "LevelNormalBg" };
+        icon.levelText = Label("Level", go.transform);
+        icon.lockimage = Img("Lock", go.transform).gameObject;
+        icon.starImage = Ui("Stars", go.transform).transform;
+        icon.Stars = new Image[3];
+        for (int i = 0; i < 3; i++)
+            icon.Stars[i] = Img("Star" + (i + 1), icon.starImage);
+        icon.choosedImage = Img("Choosed", go.transform).gameObject;
+        go.SetActive(false);
+        return go;
+    }
+
+    static UITween LevelWindowTween(GameObject go, string name, Vector2 start, Vector2 target)
+    {
+        UITween tween = Add<UITween>(go);
+        tween.tweenName = name;
+        tween.showStartPosition = start;
+        tween.showTargetPosition = target;
+        go.GetComponent<RectTransform>().anchoredPosition = start;
+        return tween;
+    }
+
+    // The lives panel: one life for a rewarded video, ten (and 24 hours) for a purchase, the refill timers.
+    static GameObject LevelWindowBuildLives()
+    {
+        GameObject root = Ui("PPAddCanvas", null);
+        Transform c = root.transform;
+        PPAdderCanvas canvas = Add<PPAdderCanvas>(root);
+        Button watch = Btn("WatchAd", c, null, null);
+        canvas.WatchReward = Add<RewardWatchAdButton>(watch.gameObject);
+        watch.onClick.AddPersistentListener(canvas.WatchReward, "OnClickWatchVideo");
+        canvas.watchADsMask = Img("WatchAdMask", c).gameObject;
+        canvas.buyButton = Btn("Buy", c, canvas, "OnRealMoneyBuy").gameObject;
+        canvas.buyButtonMask = Img("BuyMask", c).gameObject;
+        canvas.waitBuyButton = Img("WaitBuy", c).gameObject;
+        canvas.remainTime_OneLife = Label("OneLifeTime", c, "00:00");
+        canvas.remainTime_24Hour = Label("DayTime", c, "00:00");
+        Btn("Close", c, canvas, "OnClose");
+        return root;
+    }
+}

@@ -1,0 +1,102 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Job 9: the back key and the dialog every confirm goes through.
+public class BackKeyTests
+{
+    const string Dialog = "Dialog(Clone)";
+
+    static string Message(TestGame g) => g.Find(Dialog + "/Root/Message").GetComponent<Text>().text;
+
+    [Fact]
+    public void EscapeOpensTheQuitDialog_AgainClosesIt_YesQuits()
+    {
+        var g = new TestGame();
+        g.Run("key Escape");
+        Assert.Equal("Are you sure you want to exit the game?", Message(g));
+        Assert.NotNull(g.Find(Dialog + "/Root/Yes"));
+        Assert.NotNull(g.Find(Dialog + "/Root/No"));
+        Assert.Null(g.Find(Dialog + "/Root/Ok"));
+
+        g.Run("key Escape");
+        Assert.Null(g.Find(Dialog));
+        g.Run("key Escape");
+        Assert.NotNull(g.Find(Dialog));
+        Assert.False(EngineHost.QuitRequested);
+
+        g.Run("click " + Dialog + "/Root/Yes");
+        Assert.True(EngineHost.QuitRequested);
+        Assert.Contains("[app] quit", g.Text);
+        Assert.Null(g.Find(Dialog));
+    }
+
+    [Fact]
+    public void NoClosesItWithoutQuitting_AndTheNextEscapeOpensItAgain()
+    {
+        var g = new TestGame();
+        g.Run("key Escape", "click " + Dialog + "/Root/No");
+        Assert.Null(g.Find(Dialog));
+        g.Run("key Escape");
+        Assert.NotNull(g.Find(Dialog));
+        g.Run("key Escape");
+        Assert.Null(g.Find(Dialog));
+        Assert.False(EngineHost.QuitRequested);
+    }
+
+    [Fact]
+    public void AWarningShowsAloneAndClosesByItselfAfterItsDuration_EvenWhenPaused()
+    {
+        var g = new TestGame();
+        Time.timeScale = 0;
+        global::Dialog.ShowWarningMessage("Not enough fuel!");
+        Assert.Equal("Not enough fuel!", g.Find(Dialog + "/Root/Warning").GetComponent<Text>().text);
+        Assert.Null(g.Find(Dialog + "/Root/Message"));
+        Assert.Null(g.Find(Dialog + "/Backdrop"));
+        Assert.Null(g.Find(Dialog + "/Root/Ok"));
+
+        g.Run("wait 1.5");
+        Assert.NotNull(g.Find(Dialog));
+        g.Run("wait 0.6");
+        Assert.Null(g.Find(Dialog));
+    }
+
+    // A target of InfoWindowsCtrl's answers, as the garage's and the shop's scripts are.
+    class Answers : MonoBehaviour
+    {
+        public List<string> calls = new List<string>();
+        void Yes() => calls.Add("Yes");
+        void No() => calls.Add("No");
+        void Closed() => calls.Add("Closed");
+        void Watched() => calls.Add("Watched");
+    }
+
+    [Fact]
+    public void ConfirmDialogsCallTheirAnswers_OkIsTheWatchAdChoice()
+    {
+        var g = new TestGame();
+        var answers = new GameObject("Target").AddComponent<Answers>();
+
+        InfoWindowsCtrl.AddInfo(answers.gameObject, "Buy it?", "Yes", false, "No", "Closed");
+        Assert.Equal("Buy it?", Message(g));
+        g.Run("click " + Dialog + "/Root/No", "frames 1");
+        Assert.Equal(new[] { "No", "Closed" }, answers.calls);
+
+        answers.calls.Clear();
+        InfoWindowsCtrl.AddInfo(answers.gameObject, "No connection", "Yes", true);
+        Assert.NotNull(g.Find(Dialog + "/Root/Ok"));
+        Assert.Null(g.Find(Dialog + "/Root/Yes"));
+        g.Run("click " + Dialog + "/Root/Ok", "frames 1");
+        Assert.Equal(new[] { "Yes" }, answers.calls);
+
+        answers.calls.Clear();
+        InfoWindowsCtrl.AddWatchADInfo(answers.gameObject, "Unlock this paint?", "500", "Yes", "Watched", "No");
+        Assert.Equal("Unlock this paint?\n500", Message(g));
+        Assert.NotNull(g.Find(Dialog + "/Root/Yes"));
+        Assert.NotNull(g.Find(Dialog + "/Root/Ok"));
+        g.Run("click " + Dialog + "/Root/Ok", "frames 2");
+        Assert.Contains("[ad] rewarded video played", g.Text);
+        Assert.Equal(new[] { "Watched" }, answers.calls);
+    }
+}
