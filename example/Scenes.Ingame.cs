@@ -243,7 +243,7 @@ public static partial class Scenes
     }
 
     // The level along +z from the start: the pickup at z 12, its drop-off at 24, the camera zone at 30, the bus stop at 36,
-    // the final point at 50; dead zones at the sides and behind, OutSide past the end, and a wall off the road at x -15.
+    // the final point at 50; dead zones at the sides and behind, OutSide past the end, and a wall off the road at x -13.
     static GameObject IngameBuildLevel()
     {
         GameObject level = Obj("Level");
@@ -323,7 +323,7 @@ public static partial class Scenes
         IngameTrigger(outside, new Vector3(44, 4, 4));
         Add<OutSideTriger>(outside);
         GameObject wall = Obj("Wall");
-        wall.transform.position = new Vector3(-15, 1, 0);
+        wall.transform.position = new Vector3(-13, 1, 0);
         Add<BoxCollider>(wall).size = new Vector3(1, 2, 10);
         return final;
     }

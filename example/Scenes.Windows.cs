@@ -15,9 +15,9 @@ public static partial class Scenes
         EngineHost.RegisterPrefab("Window/HelpWindow", BuildHelpWindow);
     }
 
-    static GameWindowInterface MenuWindow<T>(GameObject root, GameWindow type) where T : GameWindowInterface
+    static T MenuWindow<T>(GameObject root, GameWindow type) where T : GameWindowInterface
     {
-        GameWindowInterface window = Add<T>(root);
+        T window = Add<T>(root);
         window.windowType = type;
         window.isHide = true;
         return window;
@@ -42,7 +42,7 @@ public static partial class Scenes
     static GameObject BuildDailyBonusWindow()
     {
         GameObject root = Ui("DailyBonusWindow", null);
-        var daily = (DailyBonusCtrl)MenuWindow<DailyBonusCtrl>(root, GameWindow.DailyBonus);
+        DailyBonusCtrl daily = MenuWindow<DailyBonusCtrl>(root, GameWindow.DailyBonus);
         daily.days = DailyCoins.Length;
         daily.addCoins = (int[])DailyCoins.Clone();
 

@@ -7,6 +7,8 @@ public class LifeSlider : MonoBehaviour {
 	public Text timeText;
 	public void Start(){
 		NotificationCenter.DefaultCenter.AddObserver(this, "OnBuy");
+		// Mended: at full lives nothing made the lives keeper, so the "playerLife" it seeds was never set and no cell showed.
+		PPAdder.GetSington();
 		
 		// This top-up of 10 runs on every Start while the flag is 1.
 		if(PlayerPrefs.GetInt("RealMoneyBuyPP")==1){

@@ -7,10 +7,7 @@ using UnityEngine.UI;
 /// </summary>
 public class SpecialOfferTime : MonoBehaviour {
 
-	/// <summary>
-	/// This key is also used by PPAdder for its life timer, so both write the same stored value.
-	/// </summary>
-	private string	lastRemainTime="lastRemainTime";
+	private string	lastRemainTime="lastRemainTime_SpecialOffer";
 	private string	futureTime_30min = "futureTime_30min";
 	
 	private	double _lastRemainTime;

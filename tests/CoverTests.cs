@@ -23,16 +23,17 @@ public class CoverTests
     public void ProModeLoadsTheGarageThroughTheLoadingScreen()
     {
         var g = new TestGame();
-        g.Run("click Canvas/Menu/ProMode", "frames 1");
+        g.Run("click Canvas/Menu/ProMode", "frames 2");
         Assert.Equal("Loading", Scene);
-        Assert.NotNull(g.Find("Canvas/Bar"));
-        g.Run("frames 6");
+        Assert.Equal(0.25f, g.Find("Canvas/Bar").GetComponent<Image>().fillAmount);
+        Assert.Equal(-200f, Position(g, "Canvas/Bar/Car").x);
+        g.Run("frames 5");
         Assert.Equal("Garage", Scene);
         Assert.Equal(0, PlayerPrefs.GetInt("IsFreeMode", -1));
     }
 
     [Fact]
-    public void LockedFreeModeShowsItsPanelLoadsNothingAndCannotBeBought()
+    public void LockedFreeModeShowsItsPanelAndLoadsNothing_OnlyAPaidPurchaseOpensIt()
     {
         var g = new TestGame();
         g.Run("click Canvas/Menu/FreeMode", "wait 0.5");
@@ -49,6 +50,12 @@ public class CoverTests
         g.Run("click Canvas/FreeModePanel/Close", "wait 0.5");
         Assert.Equal(new Vector2(0, -720), Position(g, "Canvas/FreeModePanel"));
         Assert.Equal("Cover", Scene);
+
+        ZallalinSDK.Instance().purchaseSucceeds = true;
+        g.Run("click Canvas/Menu/FreeMode", "wait 0.5", "click Canvas/FreeModePanel/Buy", "wait 0.5");
+        Assert.Equal(1, PlayerPrefs.GetInt("FreeModeIsUnLock"));
+        Assert.Equal(new Vector2(0, -720), Position(g, "Canvas/FreeModePanel"));
+        Assert.NotNull(g.Find("Canvas/Menu/FreeMode/Open"));
     }
 
     [Fact]

@@ -71,7 +71,7 @@ public class ShopTests
         Assert.Equal("59:59", g.Label("Canvas/OfferWait"));
 
         // An hour later (the saved time of the next showing has passed): the offer shows for half an hour.
-        g.Run("setpref string lastRemainTime 0", "load Garage", "frames 2");
+        g.Run("setpref string lastRemainTime_SpecialOffer 0", "load Garage", "frames 2");
         offer = g.Find("Canvas/SpecialOffer").GetComponent<SpecialOfferTime>();
         Assert.False(offer.CanUpdateTime());
         Assert.Equal(Vector3.one, offer.transform.localScale);
