@@ -213,10 +213,7 @@ public static partial class Scenes
         GameObject canvas = Ui("OilAddCanvas", null);
         OilAddCanvas add = Add<OilAddCanvas>(canvas);
         GameObject panel = Ui("oilAddPanel", canvas.transform);
-        UITween tween = Add<UITween>(panel);
-        tween.showStartPosition = new Vector2(0, 800);
-        tween.showTargetPosition = Vector2.zero;
-        panel.GetComponent<RectTransform>().anchoredPosition = tween.showStartPosition;
+        IngameTween(panel, "oilAddPanel");
         Transform p = panel.transform;
 
         Button watch = Btn("WatchAd", p, null, null);
@@ -232,7 +229,7 @@ public static partial class Scenes
         add.remainTime_24Hour = Label("Remain24Hour", add.waitBuyButton.transform);
         add.remainTime_OneLife = Label("RemainOne", p);
 
-        add.garageButton = Btn("Garage", p, add, "OnGarage").gameObject;
+        Btn("Garage", p, add, "OnGarage");
         Btn("Close", p, add, "OnClose");
     }
 

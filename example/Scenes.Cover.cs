@@ -99,10 +99,6 @@ public static partial class Scenes
         pos.MinPos = -400;
         pos.MaxPos = 400;
         car.anchoredPosition = new Vector2(pos.MinPos, 0);
-
-        LoadingAnimate animate = Add<LoadingAnimate>(car.gameObject);
-        animate.loading = loading;
-        animate.car = car;
     }
 
     static void BuildHelp()

@@ -2,9 +2,9 @@ using GameDataEditor;
 using UnityEngine;
 using UnityEngine.UI;
 
-// The Garage scene: the turntable with one ShowBus preview per car of the data, the browse arrows, the lock
+// The Garage scene: the bus space with one ShowBus preview per car of the data, the browse arrows, the lock
 // overlay, the stat bars, the car/paint/wheel lists and upgrade buttons (tabs), the unlock panel, the menu
-// (shop, settings, remove ads, rate), the free coins and special offer, the fuel panel (free mode)
+// (shop, remove ads, rate), the free coins and special offer, the fuel panel (free mode)
 // and the house ad. Also the prefabs it loads: "ShowBus/Bus1".."Bus6" and a "CarTex/<resouce>" texture
 // for every paint and wheel of the data.
 public static partial class Scenes
@@ -28,17 +28,23 @@ public static partial class Scenes
         EngineHost.RegisterAsset("CarTex/" + resouce, new Texture2D { name = "CarTex/" + resouce });
     }
 
-    // A bus as the garage shows it: PartyBus puts the car's paint on body and its wheel texture on wheel.
+    // A bus as the garage shows it.
     static GameObject BuildShowBus(string name)
     {
         GameObject bus = Obj(name);
+        AddPartyBus(bus);
+        return bus;
+    }
+
+    // PartyBus puts the car's paint on body and its wheel texture on wheel (the garage's buses and the level's).
+    static void AddPartyBus(GameObject bus)
+    {
         PartyBus party = Add<PartyBus>(bus);
-        party.body = new Material { name = name + "Body" };
-        party.wheel = new Material { name = name + "Wheel" };
+        party.body = new Material { name = bus.name + "Body" };
+        party.wheel = new Material { name = bus.name + "Wheel" };
         party.WheelOBJ = new GameObject[0];
         party.borads = new GameObject[0];
         party.boradHolders = new GameObject[0];
-        return bus;
     }
 
     // A UITween named name on go: hidden at its place minus 1000 in y, shown at its place.
@@ -62,45 +68,22 @@ public static partial class Scenes
 
     static void BuildGarage()
     {
-        GameObject pivot = Obj("CameraPivot");
-        CameraTouchCtrl touch = Add<CameraTouchCtrl>(pivot);
-        GameObject cam = Obj("GarageCamera", pivot.transform);
-        Add<Camera>(cam);
-        cam.transform.localPosition = new Vector3(0, 1.5f, -6f);
-        touch.cameraT = cam.transform;
-        touch.angle = new Vector3(15, 0, 0);
-
-        GameObject busSpace = Obj("BusSpace");
-        GarageRotationPlane plane = Add<GarageRotationPlane>(busSpace);
-        plane.targetPlane = busSpace.transform;
-        plane.garageCameraTransform = cam.transform;
-        plane.targetLineCastObject = busSpace.transform;
-        plane.planeRotationSpeed = 10;
-
         GameObject root = Obj("Garage");
         Garage garage = Add<Garage>(root);
-        garage.busSpace = busSpace.transform;
-        garage.ccamera = cam.transform;
+        garage.busSpace = Obj("BusSpace").transform;
         garage.maxSpeedValue = 140;
         garage.maxHandingValue = 50;
 
         GameObject canvas = Ui("Canvas", null);
         Transform c = canvas.transform;
         Btn("Back", c, garage, "OnBack");
-        garage.leftButton = Btn("Left", c, garage, "OnLeft");
-        garage.rightButton = Btn("Right", c, garage, "OnRight");
-        garage.leftImage = garage.leftButton.GetComponent<Image>();
-        garage.rightImage = garage.rightButton.GetComponent<Image>();
-        At(garage.leftButton.gameObject, -500, 0);
-        At(garage.rightButton.gameObject, 500, 0);
+        At(Btn("Left", c, garage, "OnLeft").gameObject, -500, 0);
+        At(Btn("Right", c, garage, "OnRight").gameObject, 500, 0);
         At(Btn("Play", c, garage, "Play").gameObject, 500, -300);
 
         // The lock overlay of a locked car, with its coin and real-money buy buttons.
         GameObject carLock = Ui("CarLock", c);
         Tween(carLock, "CarLock", false);
-        Button lockButton = Btn("Lock", carLock.transform, null, null);
-        lockButton.onClick.AddPersistentListener(Add<BuYcarShakeButton>(lockButton.gameObject), "Shake");
-        Tween(lockButton.gameObject, "Shake", true);
         Btn("Buy", carLock.transform, garage, "BuyCar");
         Btn("BuyNow", carLock.transform, garage, "OnRealMoneyBuy");
 
@@ -152,8 +135,6 @@ public static partial class Scenes
         Button shop = Btn("Shop", menu.transform, null, null);
         GameObject shopNew = Img("New", shop.transform).gameObject;
         shop.onClick.AddPersistentListener(test, "OpenShop", shopNew);
-        Button setting = Btn("Setting", menu.transform, test, "OpenHelp");
-        test.settingobj = Add<ClickChangeSprite>(setting.gameObject);
         Add<RemoveAdButton>(Img("RemoveAds", menu.transform).gameObject);
         Add<RateShowScrpit>(Img("Rate", menu.transform).gameObject);
 

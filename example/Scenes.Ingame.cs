@@ -80,19 +80,9 @@ public static partial class Scenes
         body.size = new Vector3(2.5f, 3, 8);
         var car = Add<RMCRealisticMotorcycleController>(ingameBus);
 
-        PartyBus party = Add<PartyBus>(ingameBus);
-        party.body = new Material { name = "BusBody" };
-        party.wheel = new Material { name = "BusWheel" };
-        party.WheelOBJ = new GameObject[0];
-        party.borads = new GameObject[0];
-        party.boradHolders = new GameObject[0];
+        AddPartyBus(ingameBus);
 
-        CarMachineCtrl machine = Add<CarMachineCtrl>(ingameBus);
-        machine.nearLight = Obj("NearLight", bus);
-        machine.farLight = Obj("FarLight", bus);
-        machine.farLight.SetActive(false);
-        machine.leftBackLight = Obj("LeftBackLight", bus);
-        machine.rightBackLight = Obj("RightBackLight", bus);
+        Add<CarMachineCtrl>(ingameBus).nearLight = Obj("NearLight", bus);
 
         MotorDriverAnimator driver = Add<MotorDriverAnimator>(ingameBus);
         driver.passagerSeat = Obj("Seat", bus).transform;
@@ -149,12 +139,6 @@ public static partial class Scenes
         speedInfo.speedFactor = 1;
         speedInfo.fillSpeed = 2;
         ui.speedInfo = speedInfo;
-        TruckUi truck = Add<TruckUi>(Ui("Dashboard", hud));
-        truck.speedArrow = Ui("SpeedArrow", truck.transform).GetComponent<RectTransform>();
-        truck.engineArrow = Ui("EngineArrow", truck.transform).GetComponent<RectTransform>();
-        truck.speedText = Label("Speed", truck.transform, "0");
-        truck.NearLightUI = Img("NearLight", truck.transform);
-        ingameBus.GetComponent<CarMachineCtrl>().ui = truck;
 
         Btn("Pause", hud, rule, "Pause");
         ui.skipButton = Btn("Skip", hud, driver, "SkipPassagerWalk");

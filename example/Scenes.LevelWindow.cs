@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 // The level select window (prefab "Window/LevelWindow", DESIGN.md section 6, job 5): LevelSelect with the map of level
-// icons (LevelListMaker copies the LevelIcon template), the day/night switch and background, the task panel, the
-// free-mode tip and the lives (LifeSlider); and the lives panel it opens (prefab "PPAddCanvas", PPAdderCanvas).
+// icons (LevelListMaker copies the LevelIcon template), the day/night switch and background and the lives
+// (LifeSlider); and the lives panel it opens (prefab "PPAddCanvas", PPAdderCanvas).
 // PPAdder itself is the game's own singleton (PPAdder.GetSington), made on first use.
 public static partial class Scenes
 {
@@ -23,31 +23,14 @@ public static partial class Scenes
         select.daySp = new Sprite { name = "LevelDayBg" };
         select.nightSp = new Sprite { name = "LevelNightBg" };
 
-        Button dayNight = Btn("DayNight", w, select, "isDay");
-        LevelWindowTween(Ui("Switch", dayNight.transform), "dayTween", new Vector2(-40, 0), new Vector2(40, 0));
-        LevelWindowTween(Ui("DayNightColor", w), "daynightColor", new Vector2(0, 0), new Vector2(0, 0));
+        Btn("DayNight", w, select, "isDay");
 
         GameObject map = Ui("Map", w);
-        select.mapPanel = map.GetComponent<RectTransform>();
         GameObject levels = Ui("Levels", map.transform);
         select.maker = Add<LevelListMaker>(levels);
         select.maker.template = LevelWindowIcon(levels.transform);
 
         Btn("Back", w, select, "Back");
-
-        GameObject task = Ui("TaskPanel", w);
-        LevelWindowTween(task, "TaskPanel", new Vector2(0, -800), Vector2.zero);
-        select.Task1Text = Label("Task1", task.transform);
-        select.Task2Text = Label("Task2", task.transform);
-        select.Task3Text = Label("Task3", task.transform);
-        Btn("Close", task.transform, select, "OnCloseTaskPanel");
-
-        Btn("TipIcon", w, select, "OnShowTipIconClick");
-        GameObject tip = Ui("FreeModeTip", w);
-        LevelWindowTween(tip, "LevelSceneFreeModeTip", new Vector2(0, -800), Vector2.zero);
-        select.tipText = Label("Text", tip.transform, "Win stars to open the free mode");
-        Btn("Close", tip.transform, select, "OnHideTipIconClick");
-        select.LockFreemodeImage = Img("LockFreemode", tip.transform).gameObject;
 
         GameObject lives = Ui("Lives", w);
         LifeSlider slider = Add<LifeSlider>(lives);
@@ -59,7 +42,7 @@ public static partial class Scenes
         return root;
     }
 
-    // The icon the list copies (inactive itself): its Image and Button, number, lock, stars and chosen background.
+    // The icon the list copies (inactive itself): its Image and Button, background, number, lock and stars.
     static GameObject LevelWindowIcon(Transform parent)
     {
         Button button = Btn("LevelIcon", parent, null, null);
@@ -75,19 +58,8 @@ public static partial class Scenes
         icon.Stars = new Image[3];
         for (int i = 0; i < 3; i++)
             icon.Stars[i] = Img("Star" + (i + 1), icon.starImage);
-        icon.choosedImage = Img("Choosed", go.transform).gameObject;
         go.SetActive(false);
         return go;
-    }
-
-    static UITween LevelWindowTween(GameObject go, string name, Vector2 start, Vector2 target)
-    {
-        UITween tween = Add<UITween>(go);
-        tween.tweenName = name;
-        tween.showStartPosition = start;
-        tween.showTargetPosition = target;
-        go.GetComponent<RectTransform>().anchoredPosition = start;
-        return tween;
     }
 
     // The lives panel: one life for a rewarded video, ten (and 24 hours) for a purchase, the refill timers.

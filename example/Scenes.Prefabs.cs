@@ -28,7 +28,6 @@ public static partial class Scenes
         dialog.okButton = DialogButton("Ok", "OK", dialog, new Vector2(0, -120));
         dialog.yesButtonRectTransform = dialog.yesButton.GetComponent<RectTransform>();
         dialog.noButtonRectTransform = dialog.noButton.GetComponent<RectTransform>();
-        dialog.okButtonRectTransform = dialog.okButton.GetComponent<RectTransform>();
 
         dialog.warnNormalColor = Color.white;
         dialog.warnHighLightColor = Color.yellow;

@@ -1,18 +1,18 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// The menu windows GameWindowInterface loads from "Window/<LoadPath>": the settings window (sound and music,
-// EasySetting), the daily bonus (DailyBonusCtrl with its five DayItems, the claim and the ad button) and the help
-// window. Each hides by deactivating (isHide), so a closed window shows nothing.
+// The menu windows GameWindowInterface loads from "Window/<LoadPath>": the daily bonus (DailyBonusCtrl with its
+// five DayItems, the claim and the ad button), and the settings and help windows, which only have to exist.
+// Each hides by deactivating (isHide), so a closed window shows nothing.
 public static partial class Scenes
 {
     public static readonly int[] DailyCoins = { 100, 200, 300, 500, 1000 };
 
     static partial void RegisterWindows()
     {
-        EngineHost.RegisterPrefab("Window/SettingWindow", BuildSettingWindow);
+        EngineHost.RegisterPrefab("Window/SettingWindow", () => BareWindow("SettingWindow", GameWindow.Setting));
         EngineHost.RegisterPrefab("Window/DailyBonusWindow", BuildDailyBonusWindow);
-        EngineHost.RegisterPrefab("Window/HelpWindow", BuildHelpWindow);
+        EngineHost.RegisterPrefab("Window/HelpWindow", () => BareWindow("HelpWindow", GameWindow.Help));
     }
 
     static T MenuWindow<T>(GameObject root, GameWindow type) where T : GameWindowInterface
@@ -21,22 +21,6 @@ public static partial class Scenes
         window.windowType = type;
         window.isHide = true;
         return window;
-    }
-
-    static GameObject BuildSettingWindow()
-    {
-        GameObject root = Ui("SettingWindow", null);
-        GameWindowInterface window = MenuWindow<GameWindowInterface>(root, GameWindow.Setting);
-        EasySetting setting = Add<EasySetting>(root);
-        setting.isHide = true;
-        Button sound = Btn("Sound", root.transform, setting, "OnSound");
-        setting.soundOn = Img("On", sound.transform).gameObject;
-        setting.soundOff = Img("Off", sound.transform).gameObject;
-        Button music = Btn("Music", root.transform, setting, "OnMusic");
-        setting.musicOn = Img("On", music.transform).gameObject;
-        setting.musicOff = Img("Off", music.transform).gameObject;
-        Btn("Close", root.transform, window, "CloseWindow");
-        return root;
     }
 
     static GameObject BuildDailyBonusWindow()
@@ -99,12 +83,11 @@ public static partial class Scenes
         return item;
     }
 
-    static GameObject BuildHelpWindow()
+    // The settings and help windows: no job opens them, but TestWindow asks or closes them by type.
+    static GameObject BareWindow(string name, GameWindow type)
     {
-        GameObject root = Ui("HelpWindow", null);
-        GameWindowInterface window = MenuWindow<GameWindowInterface>(root, GameWindow.Help);
-        Label("Text", root.transform, "Choose a bus in the garage, pick a level and drive it to the final point in time.");
-        Btn("Close", root.transform, window, "CloseWindow");
+        GameObject root = Ui(name, null);
+        MenuWindow<GameWindowInterface>(root, type);
         return root;
     }
 }

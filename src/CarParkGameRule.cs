@@ -305,6 +305,6 @@ public class CarParkGameRule : MonoBehaviour
             return;
         }
         Time.timeScale = 1;
-        Loading.LoadScene("ingame", "Loading", true);
+        Loading.LoadScene("ingame", "Loading", false);
     }
 }

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class DancePeople : MonoBehaviour
 {
-    public float walkSpeed = 2f;
+    const float walkSpeed = 2f;
     Transform[] path;
     int index;
 

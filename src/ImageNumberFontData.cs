@@ -3,8 +3,6 @@ using UnityEngine;
 
 public class ImageNumberFontData : MonoBehaviour
 {
-    public string chars = "0123456789";
-
     public ImageNumberFontChar[] fontChars;
 
     public List<Sprite> GetSourceSprite(string text)
@@ -12,11 +10,7 @@ public class ImageNumberFontData : MonoBehaviour
         List<Sprite> sprites = new List<Sprite>();
         foreach (char c in text)
         {
-            int index = chars.IndexOf(c);
-            if (index >= 0)
-            {
-                sprites.Add(fontChars[index].source);
-            }
+            sprites.Add(fontChars[c - '0'].source);
         }
         return sprites;
     }

@@ -39,6 +39,7 @@ public static class InfoWindowsCtrl
     {
         if (!string.IsNullOrEmpty(method))
         {
+            // After the dialog has closed: an answer may open it again.
             DOVirtual.DelayedCall(0, () => target.SendMessage(method));
         }
     }

@@ -112,11 +112,6 @@ public class LevelIcon : MonoBehaviour
         MasterAudio.PlaySound("Menu_Click01");
         if (!islock)
         {
-            if (Main.Sington().GetUserData().gamePP <= 0)
-            {
-                NotificationCenter.DefaultCenter.PostNotification(this, "OnBuy");
-                return;
-            }
             // Unchoose all icons first, then choose this one, so only one stays highlighted.
             NotificationCenter.DefaultCenter.PostNotification(this, "SetUnChoosed");
             SetChoosed();

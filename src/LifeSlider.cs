@@ -7,7 +7,7 @@ public class LifeSlider : MonoBehaviour {
 	public Text timeText;
 	public void Start(){
 		NotificationCenter.DefaultCenter.AddObserver(this, "OnBuy");
-		// Mended: at full lives nothing made the lives keeper, so the "playerLife" it seeds was never set and no cell showed.
+		// Makes the lives keeper, which seeds "playerLife" on the first start.
 		PPAdder.GetSington();
 		
 		// This top-up of 10 runs on every Start while the flag is 1.

@@ -9,8 +9,13 @@ public class Loading : MonoBehaviour
 
     AsyncOperation operation;
 
-    public static void LoadScene(string sceneName, string loadingSceneName, bool flag)
+    public static void LoadScene(string sceneName, string loadingSceneName, bool needLife)
     {
+        if (needLife && Main.Sington().GetUserData().gamePP <= 0)
+        {
+            NotificationCenter.DefaultCenter.PostNotification(null, "OnBuy");
+            return;
+        }
         ChangeScene.lastSceneName = SceneManager.GetActiveScene().name;
         targetScene = sceneName;
         SceneManager.LoadScene(loadingSceneName);

@@ -8,7 +8,6 @@ namespace FluffyUnderware.DevTools.Attributes
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
     public class LabelAttribute : Attribute
     {
-        public string Text { get; set; }
         public string Tooltip { get; set; }
     }
 }
@@ -30,11 +29,11 @@ namespace FluffyUnderware.Curvy.Utils
 
 namespace FluffyUnderware.Curvy
 {
-    public enum CurvyUpdateMethod { Update, LateUpdate, FixedUpdate }
+    public enum CurvyUpdateMethod { }
 
-    public enum CurvyInterpolation { Linear, CatmullRom, Bezier, TCB }
+    public enum CurvyInterpolation { }
 
-    public enum CurvyClamping { Clamp, Loop, PingPong }
+    public enum CurvyClamping { Clamp, Loop }
 
     public class CurvySpline : MonoBehaviour
     {
@@ -148,7 +147,11 @@ namespace FluffyUnderware.Curvy
 
         public Vector3 MoveBy(ref float tf, ref int direction, float fDistance, CurvyClamping clamping)
         {
-            tf = Clamp(tf + direction * fDistance, ref direction, clamping);
+            tf += direction * fDistance;
+            if (clamping == CurvyClamping.Clamp)
+                tf = Mathf.Clamp01(tf);
+            else if (tf < 0 || tf > 1)
+                tf -= (float)Math.Floor(tf);
             return Interpolate(tf);
         }
 
@@ -161,24 +164,6 @@ namespace FluffyUnderware.Curvy
         {
             float length = Length;
             return MoveBy(ref tf, ref direction, length > 0 ? distance / length : 0, clamping);
-        }
-
-        static float Clamp(float tf, ref int direction, CurvyClamping clamping)
-        {
-            switch (clamping)
-            {
-                case CurvyClamping.Loop:
-                    return tf < 0 || tf > 1 ? tf - (float)Math.Floor(tf) : tf;
-                case CurvyClamping.PingPong:
-                    while (tf < 0 || tf > 1)
-                    {
-                        tf = tf < 0 ? -tf : 2 - tf;
-                        direction = -direction;
-                    }
-                    return tf;
-                default:
-                    return Mathf.Clamp01(tf);
-            }
         }
 
         // Segment index i (from control point i to i + 1) and the fraction f along it at tf.

@@ -8,11 +8,9 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Unset, Linear, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InBack, OutBack }
+    public enum Ease { Linear, OutQuad, OutBack }
 
     public enum LoopType { Restart, Yoyo }
-
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
 
     public abstract class Tween
     {
@@ -34,14 +32,9 @@ namespace DG.Tweening
             return active;
         }
 
-        public void Kill(bool complete = false)
+        public void Kill()
         {
-            if (!active)
-                return;
-            if (complete)
-                Finish();
-            else
-                active = false;
+            active = false;
         }
 
         internal float Span
@@ -125,7 +118,7 @@ namespace DG.Tweening
             return tween;
         }
 
-        internal static Tweener Shake(object target, Func<Vector3> getter, Action<Vector3> setter, float duration, Vector3 strength, int vibrato, float randomness, bool fadeOut)
+        internal static Tweener Shake(object target, Func<Vector3> getter, Action<Vector3> setter, float duration, float strength, int vibrato, float randomness)
         {
             int n = Math.Max(2, (int)(vibrato * duration));
             Vector3[] offsets = new Vector3[n + 1];
@@ -134,8 +127,7 @@ namespace DG.Tweening
             {
                 float spread = randomness / 180f;
                 dir = (-dir + new Vector3(UnityEngine.Random.Range(-spread, spread), UnityEngine.Random.Range(-spread, spread), UnityEngine.Random.Range(-spread, spread))).normalized;
-                float amplitude = fadeOut ? 1 - (float)i / n : 1;
-                offsets[i] = new Vector3(dir.x * strength.x, dir.y * strength.y, dir.z * strength.z) * amplitude;
+                offsets[i] = dir * strength * (1 - (float)i / n);
             }
             bool started = false;
             Vector3 start = Vector3.zero;
@@ -210,23 +202,18 @@ namespace DG.Tweening
             return s;
         }
 
-        public static int Kill(object targetOrId, bool complete = false)
+        public static void Kill(object targetOrId)
         {
-            return KillWhere(t => Equals(t.id, targetOrId) || Equals(t.target, targetOrId), complete);
+            KillWhere(t => Equals(t.id, targetOrId) || Equals(t.target, targetOrId));
         }
 
-        internal static int KillWhere(Predicate<Tween> match, bool complete)
+        internal static void KillWhere(Predicate<Tween> match)
         {
-            int count = 0;
-            foreach (Tween tween in live.ToArray())
+            foreach (Tween tween in live)
             {
-                if (tween.IsActive() && !tween.inSequence && match(tween))
-                {
-                    tween.Kill(complete);
-                    count++;
-                }
+                if (!tween.inSequence && match(tween))
+                    tween.Kill();
             }
-            return count;
         }
 
         internal static Vector3 Lerp(Vector3 a, Vector3 b, float t)
@@ -240,11 +227,6 @@ namespace DG.Tweening
             switch (ease)
             {
                 case Ease.Linear: return t;
-                case Ease.InQuad: return t * t;
-                case Ease.InOutQuad: return t < 0.5f ? 2 * t * t : 1 - 2 * (1 - t) * (1 - t);
-                case Ease.InCubic: return t * t * t;
-                case Ease.OutCubic: return 1 - (1 - t) * (1 - t) * (1 - t);
-                case Ease.InBack: return t * t * ((s + 1) * t - s);
                 case Ease.OutBack: t -= 1; return t * t * ((s + 1) * t + s) + 1;
                 default: return 1 - (1 - t) * (1 - t);
             }
@@ -253,11 +235,11 @@ namespace DG.Tweening
 
     public static class DOVirtual
     {
-        public static Tween DelayedCall(float delay, TweenCallback callback, bool ignoreTimeScale = true)
+        public static Tween DelayedCall(float delay, TweenCallback callback)
         {
             Sequence s = DOTween.Sequence();
             s.duration = delay;
-            s.isUnscaled = ignoreTimeScale;
+            s.isUnscaled = true;
             s.onComplete = callback;
             return s;
         }
@@ -277,7 +259,7 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween
+        public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
         {
             t.loops = loops;
             t.loopType = loopType;
@@ -319,15 +301,10 @@ namespace DG.Tweening
             return Tweener.To(target, () => target.localScale, v => target.localScale = v, endValue, duration, DOTween.Lerp);
         }
 
-        public static Tweener DOScale(this Transform target, float endValue, float duration)
-        {
-            return DOScale(target, new Vector3(endValue, endValue, endValue), duration);
-        }
-
-        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration)
         {
             return Tweener.To(target, () => target.eulerAngles, v => target.eulerAngles = v, endValue, duration,
-                (a, b, t) => mode == RotateMode.Fast ? DOTween.Lerp(a, a + new Vector3(Shortest(b.x - a.x), Shortest(b.y - a.y), Shortest(b.z - a.z)), t) : DOTween.Lerp(a, b, t));
+                (a, b, t) => DOTween.Lerp(a, a + new Vector3(Shortest(b.x - a.x), Shortest(b.y - a.y), Shortest(b.z - a.z)), t));
         }
 
         static float Shortest(float delta)
@@ -336,17 +313,17 @@ namespace DG.Tweening
             return delta > 180 ? delta - 360 : delta < -180 ? delta + 360 : delta;
         }
 
-        public static Tweener DOShakePosition(this Transform target, float duration, float strength = 1, int vibrato = 10, float randomness = 90, bool snapping = false, bool fadeOut = true)
+        public static Tweener DOShakePosition(this Transform target, float duration, float strength, int vibrato, float randomness, bool snapping)
         {
             return Tweener.Shake(target, () => target.localPosition,
                 v => target.localPosition = snapping ? new Vector3((float)Math.Round(v.x), (float)Math.Round(v.y), (float)Math.Round(v.z)) : v,
-                duration, new Vector3(strength, strength, strength), vibrato, randomness, fadeOut);
+                duration, strength, vibrato, randomness);
         }
 
-        public static Tweener DOShakeScale(this Transform target, float duration, float strength = 1, int vibrato = 10, float randomness = 90, bool fadeOut = true)
+        public static Tweener DOShakeScale(this Transform target, float duration, float strength)
         {
             return Tweener.Shake(target, () => target.localScale, v => target.localScale = v,
-                duration, new Vector3(strength, strength, strength), vibrato, randomness, fadeOut);
+                duration, strength, 10, 90);
         }
 
         public static Tweener DOColor(this Light target, Color endValue, float duration)
@@ -354,18 +331,17 @@ namespace DG.Tweening
             return Tweener.To(target, () => target.color, c => target.color = c, endValue, duration, (a, b, t) => a + (b - a) * t);
         }
 
-        public static int DOKill(this Component target, bool complete = false)
+        public static void DOKill(this Component target)
         {
-            return DOTween.KillWhere(t => t.target == (object)target || t.target == (object)target.transform || t.target == (object)target.gameObject, complete);
+            DOTween.KillWhere(t => t.target == (object)target || t.target == (object)target.transform || t.target == (object)target.gameObject);
         }
     }
 
     public static class ShortcutExtensions46
     {
-        public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
+        public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration)
         {
-            return Tweener.To(target, () => target.anchoredPosition,
-                v => target.anchoredPosition = snapping ? new Vector2((float)Math.Round(v.x), (float)Math.Round(v.y)) : v,
+            return Tweener.To(target, () => target.anchoredPosition, v => target.anchoredPosition = v,
                 endValue, duration, (a, b, t) => a + (b - a) * t);
         }
 

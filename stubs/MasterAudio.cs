@@ -1,23 +1,16 @@
-// Replacement for Master Audio 3.x (Dark Tonic): sound groups are recorded and printed, playlists keep their state.
-using System.Collections.Generic;
+// Replacement for Master Audio 3.x (Dark Tonic): the sound groups asked for are printed, playlists keep their state.
 using UnityEngine;
-
-public class PlaySoundResult
-{
-    public bool SoundPlayed;
-}
 
 public class PlaylistController
 {
-    public enum PlaylistStates { NotInScene, Stopped, Playing, Paused, Crossfading }
+    public enum PlaylistStates { Stopped, Playing }
 
     public string PlaylistName { get; internal set; }
-    public PlaylistStates PlaylistState { get; internal set; } = PlaylistStates.Stopped;
+    public PlaylistStates PlaylistState { get; internal set; }
 }
 
 public class MasterAudio
 {
-    public static List<string> Played = new List<string>();
     static PlaylistController playlistController;
 
     public static PlaylistController OnlyPlaylistController
@@ -25,16 +18,14 @@ public class MasterAudio
         get { return playlistController ?? (playlistController = new PlaylistController()); }
     }
 
-    public static PlaySoundResult PlaySound(string sType, float volumePercentage = 1, float? pitch = null, float delaySoundTime = 0, string variationName = null, bool isChaining = false, bool isSingleSubscribedPlay = false)
+    public static void PlaySound(string sType, float volumePercentage = 1, float? pitch = null, float delaySoundTime = 0, string variationName = null, bool isChaining = false, bool isSingleSubscribedPlay = false)
     {
-        Record(sType);
-        return new PlaySoundResult { SoundPlayed = true };
+        EngineHost.Print("[sound] " + sType);
     }
 
-    public static bool PlaySound3DAndForget(string sType, Transform sourceTrans = null, float volumePercentage = 1, float? pitch = null, float delaySoundTime = 0, string variationName = null)
+    public static void PlaySound3DAndForget(string sType)
     {
-        Record(sType);
-        return true;
+        EngineHost.Print("[sound] " + sType);
     }
 
     public static void StopAllOfSound(string sType)
@@ -47,12 +38,6 @@ public class MasterAudio
         OnlyPlaylistController.PlaylistName = playlistName;
         OnlyPlaylistController.PlaylistState = PlaylistController.PlaylistStates.Playing;
         EngineHost.Print("[music] " + playlistName);
-    }
-
-    static void Record(string group)
-    {
-        Played.Add(group);
-        EngineHost.Print("[sound] " + group);
     }
 }
 

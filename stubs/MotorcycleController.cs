@@ -95,8 +95,6 @@ public class RCCCreateAudioSource
         source.playOnAwake = false;
         if (playNow)
             source.Play();
-        if (destroyAfterFinished)
-            Object.Destroy(audioObject);
         return source;
     }
 }

@@ -12,7 +12,7 @@ namespace WelbeVel.Rateme
 {
     public class RatemeHandler
     {
-        public const string GamePageUrl = "https://play.google.com/store/apps/details?id=com.example.partybus";
+        const string GamePageUrl = "https://play.google.com/store/apps/details?id=com.example.partybus";
 
         public static RatemeHandler Instance { get; } = new RatemeHandler();
 

@@ -1,4 +1,4 @@
-// Replacement for Unity Standard Assets' CrossPlatformInput and Hedgehog Team's EasyTouch / EasyTouch Controls: values and events the host sets.
+// Replacement for Unity Standard Assets' CrossPlatformInput and Hedgehog Team's EasyTouch / EasyTouch Controls: values and events the host sets or raises.
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -31,11 +31,6 @@ public class ZallalinSDK
         return instance ?? (instance = new ZallalinSDK());
     }
 
-    public static void Reset()
-    {
-        instance = null;
-    }
-
     public void BillItem(ZallalinComponent target, string key)
     {
         if (!purchaseSucceeds)

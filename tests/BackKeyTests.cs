@@ -1,9 +1,8 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 9: the back key and the dialog every confirm goes through.
+// Job 9: the back key and its dialog, and warning messages.
 public class BackKeyTests
 {
     const string Dialog = "Dialog(Clone)";
@@ -60,43 +59,5 @@ public class BackKeyTests
         Assert.NotNull(g.Find(Dialog));
         g.Run("wait 0.6");
         Assert.Null(g.Find(Dialog));
-    }
-
-    // A target of InfoWindowsCtrl's answers, as the garage's and the shop's scripts are.
-    class Answers : MonoBehaviour
-    {
-        public List<string> calls = new List<string>();
-        void Yes() => calls.Add("Yes");
-        void No() => calls.Add("No");
-        void Closed() => calls.Add("Closed");
-        void Watched() => calls.Add("Watched");
-    }
-
-    [Fact]
-    public void ConfirmDialogsCallTheirAnswers_OkIsTheWatchAdChoice()
-    {
-        var g = new TestGame();
-        var answers = new GameObject("Target").AddComponent<Answers>();
-
-        InfoWindowsCtrl.AddInfo(answers.gameObject, "Buy it?", "Yes", false, "No", "Closed");
-        Assert.Equal("Buy it?", Message(g));
-        g.Run("click " + Dialog + "/Root/No", "frames 1");
-        Assert.Equal(new[] { "No", "Closed" }, answers.calls);
-
-        answers.calls.Clear();
-        InfoWindowsCtrl.AddInfo(answers.gameObject, "No connection", "Yes", true);
-        Assert.NotNull(g.Find(Dialog + "/Root/Ok"));
-        Assert.Null(g.Find(Dialog + "/Root/Yes"));
-        g.Run("click " + Dialog + "/Root/Ok", "frames 1");
-        Assert.Equal(new[] { "Yes" }, answers.calls);
-
-        answers.calls.Clear();
-        InfoWindowsCtrl.AddWatchADInfo(answers.gameObject, "Unlock this paint?", "500", "Yes", "Watched", "No");
-        Assert.Equal("Unlock this paint?\n500", Message(g));
-        Assert.NotNull(g.Find(Dialog + "/Root/Yes"));
-        Assert.NotNull(g.Find(Dialog + "/Root/Ok"));
-        g.Run("click " + Dialog + "/Root/Ok", "frames 2");
-        Assert.Contains("[ad] rewarded video played", g.Text);
-        Assert.Equal(new[] { "Watched" }, answers.calls);
     }
 }

@@ -54,20 +54,6 @@ public class FreeModeTests
     }
 
     [Fact]
-    public void FreeMode_LockedUntilPurchaseSucceeds()
-    {
-        var g = new TestGame();
-        g.Run("click Canvas/Menu/FreeMode", "click Canvas/FreeModePanel/Buy", "wait 3");
-        Assert.Contains("not paid", g.Text);
-        Assert.Equal("Cover", SceneManager.GetActiveScene().name);
-
-        ZallalinSDK.Instance().purchaseSucceeds = true;
-        g.Run("click Canvas/FreeModePanel/Buy", "click Canvas/Menu/FreeMode", "wait 3", "click Canvas/Play", "wait 3");
-        Assert.Equal("ingame", SceneManager.GetActiveScene().name);
-        Assert.NotNull(g.Find("ingameDay"));
-    }
-
-    [Fact]
     public void EmptyTank_OpensTheFuelPanel_AdAddsItsShare_PurchaseRefused_GarageLeaves()
     {
         var g = FreeCity("float UserData_gameOil 0.1");

@@ -36,11 +36,6 @@ namespace GameDataEditor
             _key = string.Empty;
         }
 
-        public GDESceneDataData(string key)
-        {
-            _key = key;
-        }
-
         private static string itemSkinKey = "itemSkin";
         private static string lightKey = "light";
         private static string roadTextureKey = "roadTexture";
@@ -252,105 +247,6 @@ namespace GameDataEditor
             _dustTexture = GDEDataManager.GetString(_key + "_" + dustTextureKey, _dustTexture);
             _viewImage = GDEDataManager.GetString(_key + "_" + viewImageKey, _viewImage);
             _info = GDEDataManager.GetString(_key + "_" + infoKey, _info);
-        }
-
-        public void Reset_itemSkin()
-        {
-            GDEDataManager.ResetToDefault(_key, itemSkinKey);
-
-            var dict = new Dictionary<string, object>();
-            GDEDataManager.Get(_key, out dict);
-            dict.TryGetInt(itemSkinKey, out _itemSkin);
-        }
-        public void Reset_light()
-        {
-            GDEDataManager.ResetToDefault(_key, lightKey);
-
-            var dict = new Dictionary<string, object>();
-            GDEDataManager.Get(_key, out dict);
-            dict.TryGetFloat(lightKey, out _light);
-        }
-        public void Reset_roadTexture()
-        {
-            GDEDataManager.ResetToDefault(_key, roadTextureKey);
-
-            var dict = new Dictionary<string, object>();
-            GDEDataManager.Get(_key, out dict);
-            dict.TryGetString(roadTextureKey, out _roadTexture);
-        }
-        public void Reset_cliffTexture()
-        {
-            GDEDataManager.ResetToDefault(_key, cliffTextureKey);
-
-            var dict = new Dictionary<string, object>();
-            GDEDataManager.Get(_key, out dict);
-            dict.TryGetString(cliffTextureKey, out _cliffTexture);
-        }
-        public void Reset_twoTexture()
-        {
-            GDEDataManager.ResetToDefault(_key, twoTextureKey);
-
-            var dict = new Dictionary<string, object>();
-            GDEDataManager.Get(_key, out dict);
-            dict.TryGetString(twoTextureKey, out _twoTexture);
-        }
-        public void Reset_groundTexture()
-        {
-            GDEDataManager.ResetToDefault(_key, groundTextureKey);
-
-            var dict = new Dictionary<string, object>();
-            GDEDataManager.Get(_key, out dict);
-            dict.TryGetString(groundTextureKey, out _groundTexture);
-        }
-        public void Reset_bottomTexture()
-        {
-            GDEDataManager.ResetToDefault(_key, bottomTextureKey);
-
-            var dict = new Dictionary<string, object>();
-            GDEDataManager.Get(_key, out dict);
-            dict.TryGetString(bottomTextureKey, out _bottomTexture);
-        }
-        public void Reset_dustTexture()
-        {
-            GDEDataManager.ResetToDefault(_key, dustTextureKey);
-
-            var dict = new Dictionary<string, object>();
-            GDEDataManager.Get(_key, out dict);
-            dict.TryGetString(dustTextureKey, out _dustTexture);
-        }
-        public void Reset_viewImage()
-        {
-            GDEDataManager.ResetToDefault(_key, viewImageKey);
-
-            var dict = new Dictionary<string, object>();
-            GDEDataManager.Get(_key, out dict);
-            dict.TryGetString(viewImageKey, out _viewImage);
-        }
-        public void Reset_info()
-        {
-            GDEDataManager.ResetToDefault(_key, infoKey);
-
-            var dict = new Dictionary<string, object>();
-            GDEDataManager.Get(_key, out dict);
-            dict.TryGetString(infoKey, out _info);
-        }
-        public void ResetAll()
-        {
-            // Reset values     
-    				GDEDataManager.ResetToDefault(_key, itemSkinKey);
-    				GDEDataManager.ResetToDefault(_key, lightKey);
-    				GDEDataManager.ResetToDefault(_key, roadTextureKey);
-    				GDEDataManager.ResetToDefault(_key, cliffTextureKey);
-    				GDEDataManager.ResetToDefault(_key, twoTextureKey);
-    				GDEDataManager.ResetToDefault(_key, groundTextureKey);
-    				GDEDataManager.ResetToDefault(_key, bottomTextureKey);
-    				GDEDataManager.ResetToDefault(_key, dustTextureKey);
-    				GDEDataManager.ResetToDefault(_key, viewImageKey);
-    				GDEDataManager.ResetToDefault(_key, infoKey);
-    		
-            var dict = new Dictionary<string, object>();
-            GDEDataManager.Get(_key, out dict);
-            LoadFromDict(_key, dict);
         }
     }
 }

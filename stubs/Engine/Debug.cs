@@ -4,7 +4,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => EngineHost.Print(message?.ToString() ?? "Null");
-        public static void LogWarning(object message) => EngineHost.Print("[warning] " + (message?.ToString() ?? "Null"));
         public static void LogError(object message) => EngineHost.Print("[error] " + (message?.ToString() ?? "Null"));
 
         public static void DrawLine(Vector3 start, Vector3 end)

@@ -93,17 +93,11 @@ namespace UnityEngine
             }
         }
 
-        // Update, LateUpdate, FixedUpdate and OnApplication* to every started, enabled and active script.
+        // Update, LateUpdate, FixedUpdate and OnApplicationQuit to every started, enabled and active script.
         internal static void SendToAll(string message)
         {
             foreach (MonoBehaviour b in behaviours.ToArray())
                 if (b.isOn && b.started && !b.destroyed) Send(b, message, null);
-        }
-
-        // Physics raises OnTrigger*/OnCollision* through this: the message to every script on go.
-        public static void Broadcast(GameObject go, string method, object arg)
-        {
-            if (!go.destroyed) SendToObject(go, method, arg);
         }
 
         internal static bool SendToObject(GameObject go, string method, object arg)
@@ -335,7 +329,7 @@ namespace UnityEngine
                     continue;
                 }
                 object y = top.Current;
-                if (y is IEnumerator inner && !(y is CustomYieldInstruction))
+                if (y is IEnumerator inner)
                 {
                     c.stack.Push(inner);
                     continue;
@@ -357,7 +351,6 @@ namespace UnityEngine
             switch (c.waitingFor)
             {
                 case WaitForSeconds _: return Time.time >= c.until - 1e-5f;
-                case CustomYieldInstruction y: return !y.keepWaiting;
                 case AsyncOperation op: return op.isDone;
                 case Coroutine other: return other.done;
                 default: return true;

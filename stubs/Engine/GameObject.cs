@@ -126,7 +126,7 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
-            if (!EngineHost.SendToObject(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
+            if (!(activeInHierarchy && EngineHost.SendToObject(this, methodName, value)) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 

@@ -17,8 +17,6 @@ namespace UnityEngine
             set => objectName = value;
         }
 
-        public int GetInstanceID() => id;
-
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
 
         public static implicit operator bool(Object exists) => !IsNull(exists);

@@ -36,10 +36,6 @@ namespace UnityEngine
         public float radius = 0.5f;
     }
 
-    public class MeshCollider : Collider
-    {
-    }
-
     public class WheelCollider : Collider
     {
         public float radius = 0.5f;
@@ -83,7 +79,6 @@ namespace UnityEngine
         public Vector3 relativeVelocity;
         public ContactPoint[] contacts;
         public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : collider.gameObject;
-        public Transform transform => gameObject.transform;
     }
 
     public struct RaycastHit
@@ -92,7 +87,6 @@ namespace UnityEngine
         public Vector3 normal;
         public float distance;
         public Collider collider;
-        public Transform transform => collider != null ? collider.transform : null;
     }
 
     public static class Physics
@@ -210,10 +204,10 @@ namespace UnityEngine
 
         static void Send(Collider collider, string message, object argument)
         {
-            EngineHost.Broadcast(collider.gameObject, message, argument);
+            EngineHost.SendToObject(collider.gameObject, message, argument);
             Rigidbody body = collider.attachedRigidbody;
             if (body != null && body.gameObject != collider.gameObject)
-                EngineHost.Broadcast(body.gameObject, message, argument);
+                EngineHost.SendToObject(body.gameObject, message, argument);
         }
 
         static List<Collider> LiveColliders()
@@ -248,7 +242,7 @@ namespace UnityEngine
             public static Shape Of(Collider collider)
             {
                 Transform t = collider.transform;
-                Vector3 scale = LossyScale(t);
+                Vector3 scale = t.LossyScale();
                 Vector3 absScale = new Vector3(Math.Abs(scale.x), Math.Abs(scale.y), Math.Abs(scale.z));
                 if (collider is SphereCollider s)
                     return new Shape
@@ -259,13 +253,6 @@ namespace UnityEngine
                 Vector3 center = Vector3.zero, size = Vector3.one;
                 if (collider is BoxCollider box) { center = box.center; size = box.size; }
                 return new Shape { center = t.TransformPoint(center), rotation = t.rotation, half = Vector3.Scale(size * 0.5f, absScale) };
-            }
-
-            static Vector3 LossyScale(Transform t)
-            {
-                Vector3 scale = Vector3.one;
-                for (; t != null; t = t.parent) scale = Vector3.Scale(scale, t.localScale);
-                return scale;
             }
 
             public Vector3 ClosestPoint(Vector3 p)

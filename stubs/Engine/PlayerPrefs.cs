@@ -57,11 +57,5 @@ namespace UnityEngine
             Remove(key);
             Save();
         }
-
-        public static void DeleteAll()
-        {
-            store = new Store();
-            Save();
-        }
     }
 }

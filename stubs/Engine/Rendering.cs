@@ -5,8 +5,6 @@ namespace UnityEngine
 {
     public class Texture : Object
     {
-        public int width;
-        public int height;
     }
 
     public enum TextureFormat
@@ -22,31 +20,21 @@ namespace UnityEngine
 
         public Texture2D(int width, int height, TextureFormat format, bool mipChain)
         {
-            this.width = width;
-            this.height = height;
         }
     }
 
     public class Sprite : Object
     {
-        public Texture2D texture;
         public Rect rect;
-        public Vector2 pivot;
 
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
-            new Sprite { texture = texture, rect = rect, pivot = pivot };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { rect = rect };
     }
 
     public class Material : Object
     {
-        public Color color = Color.white;
         readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 
-        public Texture mainTexture
-        {
-            get => GetTexture("_MainTex");
-            set => SetTexture("_MainTex", value);
-        }
+        public Texture mainTexture => GetTexture("_MainTex");
 
         public void SetTexture(string name, Texture value) => textures[name] = value;
         public Texture GetTexture(string name) => textures.TryGetValue(name, out Texture texture) ? texture : null;
@@ -87,7 +75,6 @@ namespace UnityEngine
                 }
                 return sharedMesh;
             }
-            set { sharedMesh = value; ownsMesh = true; }
         }
     }
 
@@ -95,15 +82,6 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public Material[] sharedMaterials = new Material[0];
-
-        public Material sharedMaterial
-        {
-            get => sharedMaterials.Length > 0 ? sharedMaterials[0] : null;
-            set => sharedMaterials = new[] { value };
-        }
-
-        public Material material { get => sharedMaterial; set => sharedMaterial = value; }
-        public Material[] materials { get => sharedMaterials; set => sharedMaterials = value; }
     }
 
     public class MeshRenderer : Renderer
@@ -116,16 +94,13 @@ namespace UnityEngine
 
     public class SpriteRenderer : Renderer
     {
-        public Sprite sprite;
         public Color color = Color.white;
     }
 
     public enum LightType
     {
-        Spot = 0,
         Directional = 1,
         Point = 2,
-        Area = 3,
     }
 
     public class Light : Behaviour
@@ -137,8 +112,6 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60f;
-        public int cullingMask = -1;
     }
 
     public class Projector : Behaviour
@@ -156,27 +129,21 @@ namespace UnityEngine
         public bool playOnAwake = true;
         public float volume = 1f;
 
-        public bool isPlaying { get; private set; }
-
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
+        public void Play()
+        {
+        }
     }
 
     public enum AvatarIKGoal
     {
-        LeftFoot = 0,
         RightFoot = 1,
         LeftHand = 2,
-        RightHand = 3,
     }
 
     public class Animator : Behaviour
     {
-        // Host side (not Unity's API): the state last asked for by Play or CrossFade.
-        public string currentStateName { get; private set; }
-
-        public void Play(string stateName) => currentStateName = stateName;
-        public void CrossFade(string stateName, float transitionDuration) => currentStateName = stateName;
+        public void Play(string stateName) { }
+        public void CrossFade(string stateName, float transitionDuration) { }
 
         public void SetLayerWeight(int layerIndex, float weight) { }
 
@@ -240,18 +207,15 @@ namespace UnityEngine
         }
     }
 
-    // No network here: every request is done at once with an error and empty text.
-    public class WWW : CustomYieldInstruction
+    // No network here: every request is done at once, with empty text.
+    public class WWW
     {
-        public readonly string url;
+        public WWW(string url)
+        {
+        }
 
-        public WWW(string url) => this.url = url;
-
-        public bool isDone => true;
-        public string error => "no network";
         public string text => "";
         public Texture2D texture => new Texture2D(8, 8, TextureFormat.RGB24, false);
-        public override bool keepWaiting => !isDone;
 
         public void LoadImageIntoTexture(Texture2D texture)
         {

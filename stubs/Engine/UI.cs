@@ -7,7 +7,6 @@ using UnityEngine.Events;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     // An inspector wiring: methodName on target, given argument when set (Unity's object argument).
     [Serializable]
@@ -73,8 +72,6 @@ namespace UnityEngine.Events
         List<UnityAction> listeners;
 
         public void AddListener(UnityAction call) => (listeners ??= new List<UnityAction>()).Add(call);
-        public void RemoveListener(UnityAction call) => listeners?.Remove(call);
-        public void RemoveAllListeners() => listeners?.Clear();
 
         public void Invoke()
         {
@@ -87,18 +84,7 @@ namespace UnityEngine.Events
     [Serializable]
     public class UnityEvent<T0> : UnityEventBase
     {
-        List<UnityAction<T0>> listeners;
-
-        public void AddListener(UnityAction<T0> call) => (listeners ??= new List<UnityAction<T0>>()).Add(call);
-        public void RemoveListener(UnityAction<T0> call) => listeners?.Remove(call);
-        public void RemoveAllListeners() => listeners?.Clear();
-
-        public void Invoke(T0 arg0)
-        {
-            InvokePersistent(new object[] { arg0 });
-            if (listeners == null) return;
-            foreach (UnityAction<T0> call in listeners.ToArray()) call(arg0);
-        }
+        public void Invoke(T0 arg0) => InvokePersistent(new object[] { arg0 });
     }
 }
 
@@ -166,7 +152,6 @@ namespace UnityEngine.UI
 
     public class Selectable : MonoBehaviour
     {
-        public bool interactable = true;
     }
 
     public class Button : Selectable
