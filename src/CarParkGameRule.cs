@@ -68,15 +68,15 @@ public class CarParkGameRule : MonoBehaviour
 
     void Update()
     {
+        if (isOver)
+        {
+            return;
+        }
         if (isFreeMode)
         {
             oilAdder.decreaseOil = ModeInfo.CurrentOilInputValue() != 0;
             carPosition = userCar.transform.position;
             carAngle = userCar.transform.eulerAngles;
-            return;
-        }
-        if (isOver)
-        {
             return;
         }
         time += Time.deltaTime;
@@ -258,9 +258,15 @@ public class CarParkGameRule : MonoBehaviour
         uiCtrl.OpenFail();
     }
 
+    /// <summary>
+    /// Also ends a free drive: no more fuel is spent, and the next visit starts at the start point.
+    /// </summary>
     void StopCar()
     {
         isOver = true;
+        carPosition = Vector3.zero;
+        if (isFreeMode)
+            oilAdder.decreaseOil = false;
         userCar.enabled = false;
         userCar.GetRigid.velocity = Vector3.zero;
     }
@@ -282,13 +288,15 @@ public class CarParkGameRule : MonoBehaviour
         LoadLevel();
     }
 
+    /// <summary>
+    /// Moves on only when the load goes ahead; a refused one leaves the level as it was.
+    /// </summary>
     public void NextLevel()
     {
-        if (Main.Sington().GetUserData().nowlevel < Main.Sington().GetKeysBySchema("LevelData").Count)
+        if (LoadLevel() && Main.Sington().GetUserData().nowlevel < Main.Sington().GetKeysBySchema("LevelData").Count)
         {
             Main.Sington().GetUserData().nowlevel++;
         }
-        LoadLevel();
     }
 
     public void BackToMenu()
@@ -297,14 +305,15 @@ public class CarParkGameRule : MonoBehaviour
         Loading.LoadScene("Garage", "Loading", false);
     }
 
-    void LoadLevel()
+    bool LoadLevel()
     {
         if (!isFreeMode && Main.Sington().GetUserData().gamePP <= 0)
         {
             uiCtrl.ShowInfo("No lives left!");
-            return;
+            return false;
         }
         Time.timeScale = 1;
         Loading.LoadScene("ingame", "Loading", false);
+        return true;
     }
 }

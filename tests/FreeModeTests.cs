@@ -116,12 +116,18 @@ public class FreeModeTests
     }
 
     [Fact]
-    public void LeavingTheCity_FailsTheDrive()
+    public void LeavingTheCity_FailsTheDrive_StopsTheFuel_AndTheNextVisitStartsAtTheStartPoint()
     {
         var g = FreeCity("float carPosition_X 290", "float carAngle_Y 90");
         g.Run("axis Vertical 1", "wait 4");
         Assert.Equal("Out of the area!", g.Find("HUD/FailPanel/Hint").GetComponent<UnityEngine.UI.Text>().text);
         Assert.True(g.Find("HUD/FailPanel").activeSelf);
+        float oil = g.User.gameOil;
+        g.Run("wait 2");
+        Assert.Equal(oil, g.User.gameOil);
+
+        g.Run("axis Vertical 0", "click HUD/FailPanel/Restart", "wait 3");
+        Assert.Equal(Scenes.ingameStart.transform.position, Bus.transform.position);
     }
 
     // The bus keeps 10 m above the car, so the car stays in its zone (CarMainTrigger) and nothing of the bus is in its way.

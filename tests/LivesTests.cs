@@ -65,13 +65,13 @@ public class LivesTests
         g.Run("load ingame", "frames 3");
         Assert.Equal(2 + 1, g.User.gamePP);
 
-        g.Restart(Lives(4, -1000));
+        g.Restart(Lives(9, -1000));
         g.Run("load ingame", "frames 3");
-        Assert.Equal(5, g.User.gamePP);
+        Assert.Equal(10, g.User.gamePP);
     }
 
     [Fact]
-    public void Restart_WithNoLivesLeft_StaysInTheLevel()
+    public void RestartOrNext_WithNoLivesLeft_StaysInTheLevel()
     {
         var g = new TestGame(Lives(1, 200)).Run("load ingame", "frames 3");
         Assert.Equal(0, g.User.gamePP);
@@ -79,5 +79,8 @@ public class LivesTests
         Assert.Equal("No lives left!", g.Find("HUD/Info").GetComponent<Text>().text);
         Assert.Equal("ingame", SceneManager.GetActiveScene().name);
         Assert.Equal(0, Time.timeScale);
+        g.Run("call GameRule CarParkGameRule.NextLevel", "call GameRule CarParkGameRule.NextLevel", "frames 3");
+        Assert.Equal("ingame", SceneManager.GetActiveScene().name);
+        Assert.Equal(1, g.User.nowlevel);
     }
 }
