@@ -3,7 +3,7 @@ using FluffyUnderware.Curvy;
 using UnityEngine;
 using UnityEngine.UI;
 
-// Free mode (DESIGN.md section 6, job 7): the day and night cities ("ingameDay", "ingameNight", loaded additively by
+// Free mode: the day and night cities ("ingameDay", "ingameNight", loaded additively by
 // CityScene), their traffic (EasyTrafficSystem with TrafficInfoPoints and NpcCar prefabs; AICars on Curvy splines),
 // the "TrafficInfoPoint" prefab, and the free-mode parts of the ingame scene (BuildFreeModeParts).
 public static partial class Scenes

@@ -1,15 +1,15 @@
-// Common ingame objects for BuildFreeModeParts: ingameRule "GameRule" (CarParkGameRule), ingameCamera "FollowCamera" (SmoothFollow; AnchorPoint/MainCamera), ingameBus "Bus<n>car" (RMC, PartyBus, CarMachineCtrl, MotorDriverAnimator; ParkCube, CameraTarget), ingameStart "StartPoint" (origin, facing +z), ingameHud "HUD" (CarParkUICtrl).
+// Common ingame objects for BuildFreeModeParts: ingameBus "Bus<n>car" (RMC, PartyBus, CarMachineCtrl, MotorDriverAnimator; ParkCube, CameraTarget), ingameStart "StartPoint" (origin, facing +z), ingameHud "HUD" (CarParkUICtrl).
 using System.Collections.Generic;
 using FluffyUnderware.Curvy;
 using UnityEngine;
 using UnityEngine.UI;
 
-// The "ingame" scene (DESIGN.md section 6, jobs 6 and 10): the rule, the follow camera, the player's bus, the HUD with
+// The "ingame" scene: the rule, the follow camera, the player's bus, the HUD with
 // its panels and control buttons; then either a small level laid out along +z (a pickup, its drop-off, a bus stop and
 // the final point, a few metres apart) or, in free mode, the city's parts (BuildFreeModeParts, Scenes.City.cs).
 public static partial class Scenes
 {
-    public static GameObject ingameRule, ingameCamera, ingameBus, ingameStart, ingameHud;
+    public static GameObject ingameBus, ingameStart, ingameHud;
 
     static partial void BuildFreeModeParts();
 
@@ -21,8 +21,7 @@ public static partial class Scenes
     static void IngameBuild()
     {
         // The rule first: its Awake listens for SetStartPoint, which StartPoint posts from its own Awake.
-        ingameRule = Obj("GameRule");
-        CarParkGameRule rule = Add<CarParkGameRule>(ingameRule);
+        CarParkGameRule rule = Add<CarParkGameRule>(Obj("GameRule"));
         ingameStart = Obj("StartPoint");
         Add<StartPoint>(ingameStart);
 
@@ -42,15 +41,14 @@ public static partial class Scenes
 
     static SmoothFollow IngameBuildCamera()
     {
-        ingameCamera = Obj("FollowCamera");
-        SmoothFollow follow = Add<SmoothFollow>(ingameCamera);
+        SmoothFollow follow = Add<SmoothFollow>(Obj("FollowCamera"));
         follow.cameraList = new List<SmoothFollowData>
         {
             IngameCameraView("Cam1", 8, new Vector3(0, 3, 0), new Vector3(15, 0, 0)),
             IngameCameraView("Cam2", 14, new Vector3(0, 8, 0), new Vector3(35, 0, 0)),
         };
         follow.nowFollowData = follow.cameraList[0].Copy();
-        GameObject anchor = Obj("AnchorPoint", ingameCamera.transform);
+        GameObject anchor = Obj("AnchorPoint", follow.transform);
         GameObject camera = Obj("MainCamera", anchor.transform);
         camera.tag = "MainCamera";
         Add<Camera>(camera);

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// The level select window (prefab "Window/LevelWindow", DESIGN.md section 6, job 5): LevelSelect with the map of level
+// The level select window (prefab "Window/LevelWindow"): LevelSelect with the map of level
 // icons (LevelListMaker copies the LevelIcon template), the day/night switch and background and the lives
 // (LifeSlider); and the lives panel it opens (prefab "PPAddCanvas", PPAdderCanvas).
 // PPAdder itself is the game's own singleton (PPAdder.GetSington), made on first use.

@@ -3,7 +3,7 @@ using FluffyUnderware.Curvy;
 using UnityEngine;
 using UnityEngine.UI;
 
-// The designer's workbench scene "LevelEditor" (DESIGN.md section 6, job 11): the objects the level-building
+// The designer's workbench scene "LevelEditor": the objects the level-building
 // tools work on, saved as a designer leaves them before running a context menu. Groups are roots: Maps, Missions,
 // Traffic, Splines, Selection, Looks. The tile and mission prefabs it points at are registered as "LevelEditor/...";
 // TrafficInfoPoint.AddNewOne loads the "TrafficInfoPoint" prefab of Scenes.City.cs.

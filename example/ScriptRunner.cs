@@ -13,7 +13,7 @@ using UnityEngine.UI;
 using UnityStandardAssets.CrossPlatformInput;
 using Object = UnityEngine.Object;
 
-// Plays Unity's part from a script: loads the scenes, taps, presses keys, moves time (DESIGN.md section 5).
+// Plays Unity's part from a script: loads the scenes, taps, presses keys, moves time.
 public class ScriptRunner
 {
     const float FrameTime = 1f / 30;
@@ -28,7 +28,6 @@ public class ScriptRunner
     public void Start()
     {
         EngineHost.Reset();
-        Main.Reset();
         Scenes.RegisterAll();
         SceneManager.LoadScene("Cover");
         EngineHost.Frames(2, FrameTime);
@@ -133,13 +132,15 @@ public class ScriptRunner
         return found;
     }
 
+    // A tap reaches only what is shown: an object active in the hierarchy, its Button (if any) interactable.
     void Click(string path)
     {
         var go = Find(path);
         if (go == null) return;
+        var button = go.GetComponent<Button>();
+        if (!go.activeInHierarchy || button != null && !button.interactable) { output("nothing to tap at " + path); return; }
         foreach (var handler in go.GetComponents<Component>().OfType<IPointerUpHandler>())
             handler.OnPointerUp(new PointerEventData());
-        var button = go.GetComponent<Button>();
         if (button != null) button.onClick.Invoke();
     }
 
@@ -158,6 +159,7 @@ public class ScriptRunner
         else CrossPlatformInputManager.SetAxis(name, value);
     }
 
+    // As the inspector or a context menu would: public methods, and those marked [ContextMenu].
     void Call(string path, string componentMethod, string[] args)
     {
         var go = Find(path);
@@ -169,8 +171,8 @@ public class ScriptRunner
         MethodInfo method = null;
         for (var type = component.GetType(); type != null && method == null; type = type.BaseType)
             method = type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == args.Length);
-        if (method == null) { output("no method " + methodName + " with " + args.Length + " arguments on " + typeName); return; }
+                .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == args.Length && (m.IsPublic || m.IsDefined(typeof(ContextMenu))));
+        if (method == null) { output("no public or [ContextMenu] method " + methodName + " with " + args.Length + " arguments on " + typeName); return; }
         var parameters = method.GetParameters();
         var values = new object[args.Length];
         for (int i = 0; i < args.Length; i++)

@@ -24,11 +24,11 @@ public class BackPressedControl : MonoBehaviour {
     void Update ()
     {
         // The dialog closes itself on Escape's key-down, so whether it was up is taken then, not at key-up.
+        // Checks inShowing as well as inshow because the dialog can be closed by its own
+        // buttons or Escape handling, which leaves inshow set.
         if (Input.GetKeyDown(KeyCode.Escape)) wasShowing = inshow && GetBackPressDialog() != null && GetBackPressDialog().inShowing;
         if (Input.GetKeyUp(KeyCode.Escape))
         {
-            // Checks inShowing as well as inshow because the dialog can be closed by its own
-            // buttons or Escape handling, which leaves inshow set.
             if(wasShowing)
             {
                 Hide();

@@ -26,11 +26,6 @@ public class Main
     /// Forgets the loaded data so the next Sington() reads it again (the host calls this after
     /// PlayerPrefs are reloaded).
     /// </summary>
-    public static void Reset()
-    {
-        sington = null;
-    }
-
     public GDEUserDataData GetUserData()
     {
         return userData;

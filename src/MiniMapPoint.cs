@@ -9,10 +9,7 @@ public class MiniMapPoint : MonoBehaviour
 {
     public enum MiniPointType
     {
-        Player,
-        GetOn,
-        GetOff,
-        Final
+        Player
     }
 
     public MiniPointType type;

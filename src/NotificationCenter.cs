@@ -39,7 +39,7 @@ public class NotificationCenter
             return;
         }
         list.RemoveAll(observer => observer == null);
-        Notification notification = new Notification(aSender, aName);
+        Notification notification = new Notification(aSender);
         foreach (Component observer in list.ToArray())
         {
             if (observer != null)
@@ -52,12 +52,10 @@ public class NotificationCenter
     public class Notification
     {
         public Component sender;
-        public string name;
 
-        public Notification(Component aSender, string aName)
+        public Notification(Component aSender)
         {
             sender = aSender;
-            name = aName;
         }
     }
 }

@@ -49,6 +49,11 @@ public class ZallalinSDK
 
     public void WatchRewardUnityVideoAd(ZallalinComponent target)
     {
+        if (!rewardedVideoReady)
+        {
+            EngineHost.Print("[ad] no rewarded video ready: nothing played");
+            return;
+        }
         EngineHost.Print("[ad] rewarded video played");
         target.StartCoroutine(CompleteVideo(target));
     }

@@ -22,6 +22,9 @@ public class AdRewardTests
         g.Run("click " + UpgradeAd, "frames 2");
         Assert.Equal("Please check your internet connection", g.Message());
         Assert.DoesNotContain("[ad]", g.Text);
+        g.Run("click Canvas/Bottom/Tabs/WheelTab", "click " + GarageScene.Wheels + "[5]", "frames 2", GarageScene.Ok, "frames 3");
+        Assert.DoesNotContain("[ad] rewarded video played", g.Text);
+        Assert.False(GarageScene.Car("car1").wheel_list[5].isunlcok);
 
         ZallalinSDK.Instance().rewardedVideoReady = true;
         g.Run("frames 1");

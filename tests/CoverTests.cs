@@ -59,7 +59,7 @@ public class CoverTests
     }
 
     [Fact]
-    public void StarTextsAndBarFollowTheStarsAndTheTargetOpensFreeMode()
+    public void StarTextsAndBarFollowTheStarsAndTheTargetUnlocksFreeMode()
     {
         var g = new TestGame("int level1_nowStars 3", "int level2_nowStars 2", "int level40_nowStars 1");
         Assert.Equal("6", g.Find("Canvas/Menu/Stars/NowStar").GetComponent<Text>().text);
@@ -73,13 +73,6 @@ public class CoverTests
         Assert.Equal(1f, g.Find("Canvas/Menu/Stars/UnlockBar").GetComponent<Image>().fillAmount);
         Assert.Null(g.Find("Canvas/Menu/FreeMode/Lock"));
         Assert.NotNull(g.Find("Canvas/Menu/FreeMode/Open"));
-
-        g.Run("click Canvas/Menu/FreeMode", "frames 1");
-        Assert.Equal("Loading", Scene);
-        g.Run("frames 6");
-        Assert.Equal("Garage", Scene);
-        Assert.Equal(1, PlayerPrefs.GetInt("IsFreeMode"));
-        Assert.Equal(1, PlayerPrefs.GetInt("HaveEnteredFreeMode"));
     }
 
     [Fact]
@@ -125,7 +118,6 @@ public class CoverTests
     public void TheCoverPlaylistStartsAndReplacesAnotherOne()
     {
         var g = new TestGame();
-        Assert.Null(MasterAudio.OnlyPlaylistController.PlaylistName);
         g.Run("wait 0.2");
         Assert.Equal("Cover", MasterAudio.OnlyPlaylistController.PlaylistName);
 

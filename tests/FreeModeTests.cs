@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Free mode (DESIGN.md section 6, job 7): fuel, the city, traffic, minimap.
+// Free mode: fuel, the city, traffic, minimap.
 public class FreeModeTests
 {
     static readonly string[] Stars = Enumerable.Range(1, 10).Select(i => "int level" + i + "_nowStars 3").ToArray();

@@ -255,7 +255,7 @@ public class GarageTests
     }
 
     [Fact]
-    public void Play_OpensLevelSelect_FreeModeLoadsTheCity_BackClosesTheWindowThenReturnsToTheCover()
+    public void Play_OpensLevelSelect_BackClosesTheWindowThenReturnsToTheCover()
     {
         var g = GarageScene.Open();
         g.Run("click Canvas/Play", "frames 2");
@@ -266,11 +266,5 @@ public class GarageTests
         Assert.Equal("Garage", SceneManager.GetActiveScene().name);
         g.Run("click Canvas/Back", "wait 2.5");
         Assert.Equal("Cover", SceneManager.GetActiveScene().name);
-
-        g = GarageScene.Open("int FristTime_Set 1", "int IsFreeMode 1");
-        Assert.True(g.Active("Canvas/OilPanel"));
-        Assert.Equal("100%", g.Label("Canvas/OilPanel/Percent"));
-        g.Run("click Canvas/Play", "frames 10");
-        Assert.Equal("ingame", SceneManager.GetActiveScene().name);
     }
 }

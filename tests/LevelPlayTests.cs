@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Playing a level (DESIGN.md section 6, job 6): the ingame scene's small level, stops 12 m apart along +z.
+// Playing a level: the ingame scene's small level, stops 12 m apart along +z.
 public class LevelPlayTests
 {
     // From one stop to the next: 2.3 s on the gas, 0.8 s on the brake, then let go.

@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Level select (DESIGN.md section 6, job 5): the window "Window/LevelWindow" opened by the garage's Play.
+// Level select: the window "Window/LevelWindow" opened by the garage's Play.
 public class LevelSelectTests
 {
     const string Window = "LevelWindow(Clone)";

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Lives (PP, DESIGN.md section 6, job 6): PPAdder spends and refills them, LifeSlider shows them in the level window,
+// Lives (PP): PPAdder spends and refills them, LifeSlider shows them in the level window,
 // the PPAddCanvas panel sells them.
 public class LivesTests
 {

@@ -152,6 +152,7 @@ namespace UnityEngine.UI
 
     public class Selectable : MonoBehaviour
     {
+        public bool interactable = true;
     }
 
     public class Button : Selectable
