@@ -114,6 +114,8 @@ public class CoverTests
         Assert.Equal(new Vector2(0, -720), Position(g, "Canvas/Setting"));
         g.Run("click Canvas/Menu/SettingButton", "wait 0.5", "click Canvas/Setting/Close", "wait 0.5");
         Assert.Equal(new Vector2(0, -720), Position(g, "Canvas/Setting"));
+        g.Run("click Canvas/Menu/SettingButton", "wait 0.5");
+        Assert.Equal(Vector2.zero, Position(g, "Canvas/Setting"));
 
         g.Run("click Canvas/Setting/Help", "wait 1.5");
         Assert.Equal("Cover", Scene);
