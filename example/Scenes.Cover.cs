@@ -40,11 +40,14 @@ public static partial class Scenes
         Button daily = Btn("DailyButton", menu, windows, "OpenDaily");
         Add<CheckDailyHint>(daily.gameObject).test = windows;
 
-        // The settings panel: sound and music toggles (Cover) with the on/off icons EasySetting sets from the saved volumes.
+        // The settings panel: sound and music toggles (Cover) with the on/off icons EasySetting sets from the saved volumes;
+        // each toggle also calls EasySetting's switch, which turns its icons.
         Transform setting = SlidingPanel("Setting", canvas.transform, "Setting");
         cover.sound = Tgl("Sound", setting, cover, "OnSound");
         cover.music = Tgl("Music", setting, cover, "OnMusic");
         EasySetting easySetting = Add<EasySetting>(setting.gameObject);
+        cover.sound.onValueChanged.AddPersistentListener(easySetting, "OnSound");
+        cover.music.onValueChanged.AddPersistentListener(easySetting, "OnMusic");
         easySetting.isHide = true;
         easySetting.buttonShowState = settingButton.GetComponent<RectTransform>();
         easySetting.soundOn = Img("On", cover.sound.transform).gameObject;

@@ -89,6 +89,8 @@ public class CoverTests
         Assert.True(g.Find("Canvas/Setting/Sound").GetComponent<Toggle>().isOn);
         Assert.NotNull(g.Find("Canvas/Setting/Sound/On"));
         g.Run("toggle Canvas/Setting/Sound off", "toggle Canvas/Setting/Music off");
+        Assert.Null(g.Find("Canvas/Setting/Sound/On"));
+        Assert.NotNull(g.Find("Canvas/Setting/Music/Off"));
 
         g.Restart();
         Assert.False(g.Find("Canvas/Setting/Sound").GetComponent<Toggle>().isOn);
