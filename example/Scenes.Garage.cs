@@ -137,6 +137,11 @@ public static partial class Scenes
         shop.onClick.AddPersistentListener(test, "OpenShop", shopNew);
         Add<RemoveAdButton>(Img("RemoveAds", menu.transform).gameObject);
         Add<RateShowScrpit>(Img("Rate", menu.transform).gameObject);
+        // The settings button opens and closes the settings window; its sprite shows while the window is open.
+        Button setting = Btn("Setting", menu.transform, test, "OpenHelp");
+        test.settingobj = Add<ClickChangeSprite>(setting.gameObject);
+        test.settingobj.activateSprite = new Sprite { name = "setting_open" };
+        setting.GetComponent<Image>().sprite = test.settingobj.noActivateSprite = new Sprite { name = "setting" };
 
         // Free coins for watching ads (three, then a wait), with the coin animation.
         WatchAdGetReward free = Add<WatchAdGetReward>(At(Ui("FreeCoins", c), 450, 200));

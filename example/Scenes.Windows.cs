@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 // The menu windows GameWindowInterface loads from "Window/<LoadPath>": the daily bonus (DailyBonusCtrl with its
-// five DayItems, the claim and the ad button), and the settings and help windows, which only have to exist.
+// five DayItems, the claim and the ad button), the garage's settings window, and the help window (only has to exist).
 // Each hides by deactivating (isHide), so a closed window shows nothing.
 public static partial class Scenes
 {
@@ -10,7 +10,7 @@ public static partial class Scenes
 
     static partial void RegisterWindows()
     {
-        EngineHost.RegisterPrefab("Window/SettingWindow", () => BareWindow("SettingWindow", GameWindow.Setting));
+        EngineHost.RegisterPrefab("Window/SettingWindow", BuildSettingWindow);
         EngineHost.RegisterPrefab("Window/DailyBonusWindow", BuildDailyBonusWindow);
         EngineHost.RegisterPrefab("Window/HelpWindow", () => BareWindow("HelpWindow", GameWindow.Help));
     }
@@ -83,7 +83,23 @@ public static partial class Scenes
         return item;
     }
 
-    // The settings and help windows: no job opens them, but TestWindow asks or closes them by type.
+    // The settings window: the sound and music buttons flip EasySetting's switches, which turn their on/off icons.
+    static GameObject BuildSettingWindow()
+    {
+        GameObject root = Ui("SettingWindow", null);
+        MenuWindow<GameWindowInterface>(root, GameWindow.Setting);
+        EasySetting setting = Add<EasySetting>(root);
+        setting.isHide = true;
+        Transform sound = Btn("Sound", root.transform, setting, "OnSound").transform;
+        setting.soundOn = Img("On", sound).gameObject;
+        setting.soundOff = Img("Off", sound).gameObject;
+        Transform music = Btn("Music", root.transform, setting, "OnMusic").transform;
+        setting.musicOn = Img("On", music).gameObject;
+        setting.musicOff = Img("Off", music).gameObject;
+        return root;
+    }
+
+    // The help window: no job opens it, but TestWindow closes it by type.
     static GameObject BareWindow(string name, GameWindow type)
     {
         GameObject root = Ui(name, null);

@@ -273,4 +273,16 @@ public class GarageTests
         g.Run("click Canvas/Play", "frames 10");
         Assert.Equal("ingame", SceneManager.GetActiveScene().name);
     }
+
+    [Fact]
+    public void SettingsButton_OpensTheWindow_ItsSoundButtonTurnsItsIcon_ASecondTapCloses()
+    {
+        var g = GarageScene.Open();
+        g.Run("click Canvas/Menu/Setting", "frames 1", "click SettingWindow(Clone)/Sound");
+        Assert.NotNull(g.Find("SettingWindow(Clone)/Sound/Off"));
+        Assert.NotNull(g.Find("SettingWindow(Clone)/Music/On"));
+        Assert.Equal("setting_open", g.Find("Canvas/Menu/Setting").GetComponent<UnityEngine.UI.Image>().sprite.name);
+        g.Run("click Canvas/Menu/Setting");
+        Assert.Null(g.Find("SettingWindow(Clone)"));
+    }
 }
