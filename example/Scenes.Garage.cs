@@ -2,9 +2,9 @@ using GameDataEditor;
 using UnityEngine;
 using UnityEngine.UI;
 
-// The Garage scene: the bus space with one ShowBus preview per car of the data, the browse arrows, the lock
-// overlay, the stat bars, the car/paint/wheel lists and upgrade buttons (tabs), the unlock panel, the menu
-// (shop, remove ads, rate), the free coins and special offer, the fuel panel (free mode)
+// The Garage scene: the bus space with one ShowBus preview per car of the data, the view that turns and zooms, the
+// browse arrows, the lock overlay, the stat bars, the car/paint/wheel lists and upgrade buttons (tabs), the unlock
+// panel, the menu (shop, remove ads, rate, settings), the free coins and special offer, the fuel panel (free mode)
 // and the house ad. Also the prefabs it loads: "ShowBus/Bus1".."Bus6" and a "CarTex/<resouce>" texture
 // for every paint and wheel of the data.
 public static partial class Scenes
@@ -76,6 +76,20 @@ public static partial class Scenes
 
         GameObject canvas = Ui("Canvas", null);
         Transform c = canvas.transform;
+
+        // The view of the bus: CameraTouchCtrl turns its pivot by the TX/TY drag, moves the camera (cameraT) nearer or
+        // further by a pinch over the touch area behind the buttons, and puts both back on ResetCamera.
+        GameObject pivot = Obj("CameraPivot");
+        pivot.transform.eulerAngles = new Vector3(20, 0, 0);
+        GameObject camera = Obj("Main Camera", pivot.transform);
+        camera.tag = "MainCamera";
+        Add<Camera>(camera);
+        camera.transform.localPosition = new Vector3(0, 0, -3.927f);
+        CameraTouchCtrl view = Add<CameraTouchCtrl>(pivot);
+        view.EnabledZoom = true;
+        view.cameraT = camera.transform;
+        view.touchObj = Img("TouchArea", c).gameObject;
+
         Btn("Back", c, garage, "OnBack");
         At(Btn("Left", c, garage, "OnLeft").gameObject, -500, 0);
         At(Btn("Right", c, garage, "OnRight").gameObject, 500, 0);

@@ -64,6 +64,7 @@ public class ScriptRunner
                     EngineHost.Frames(2, FrameTime);
                     break;
                 case "axis": SetAxis(args[0], Float(args[1])); break;
+                case "pinch": Pinch(args[0], Float(args[1])); break;
                 case "button": CrossPlatformInputManager.SetButton(args[0], OnOff(args[1])); break;
                 case "call": Call(args[0], args[1], args.Skip(2).ToArray()); break;
                 case "show": Show(rest); break;
@@ -156,6 +157,13 @@ public class ScriptRunner
     {
         if (name == "TX" || name == "TY") ETCInput.SetAxis(name, value);
         else CrossPlatformInputManager.SetAxis(name, value);
+    }
+
+    // EasyTouch's pinch over the UI object at path: the fingers moved delta pixels apart (negative: together).
+    void Pinch(string path, float delta)
+    {
+        var go = Find(path);
+        if (go != null) EasyTouch.RaisePinch(new Gesture { deltaPinch = delta, isOverGui = go.transform is RectTransform, pickedUIElement = go });
     }
 
     void Call(string path, string componentMethod, string[] args)

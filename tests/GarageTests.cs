@@ -285,4 +285,18 @@ public class GarageTests
         g.Run("click Canvas/Menu/Setting");
         Assert.Null(g.Find("SettingWindow(Clone)"));
     }
+
+    [Fact]
+    public void View_TurnsByTheDrag_ZoomsByAPinchWithinItsLimits_ResetsOnALockedCar()
+    {
+        var g = GarageScene.Open();
+        Transform pivot = g.Find("CameraPivot").transform, camera = pivot.Find("Main Camera");
+        g.Run("axis TX 100", "wait 1", "axis TX 0");
+        Assert.InRange(pivot.eulerAngles.y, 30, 60);
+        g.Run("pinch Canvas/TouchArea -600");
+        Assert.Equal(-8f, camera.localPosition.z);
+        g.Run("click Canvas/Right", "wait 0.5");
+        Assert.Equal(-3.927f, camera.localPosition.z, 3);
+        Assert.InRange(pivot.eulerAngles.y, 350, 360);
+    }
 }
