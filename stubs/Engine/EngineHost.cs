@@ -69,8 +69,9 @@ namespace UnityEngine
                 RunCoroutines();
                 TweenUpdate?.Invoke();
                 SendToAll("LateUpdate");
-                RunLoads();
+                // Objects destroyed this frame are gone before a scene asked for this frame loads, as in Unity.
                 RunDestroys();
+                RunLoads();
             }
             finally
             {
