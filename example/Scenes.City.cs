@@ -40,6 +40,11 @@ public static partial class Scenes
         ground.transform.position = new Vector3(0, -0.55f, 0);
         Add<BoxCollider>(ground).size = new Vector3(2 * CityEdge, 1, 2 * CityEdge);
 
+        // The road and ground wear the chosen scene's skin, and its light replaces the city's own (SceneChanger).
+        SceneChanger skin = SceneSkin(root);
+        Add<MeshRenderer>(ground).sharedMaterials = new[] { skin.ground };
+        Add<MeshRenderer>(Obj("Road", root.transform)).sharedMaterials = new[] { skin.road };
+
         // Out of the city: the player's car entering a wall posts OutSide.
         GameObject outside = Obj("OutSide", root.transform);
         for (int i = 0; i < 4; i++)

@@ -309,6 +309,12 @@ public static partial class Scenes
         GameObject wall = Obj("Wall");
         wall.transform.position = new Vector3(-13, 1, 0);
         Add<BoxCollider>(wall).size = new Vector3(1, 2, 10);
+
+        // The road and ground wear the chosen scene's skin, under its light (SceneChanger, Scenes.SceneSelect.cs).
+        SceneChanger skin = SceneSkin(level);
+        Add<MeshRenderer>(Obj("Road", level.transform)).sharedMaterials = new[] { skin.road };
+        Add<MeshRenderer>(Obj("Ground", level.transform)).sharedMaterials = new[] { skin.ground };
+        Add<Light>(Obj("Directional light")).type = LightType.Directional;
         return final;
     }
 

@@ -4,7 +4,8 @@ using UnityEngine.UI;
 
 // "SceneSelect": the choice of scene skin. SceneSelect lists the data's SceneData records through LevelListMaker
 // (one SceneButton each); a preview of the road, cliffs and ground whose shared materials and light SceneChanger
-// sets from the user's current scene. The skins' textures are registered under their data paths.
+// sets from the user's current scene. The skins' textures are registered under their data paths. SceneSkin is the
+// SceneChanger that the played scenes (the level and the city) carry too.
 public static partial class Scenes
 {
     static partial void RegisterSceneSelect()
@@ -40,14 +41,21 @@ public static partial class Scenes
 
         // The preview ground; SceneChanger finds the light by its name.
         GameObject preview = Obj("Preview");
-        SceneChanger changer = Add<SceneChanger>(preview);
-        changer.road = new Material { name = "Road" };
-        changer.cliff = new Material { name = "Cliff" };
-        changer.two = new Material { name = "Two" };
-        changer.ground = new Material { name = "Ground" };
-        changer.bottom = new Material { name = "Bottom" };
-        changer.wheelDust = new Material { name = "WheelDust" };
+        SceneSkin(preview);
         Light light = Add<Light>(Obj("Directional light"));
         light.type = LightType.Directional;
+    }
+
+    // SceneChanger with the skin's materials: the project's material assets, shared by every scene that uses them.
+    static SceneChanger SceneSkin(GameObject go)
+    {
+        SceneChanger changer = Add<SceneChanger>(go);
+        changer.road = Resources.Load<Material>("Materials/Road");
+        changer.cliff = Resources.Load<Material>("Materials/Cliff");
+        changer.two = Resources.Load<Material>("Materials/Two");
+        changer.ground = Resources.Load<Material>("Materials/Ground");
+        changer.bottom = Resources.Load<Material>("Materials/Bottom");
+        changer.wheelDust = Resources.Load<Material>("Materials/WheelDust");
+        return changer;
     }
 }

@@ -226,6 +226,10 @@ public class ScriptRunner
         }
         var toggle = t.GetComponent<Toggle>();
         if (toggle != null) line.Append(toggle.isOn ? " [on]" : " [off]");
+        var light = t.GetComponent<Light>();
+        if (light != null) line.Append(" [light ").Append(light.intensity.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
+        var renderer = t.GetComponent<Renderer>();
+        if (renderer != null) line.Append(" [tex ").Append(string.Join(", ", renderer.sharedMaterials.Select(m => m?.mainTexture?.name ?? "none"))).Append(']');
         if (t.GetComponent<Button>() != null) line.Append(" [button]");
         output(line.ToString());
         for (int i = 0; i < t.childCount; i++)

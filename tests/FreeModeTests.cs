@@ -98,13 +98,14 @@ public class FreeModeTests
     }
 
     [Fact]
-    public void City_FollowsTheDayFlag_IsKeptAcrossScenes_AndSwitched()
+    public void City_FollowsTheDayFlag_WearsTheChosenScenesLight_IsKeptAcrossScenes_AndSwitched()
     {
         var g = new TestGame("int FristTime_Set 1", "int IsFreeMode 1");
         g.User.isDayTime = false;
+        g.User.nowScene = "scene3";
         g.Run("load ingame", "frames 3");
         Assert.Null(g.Find("ingameDay"));
-        Assert.Equal(0.3f, g.Find("ingameNight/Directional light").GetComponent<Light>().intensity);
+        Assert.Equal(0.9f, g.Find("ingameNight/Directional light").GetComponent<Light>().intensity);
 
         g.Run("load Garage", "frames 2", "load ingame", "frames 3");
         Assert.Single(UnityEngine.Object.FindObjectsOfType<TwoCityScene>());
@@ -112,7 +113,7 @@ public class FreeModeTests
         g.User.isDayTime = true;
         g.Run("load Garage", "load ingame", "frames 3");
         Assert.Null(g.Find("ingameNight"));
-        Assert.Equal(1f, g.Find("ingameDay/Directional light").GetComponent<Light>().intensity);
+        Assert.Equal(0.9f, g.Find("ingameDay/Directional light").GetComponent<Light>().intensity);
     }
 
     [Fact]

@@ -55,5 +55,9 @@ public class SceneChoiceTests
         Assert.Null(g.Find("Canvas/List/Scene1/Chosen"));
         Assert.Equal("SceneTex/scene2_ground", Changer(g).ground.mainTexture.name);
         Assert.Equal(1.2f, g.Find("Directional light").GetComponent<Light>().intensity);
+
+        g.Run("load ingame", "frames 1");
+        Assert.Equal("SceneTex/scene2_road", g.Find("Level/Road").GetComponent<MeshRenderer>().sharedMaterials[0].mainTexture.name);
+        Assert.Equal(1.2f, g.Find("Directional light").GetComponent<Light>().intensity);
     }
 }
