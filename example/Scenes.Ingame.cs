@@ -201,7 +201,7 @@ public static partial class Scenes
             Button option = Btn("Choose" + (i + 1), panel.transform, choose, "Choose" + (i + 1));
             choose.yess[i] = Img("Yes", option.transform).gameObject;
         }
-        Btn("OK", panel.transform, null, null).onClick.AddListener(() => panel.SetActive(false));
+        Btn("OK", panel.transform, null, null).onClick.AddListener(() => { panel.SetActive(false); choose.hasSetControlType.SetActive(true); });
         Button reopen = Btn("ControlSetting", hud, null, null);
         reopen.onClick.AddListener(() => panel.SetActive(true));
         choose.hasSetControlType = reopen.gameObject;

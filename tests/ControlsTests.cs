@@ -28,6 +28,7 @@ public class ControlsTests
         Assert.True(At("HUD/ControlChoice/Choose3/Yes").activeSelf);
         Assert.False(At("HUD/ControlChoice/Choose1/Yes").activeSelf);
         Assert.False(At("HUD/ControlChoice").activeSelf);
+        Assert.True(At("HUD/ControlSetting").activeSelf);
 
         g.Restart();
         g.Run("load ingame", "frames 3");
