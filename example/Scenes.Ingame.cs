@@ -199,7 +199,7 @@ public static partial class Scenes
             Button option = Btn("Choose" + (i + 1), panel.transform, choose, "Choose" + (i + 1));
             choose.yess[i] = Img("Yes", option.transform).gameObject;
         }
-        Btn("OK", panel.transform, null, null).onClick.AddListener(() => panel.SetActive(false));
+        Btn("OK", panel.transform, null, null).onClick.AddListener(() => { panel.SetActive(false); choose.hasSetControlType.SetActive(true); });
         Button reopen = Btn("ControlSetting", hud, null, null);
         reopen.onClick.AddListener(() => panel.SetActive(true));
         choose.hasSetControlType = reopen.gameObject;
@@ -307,6 +307,12 @@ public static partial class Scenes
         GameObject wall = Obj("Wall");
         wall.transform.position = new Vector3(-13, 1, 0);
         Add<BoxCollider>(wall).size = new Vector3(1, 2, 10);
+
+        // The road and ground wear the chosen scene's skin, under its light (SceneChanger, Scenes.SceneSelect.cs).
+        SceneChanger skin = SceneSkin(level);
+        Add<MeshRenderer>(Obj("Road", level.transform)).sharedMaterials = new[] { skin.road };
+        Add<MeshRenderer>(Obj("Ground", level.transform)).sharedMaterials = new[] { skin.ground };
+        Add<Light>(Obj("Directional light")).type = LightType.Directional;
         return final;
     }
 

@@ -63,6 +63,7 @@ public class ScriptRunner
                     EngineHost.Frames(2, FrameTime);
                     break;
                 case "axis": SetAxis(args[0], Float(args[1])); break;
+                case "pinch": Pinch(args[0], Float(args[1])); break;
                 case "button": CrossPlatformInputManager.SetButton(args[0], OnOff(args[1])); break;
                 case "call": Call(args[0], args[1], args.Skip(2).ToArray()); break;
                 case "show": Show(rest); break;
@@ -159,6 +160,13 @@ public class ScriptRunner
         else CrossPlatformInputManager.SetAxis(name, value);
     }
 
+    // EasyTouch's pinch over the UI object at path: the fingers moved delta pixels apart (negative: together).
+    void Pinch(string path, float delta)
+    {
+        var go = Find(path);
+        if (go != null && go.activeInHierarchy) EasyTouch.RaisePinch(new Gesture { deltaPinch = delta, isOverGui = go.transform is RectTransform, pickedUIElement = go });
+    }
+
     // As the inspector or a context menu would: public methods, and those marked [ContextMenu].
     void Call(string path, string componentMethod, string[] args)
     {
@@ -220,6 +228,10 @@ public class ScriptRunner
         }
         var toggle = t.GetComponent<Toggle>();
         if (toggle != null) line.Append(toggle.isOn ? " [on]" : " [off]");
+        var light = t.GetComponent<Light>();
+        if (light != null) line.Append(" [light ").Append(light.intensity.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
+        var renderer = t.GetComponent<Renderer>();
+        if (renderer != null) line.Append(" [tex ").Append(string.Join(", ", renderer.sharedMaterials.Select(m => m?.mainTexture?.name ?? "none"))).Append(']');
         if (t.GetComponent<Button>() != null) line.Append(" [button]");
         output(line.ToString());
         for (int i = 0; i < t.childCount; i++)

@@ -82,6 +82,8 @@ public class CoverTests
         Assert.True(g.Find("Canvas/Setting/Sound").GetComponent<Toggle>().isOn);
         Assert.NotNull(g.Find("Canvas/Setting/Sound/On"));
         g.Run("toggle Canvas/Setting/Sound off", "toggle Canvas/Setting/Music off");
+        Assert.Null(g.Find("Canvas/Setting/Sound/On"));
+        Assert.NotNull(g.Find("Canvas/Setting/Music/Off"));
 
         g.Restart();
         Assert.False(g.Find("Canvas/Setting/Sound").GetComponent<Toggle>().isOn);
@@ -107,6 +109,8 @@ public class CoverTests
         Assert.Equal(new Vector2(0, -720), Position(g, "Canvas/Setting"));
         g.Run("click Canvas/Menu/SettingButton", "wait 0.5", "click Canvas/Setting/Close", "wait 0.5");
         Assert.Equal(new Vector2(0, -720), Position(g, "Canvas/Setting"));
+        g.Run("click Canvas/Menu/SettingButton", "wait 0.5");
+        Assert.Equal(Vector2.zero, Position(g, "Canvas/Setting"));
 
         g.Run("click Canvas/Setting/Help", "wait 1.5");
         Assert.Equal("Cover", Scene);
