@@ -245,7 +245,7 @@ public static partial class Scenes
         RectTransform image = Img("Map", root.transform).rectTransform;
         image.sizeDelta = new Vector2(150, 150);
 
-        MiniMapPoint player = Add<MiniMapPoint>(ingameBus);
+        MiniMapPoint player = ingameBus.GetComponent<MiniMapPoint>();
         player.type = MiniMapPoint.MiniPointType.Player;
         player.inMiniMapUI = Img("PlayerIcon", image);
 

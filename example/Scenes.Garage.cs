@@ -28,11 +28,15 @@ public static partial class Scenes
         EngineHost.RegisterAsset("CarTex/" + resouce, new Texture2D { name = "CarTex/" + resouce });
     }
 
-    // A bus as the garage shows it.
+    // A bus as the garage shows it: turned to the camera, with the camera pose that shows it.
     static GameObject BuildShowBus(string name)
     {
         GameObject bus = Obj(name);
+        bus.transform.eulerAngles = new Vector3(0, 150, 0);
         AddPartyBus(bus);
+        ShowCarCameraInfo view = Add<ShowCarCameraInfo>(bus);
+        view.targetPosition = new Vector3(-5, 2.5f, -7);
+        view.targetRotation = Quaternion.Euler(12, 35, 0);
         return bus;
     }
 

@@ -1,4 +1,4 @@
-// Common ingame objects for BuildFreeModeParts: ingameRule "GameRule" (CarParkGameRule), ingameCamera "FollowCamera" (SmoothFollow; AnchorPoint/MainCamera), ingameBus "Bus<n>car" (RMC, PartyBus, CarMachineCtrl, MotorDriverAnimator; ParkCube, CameraTarget), ingameStart "StartPoint" (origin, facing +z), ingameHud "HUD" (CarParkUICtrl).
+// Common ingame objects for BuildFreeModeParts: ingameRule "GameRule" (CarParkGameRule), ingameCamera "FollowCamera" (SmoothFollow; AnchorPoint/MainCamera), ingameBus "Bus<n>car" (RMC, PartyBus, CarMachineCtrl, MotorDriverAnimator; ParkCube, CameraTarget; the rest in IngameBusParts), ingameStart "StartPoint" (origin, facing +z), ingameHud "HUD" (CarParkUICtrl).
 using System.Collections.Generic;
 using FluffyUnderware.Curvy;
 using UnityEngine;
@@ -16,6 +16,7 @@ public static partial class Scenes
     static partial void RegisterIngame()
     {
         EngineHost.RegisterScene("ingame", IngameBuild);
+        EngineHost.RegisterPrefab("Effects/ContactSparkle", IngameSparkle);
     }
 
     static void IngameBuild()
@@ -104,7 +105,40 @@ public static partial class Scenes
         GameObject inside = Obj("Inside", bus);
         inside.transform.localPosition = new Vector3(0, 0, 2);
         Add<BusRoadInfo>(doorPoint).list = new[] { doorPoint.transform, inside.transform };
+        IngameBusParts(ingameBus, "ShowBus/Bus" + nowcar.Substring(3));
         return car;
+    }
+
+    // The crash sparks.
+    static GameObject IngameSparkle()
+    {
+        ParticleSystem sparks = Add<ParticleSystem>(Obj("ContactSparkle"));
+        return sparks.gameObject;
+    }
+
+    // The rest of the bus prefab, which the designer's show-bus tool (PartyBus.OneKeyChangeToShowBus) strips or
+    // keeps: police lights, speed readout, minimap icon, get-on control, spline walker, crash sparks and sounds (no
+    // mesh to deform), centre of mass, dust, air colliders, and the chassis with the body, wheels and steering.
+    // copyAttribute is this car's garage show bus, whose pose and camera the tool copies.
+    static void IngameBusParts(GameObject bus, string showBus)
+    {
+        Transform t = bus.transform;
+        Add<RMCPoliceLights>(bus);
+        Add<RigidbodyInfoShow>(bus);
+        Add<MiniMapPoint>(bus);
+        Add<MotorDriverGetOnAnimatorControl>(bus);
+        Add<SplineWalker>(bus);
+        CarShakeSpark crash = Add<CarShakeSpark>(bus);
+        crash.deformableMeshFilters = new MeshFilter[0];
+        crash.contactSparkle = Resources.Load<GameObject>("Effects/ContactSparkle");
+        Obj("COM", t).transform.localPosition = new Vector3(0, 0.8f, 0);
+        Obj("MotorWheelDust", t);
+        Obj("AirColliders", t);
+        Transform chassis = Obj("Chassis", t).transform;
+        Obj("motor05_Body", chassis);
+        Wheels(Obj("WheelTransforms", chassis).transform);
+        Obj("SteeringMain", chassis).transform.localPosition = new Vector3(-0.8f, 1.5f, 3.5f);
+        bus.GetComponent<PartyBus>().copyAttribute = Resources.Load<GameObject>(showBus).transform;
     }
 
     static CurvySpline IngameSpline(string name, Transform parent, params Vector3[] points)

@@ -386,4 +386,21 @@ public class ToolsTests
         Assert.Equal(new[] { "Element5" }, score.elements.Where(e => e.activeSelf).Select(e => e.name));
         Assert.Equal(1f, score.transform.localScale.x, 3);
     }
+
+    // The show-bus tool, on level 1's bus
+
+    [Fact]
+    public void OneKeyChangeToShowBusKeepsBodyWheelsAndSteeringAtTheShowBusPoseWithItsCamera()
+    {
+        var g = new TestGame().Run("load ingame", "axis Vertical 1", "wait 1", "call Bus1car PartyBus.OneKeyChangeToShowBus");
+        Assert.DoesNotContain("error", g.Text);
+        Transform bus = g.Find("Bus1car").transform, show = bus.GetComponent<PartyBus>().copyAttribute;
+        Assert.Null(bus.GetComponent<Rigidbody>());
+        Assert.Null(bus.Find("Chassis"));
+        Assert.All(new[] { "motor05_Body", "WheelTransforms/Wheel3", "SteeringMain" }, p => Assert.NotNull(bus.Find(p)));
+        Assert.Equal(show.position, bus.position);
+        Assert.Equal(show.rotation, bus.rotation);
+        Assert.Equal(show.GetComponent<ShowCarCameraInfo>().targetPosition, bus.GetComponent<ShowCarCameraInfo>().targetPosition);
+        Assert.Equal(show.GetComponent<ShowCarCameraInfo>().targetRotation, bus.GetComponent<ShowCarCameraInfo>().targetRotation);
+    }
 }
