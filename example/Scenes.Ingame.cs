@@ -109,10 +109,12 @@ public static partial class Scenes
         return car;
     }
 
-    // The crash sparks.
+    // The crash sparks: a short burst that does not loop.
     static GameObject IngameSparkle()
     {
         ParticleSystem sparks = Add<ParticleSystem>(Obj("ContactSparkle"));
+        sparks.loop = false;
+        sparks.duration = 0.5f;
         return sparks.gameObject;
     }
 

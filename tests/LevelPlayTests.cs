@@ -188,7 +188,7 @@ public class LevelPlayTests
     }
 
     [Fact]
-    public void Camera_FollowsTheBus_SwitchesInItsZone_AndShakesOnAHardCrash()
+    public void Camera_FollowsTheBus_SwitchesInItsZone_AndShakesOnAHardCrash_WithACrashSound()
     {
         var g = Level();
         SmoothFollow follow = Rule.followCamera;
@@ -204,6 +204,7 @@ public class LevelPlayTests
         ParkAt(g, 0, 0);
         g.Run("axis Vertical 1", "wait 2.5");
         Assert.True(g.Text.Contains("Shake"), g.Text);
+        Assert.Contains("[sound] DefaultCarImpact", g.Text);
         Assert.NotEqual(Vector3.zero, camera.localPosition);
         g.Run("axis Vertical 0", "wait 1");
         Assert.Equal(Vector3.zero, camera.localPosition);

@@ -158,10 +158,21 @@ namespace UnityEngine
         public float emissionRate = 10f;
         public bool enableEmission = true;
 
-        public bool isPlaying { get; private set; }
+        public float duration = 5f;
+        public bool loop = true;
+        bool playing;
+        float playedAt;
 
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
+        // A system that does not loop stops by itself duration seconds after Play.
+        public bool isPlaying => playing && (loop || Time.time < playedAt + duration);
+
+        public void Play()
+        {
+            playing = true;
+            playedAt = Time.time;
+        }
+
+        public void Stop() => playing = false;
     }
 
     public sealed class GUILayoutOption
