@@ -263,7 +263,8 @@ public static partial class Scenes
     }
 
     // The level along +z from the start: the pickup at z 12, its drop-off at 24, the camera zone at 30, the bus stop at 36,
-    // the final point at 50; dead zones at the sides and behind, OutSide past the end, and a wall off the road at x -13.
+    // the final point at 50; props beside the road, dead zones at the sides and behind, OutSide past the end, and a wall off
+    // the road at x -13.
     static GameObject IngameBuildLevel()
     {
         GameObject level = Obj("Level");
@@ -330,6 +331,7 @@ public static partial class Scenes
         skidPosition.targetTransformPosition = Obj("ParkPosition", skid.transform).transform;
         creator.finalPoint = final;
 
+        IngameProps();
         GameObject edges = Obj("Edges");
         foreach (var (name, x, z, size) in new[] { ("DeadZoneLeft", -20f, 25f, new Vector3(4, 4, 80)), ("DeadZoneRight", 20f, 25f, new Vector3(4, 4, 80)), ("DeadZoneBack", 0f, -12f, new Vector3(44, 4, 4)) })
         {
@@ -346,6 +348,22 @@ public static partial class Scenes
         wall.transform.position = new Vector3(-13, 1, 0);
         Add<BoxCollider>(wall).size = new Vector3(1, 2, 10);
         return final;
+    }
+
+    // Props beside the road that a vehicle knocks away (RigdbodyAnimation: isHit, so the hit gives them the vehicle's
+    // speed) and that come back after its delay: a cone on the right at z 6, a barrel on the left at z 18.
+    static void IngameProps()
+    {
+        Transform props = Obj("Props").transform;
+        foreach (var (name, x, z, size) in new[] { ("Cone", 4f, 6f, new Vector3(0.5f, 0.8f, 0.5f)), ("Barrel", -4f, 18f, new Vector3(0.8f, 1.2f, 0.8f)) })
+        {
+            GameObject prop = Obj(name, props);
+            prop.transform.position = new Vector3(x, 0, z);
+            BoxCollider box = Add<BoxCollider>(prop);
+            box.center = new Vector3(0, size.y / 2, 0);
+            box.size = size;
+            Add<RigdbodyAnimation>(prop).isHit = true;
+        }
     }
 
     // A mission root at z with its area (a child: the component, its box) and the passenger's place beside the road.

@@ -252,4 +252,17 @@ public class LevelPlayTests
         Assert.Equal(2, g.User.nowlevel);
         Assert.StartsWith("01:0", Text(g, "HUD/StarTime"));
     }
+
+    [Fact]
+    public void Prop_KnockedAwayByTheBus_IsBackWhereItStoodAfterItsDelay()
+    {
+        var g = Level();
+        Transform cone = g.Find("Props/Cone").transform;
+        Vector3 start = cone.position;
+        ParkAt(g, start.x, start.z - 6);
+        g.Run("axis Vertical 1", "wait 2", "axis Vertical 0");
+        Assert.True(Vector3.Distance(start, cone.position) > 2);
+        g.Run("wait 30");
+        Assert.Equal(start, cone.position);
+    }
 }
