@@ -1,4 +1,4 @@
-// Common ingame objects for BuildFreeModeParts: ingameBus "Bus<n>car" (RMC, PartyBus, CarMachineCtrl, MotorDriverAnimator; ParkCube, CameraTarget), ingameStart "StartPoint" (origin, facing +z), ingameHud "HUD" (CarParkUICtrl).
+// Common ingame objects for BuildFreeModeParts: ingameBus "Bus<n>car" (RMC, PartyBus, CarMachineCtrl, MotorDriverAnimator; ParkCube, CameraTarget; the rest in IngameBusParts), ingameStart "StartPoint" (origin, facing +z), ingameHud "HUD" (CarParkUICtrl).
 using System.Collections.Generic;
 using FluffyUnderware.Curvy;
 using UnityEngine;
@@ -16,6 +16,7 @@ public static partial class Scenes
     static partial void RegisterIngame()
     {
         EngineHost.RegisterScene("ingame", IngameBuild);
+        EngineHost.RegisterPrefab("Effects/ContactSparkle", IngameSparkle);
     }
 
     static void IngameBuild()
@@ -102,7 +103,42 @@ public static partial class Scenes
         GameObject inside = Obj("Inside", bus);
         inside.transform.localPosition = new Vector3(0, 0, 2);
         Add<BusRoadInfo>(doorPoint).list = new[] { doorPoint.transform, inside.transform };
+        IngameBusParts(ingameBus, "ShowBus/Bus" + nowcar.Substring(3));
         return car;
+    }
+
+    // The crash sparks: a short burst that does not loop.
+    static GameObject IngameSparkle()
+    {
+        ParticleSystem sparks = Add<ParticleSystem>(Obj("ContactSparkle"));
+        sparks.loop = false;
+        sparks.duration = 0.5f;
+        return sparks.gameObject;
+    }
+
+    // The rest of the bus prefab, which the designer's show-bus tool (PartyBus.OneKeyChangeToShowBus) strips or
+    // keeps: police lights, speed readout, minimap icon, get-on control, spline walker, crash sparks and sounds (no
+    // mesh to deform), centre of mass, dust, air colliders, and the chassis with the body, wheels and steering.
+    // copyAttribute is this car's garage show bus, whose pose and camera the tool copies.
+    static void IngameBusParts(GameObject bus, string showBus)
+    {
+        Transform t = bus.transform;
+        Add<RMCPoliceLights>(bus);
+        Add<RigidbodyInfoShow>(bus);
+        Add<MiniMapPoint>(bus);
+        Add<MotorDriverGetOnAnimatorControl>(bus);
+        Add<SplineWalker>(bus);
+        CarShakeSpark crash = Add<CarShakeSpark>(bus);
+        crash.deformableMeshFilters = new MeshFilter[0];
+        crash.contactSparkle = Resources.Load<GameObject>("Effects/ContactSparkle");
+        Obj("COM", t).transform.localPosition = new Vector3(0, 0.8f, 0);
+        Obj("MotorWheelDust", t);
+        Obj("AirColliders", t);
+        Transform chassis = Obj("Chassis", t).transform;
+        Obj("motor05_Body", chassis);
+        Wheels(Obj("WheelTransforms", chassis).transform);
+        Obj("SteeringMain", chassis).transform.localPosition = new Vector3(-0.8f, 1.5f, 3.5f);
+        bus.GetComponent<PartyBus>().copyAttribute = Resources.Load<GameObject>(showBus).transform;
     }
 
     static CurvySpline IngameSpline(string name, Transform parent, params Vector3[] points)
@@ -225,7 +261,8 @@ public static partial class Scenes
     }
 
     // The level along +z from the start: the pickup at z 12, its drop-off at 24, the camera zone at 30, the bus stop at 36,
-    // the final point at 50; dead zones at the sides and behind, OutSide past the end, and a wall off the road at x -13.
+    // the final point at 50; props beside the road, dead zones at the sides and behind, OutSide past the end, and a wall off
+    // the road at x -13.
     static GameObject IngameBuildLevel()
     {
         GameObject level = Obj("Level");
@@ -292,6 +329,7 @@ public static partial class Scenes
         skidPosition.targetTransformPosition = Obj("ParkPosition", skid.transform).transform;
         creator.finalPoint = final;
 
+        IngameProps();
         GameObject edges = Obj("Edges");
         foreach (var (name, x, z, size) in new[] { ("DeadZoneLeft", -20f, 25f, new Vector3(4, 4, 80)), ("DeadZoneRight", 20f, 25f, new Vector3(4, 4, 80)), ("DeadZoneBack", 0f, -12f, new Vector3(44, 4, 4)) })
         {
@@ -314,6 +352,22 @@ public static partial class Scenes
         Add<MeshRenderer>(Obj("Ground", level.transform)).sharedMaterials = new[] { skin.ground };
         Add<Light>(Obj("Directional light")).type = LightType.Directional;
         return final;
+    }
+
+    // Props beside the road that a vehicle knocks away (RigdbodyAnimation: isHit, so the hit gives them the vehicle's
+    // speed) and that come back after its delay: a cone on the right at z 6, a barrel on the left at z 18.
+    static void IngameProps()
+    {
+        Transform props = Obj("Props").transform;
+        foreach (var (name, x, z, size) in new[] { ("Cone", 4f, 6f, new Vector3(0.5f, 0.8f, 0.5f)), ("Barrel", -4f, 18f, new Vector3(0.8f, 1.2f, 0.8f)) })
+        {
+            GameObject prop = Obj(name, props);
+            prop.transform.position = new Vector3(x, 0, z);
+            BoxCollider box = Add<BoxCollider>(prop);
+            box.center = new Vector3(0, size.y / 2, 0);
+            box.size = size;
+            Add<RigdbodyAnimation>(prop).isHit = true;
+        }
     }
 
     // A mission root at z with its area (a child: the component, its box) and the passenger's place beside the road.

@@ -188,7 +188,7 @@ public class LevelPlayTests
     }
 
     [Fact]
-    public void Camera_FollowsTheBus_SwitchesInItsZone_AndShakesOnAHardCrash()
+    public void Camera_FollowsTheBus_SwitchesInItsZone_AndShakesOnAHardCrash_WithACrashSound()
     {
         var g = Level();
         SmoothFollow follow = Rule.followCamera;
@@ -204,6 +204,7 @@ public class LevelPlayTests
         ParkAt(g, 0, 0);
         g.Run("axis Vertical 1", "wait 2.5");
         Assert.True(g.Text.Contains("Shake"), g.Text);
+        Assert.Contains("[sound] DefaultCarImpact", g.Text);
         Assert.NotEqual(Vector3.zero, camera.localPosition);
         g.Run("axis Vertical 0", "wait 1");
         Assert.Equal(Vector3.zero, camera.localPosition);
@@ -250,5 +251,18 @@ public class LevelPlayTests
         Assert.Equal("ingame", SceneManager.GetActiveScene().name);
         Assert.Equal(2, g.User.nowlevel);
         Assert.StartsWith("01:0", Text(g, "HUD/StarTime"));
+    }
+
+    [Fact]
+    public void Prop_KnockedAwayByTheBus_IsBackWhereItStoodAfterItsDelay()
+    {
+        var g = Level();
+        Transform cone = g.Find("Props/Cone").transform;
+        Vector3 start = cone.position;
+        ParkAt(g, start.x, start.z - 6);
+        g.Run("axis Vertical 1", "wait 2", "axis Vertical 0");
+        Assert.True(Vector3.Distance(start, cone.position) > 2);
+        g.Run("wait 30");
+        Assert.Equal(start, cone.position);
     }
 }
