@@ -22,10 +22,6 @@ public class Main
         return sington;
     }
 
-    /// <summary>
-    /// Forgets the loaded data so the next Sington() reads it again (the host calls this after
-    /// PlayerPrefs are reloaded).
-    /// </summary>
     public GDEUserDataData GetUserData()
     {
         return userData;
