@@ -25,7 +25,7 @@ public static partial class Scenes
         EngineHost.RegisterPrefab("LevelEditor/MissionNode", () =>
         {
             var go = Obj("MissionNode");
-            Add<EasyPrefabNode>(go).assetName = "MissionNode";
+            Add<EasyPrefabNode>(go).assetName = "LevelEditor/MissionNode";
             Add<MissionNode>(go);
             return go;
         });
@@ -155,7 +155,7 @@ public static partial class Scenes
 
     static EasyPrefabNodeData EdNode(GameObject prefab, int depth, string name, params object[] fields)
     {
-        var data = new EasyPrefabNodeData { name = "MissionNode", depth = depth, prefab = prefab, scale = Vector3.one };
+        var data = new EasyPrefabNodeData { name = "LevelEditor/MissionNode", depth = depth, prefab = prefab, scale = Vector3.one };
         data.exData = new List<EasyPrefabsStringData> { new EasyPrefabsStringData { Name = "nodeName", type = "System.String", value = name } };
         for (int i = 0; i < fields.Length; i += 2)
             data.exData.Add(new EasyPrefabsStringData { Name = (string)fields[i], type = fields[i + 1].GetType().FullName, value = fields[i + 1].ToString() });

@@ -297,6 +297,10 @@ public class AICar : MonoBehaviour
             isRun = true;
 
         }
+        else
+        {
+            Invoke("ReBack", 4);
+        }
 
     }
 

@@ -153,6 +153,7 @@ public class EasyPrefabNode : MonoBehaviour
 			if (tram.GetComponent<EasyPrefabNode> () != null) {
 		
 				easyPrefabNodeData.name = tram.GetComponent<EasyPrefabNode> ().assetName;
+				easyPrefabNodeData.prefab = Resources.Load<GameObject> (easyPrefabNodeData.name);
 				easyPrefabNodeData.position = tram.localPosition;
 				easyPrefabNodeData.angle = tram.localEulerAngles;
 				easyPrefabNodeData.scale = tram.localScale;
@@ -194,6 +195,7 @@ public class EasyPrefabNode : MonoBehaviour
 			if (tramChild.GetComponent<EasyPrefabNode> () != null) {
 			
 				easyPrefabNodeData.name = tramChild.GetComponent<EasyPrefabNode> ().assetName;
+				easyPrefabNodeData.prefab = Resources.Load<GameObject> (easyPrefabNodeData.name);
 				easyPrefabNodeData.position = tramChild.localPosition;
 				easyPrefabNodeData.angle = tramChild.localEulerAngles;
 				easyPrefabNodeData.scale = tramChild.localScale;

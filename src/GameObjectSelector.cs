@@ -70,7 +70,7 @@ public class  GameObjectSelector : MonoBehaviour{
 	/// </summary>
 	public static string GetFilterStr<T> () where T : UnityEngine.Object
 	{
-		string typeStr = typeof(T).ToString ();
+		string typeStr = typeof(T).Name;
 		string filter = string.Empty;
 		string tStr = "t:";
 

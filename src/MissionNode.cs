@@ -174,7 +174,7 @@ public class MissionNode : EasyPrefabExData
 
 		if (JumpType.NEXT == jumpType) {
 
-			if (transform.parent.childCount > (transform.GetSiblingIndex () + 1)) {
+			if (transform.parent != null && transform.parent.childCount > (transform.GetSiblingIndex () + 1)) {
 
 				Transform st = transform.parent.GetChild (transform.GetSiblingIndex () + 1);
 				if (st.GetComponent<MissionNode> () != null) {

@@ -224,6 +224,28 @@ public class FreeModeTests
     }
 
     [Fact]
+    public void SplineCar_HitByAVehicle_DrivesOnOnceItIsBackOnTheGround()
+    {
+        var g = FreeCity();
+        AICar car = g.Find("ingameDay/SplineCars/AICar1").GetComponent<AICar>();
+        var hit = new GameObject("Hit") { layer = LayerMask.NameToLayer("Vehicle") };
+        hit.AddComponent<Rigidbody>();
+        hit.AddComponent<BoxCollider>().size = new Vector3(4, 4, 4);
+        hit.transform.position = car.transform.position;
+        g.Run("frames 2");
+        UnityEngine.Object.Destroy(hit);
+        Assert.False(car.isRun);
+        car.aiRigidbody.velocity = Vector3.zero;
+        Vector3 ground = car.transform.position;
+        car.transform.position = ground + Vector3.up * 3;
+        g.Run("wait 4.5");
+        Assert.False(car.isRun);
+        car.transform.position = ground;
+        g.Run("wait 4");
+        Assert.True(car.isRun);
+    }
+
+    [Fact]
     public void MiniMap_IconFollowsTheBus_TrackerFollowsTheIcon_ScaleResizes()
     {
         var g = FreeCity("float carPosition_X 40", "float carPosition_Z -20");

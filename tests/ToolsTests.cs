@@ -196,6 +196,9 @@ public class ToolsTests
 
         g.Run("call Missions/MissionTree EasyPrefabNode.CleanNodes", "frames 1");
         Assert.Equal(0, g.Find("Missions/MissionTree").transform.childCount);
+        g.Run("call Missions/MissionTree EasyPrefabNode.LoadAsset");
+        Assert.NotNull(g.Find("Missions/MissionTree/Delivery/DropOff"));
+        Assert.Equal(4, g.Find("Missions/MissionTree").transform.childCount);
     }
 
     [Fact]
@@ -211,6 +214,11 @@ public class ToolsTests
         Assert.Equal(new[] { "Delivery--Done", "Bonus--Done", "Skipped", "Finish--Running..." },
             g.Find("Missions/MissionTree").transform.Cast<Transform>().Select(t => t.name));
         Assert.True(Get<MissionNode>(g, "Missions/MissionTree/Finish--Running...").isActive);
+
+        // A mission at the top of the scene has no next sibling to start.
+        new GameObject("Solo").AddComponent<MissionNode>().nodeName = "Solo";
+        g.Run("call Solo MissionNode.MissionComplete");
+        Assert.DoesNotContain("NullReferenceException", g.Text);
     }
 
     // Traffic
@@ -301,6 +309,15 @@ public class ToolsTests
         Assert.Equal(new[] { 0f, 10f, 10.3f, 20f }, connector.sourceSplineList[0].ControlPoints.Select(p => p.Position.x));
     }
 
+    [Fact]
+    public void AnAbsoluteRangeKeepsItsEndUntilTheSplineLengthBoundsIt()
+    {
+        CurvyRange range = CurvyRange.Absolute(2, 8);
+        Assert.Equal((2f, 8f), (range.From, range.To));
+        range.Validate(5);
+        Assert.Equal(5f, range.To);
+    }
+
     // Selection and layout
 
     [Fact]
@@ -319,6 +336,14 @@ public class ToolsTests
         Near(new Vector3(10, 0, 10), g.Find("Selection/Grid/Items/Box5").transform.localPosition);
         Near(new Vector3(0, 5, 0), g.Find("Selection/Grid/Items/Box7").transform.localPosition);
         Near(new Vector3(200, 0.05f, 3), g.Find("Selection/Barrel").transform.position);
+    }
+
+    [Fact]
+    public void AssetSearchFiltersNameUnityTypesByTheirKind()
+    {
+        Assert.Equal("t:Prefab", GameObjectSelector.GetFilterStr<GameObject>());
+        Assert.Equal("t:Script", GameObjectSelector.GetFilterStr<MonoBehaviour>());
+        Assert.Equal("t:Material", GameObjectSelector.GetFilterStr<Material>());
     }
 
     [Fact]

@@ -181,8 +181,9 @@ namespace FluffyUnderware.Curvy
         public static CurvyRange Absolute(float from, float to)
         {
             CurvyRange v = new CurvyRange(RangeMode.Absolute, from, to);
-            // MaxDistance is still 0 at this point, so To is clamped to 0. Call
-            // Validate(maxDistance) afterwards to set the real bound.
+            // The real bound is not known yet, so To bounds itself until Validate(maxDistance)
+            // sets it.
+            v.MaxDistance = to;
             v.Validate();
             return v;
         }
