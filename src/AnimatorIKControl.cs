@@ -48,8 +48,9 @@ public class AnimatorIKControl : MonoBehaviour {
     {
         for (int i = 0; i < iKConfigures.Count; i++)
         {
-            // Every entry needs a targetTransform here, unlike the IK pass, which skips entries
-            // without one.
+            // Entries without a targetTransform are skipped, as in the IK pass.
+            if (iKConfigures[i].targetTransform == null)
+                continue;
             MeshRenderer r = iKConfigures[i].targetTransform.GetComponent<MeshRenderer>();
             if(r!=null)
             {

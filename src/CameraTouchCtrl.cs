@@ -130,7 +130,7 @@ public class CameraTouchCtrl : MonoBehaviour
     }
 
 
-    public void OnDestroy()
+    public void OnDisable()
     {
         EasyTouch.On_Pinch -= On_Pinch;
     }

@@ -153,15 +153,16 @@ public class CarShakeSpark : MonoBehaviour
     //generate collision particles
     void CollisionParticles(Vector3 contactPoint)
     {
-        // Stops at the first particle system still playing, so a new contact never restarts a
+        // Plays the first particle system that is not playing, so a new contact never restarts a
         // running spark.
         for (int i = 0; i < contactSparkeList.Count; i++)
         {
             if (contactSparkeList[i].isPlaying)
-                return;
+                continue;
             contactSparkeList[i].transform.position = contactPoint;
             contactSparkeList[i].enableEmission = true;
             contactSparkeList[i].Play();
+            return;
         }
     }
     //fetch original mesh data for each meshfilter

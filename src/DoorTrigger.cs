@@ -73,7 +73,8 @@ public class DoorTrigger : MonoBehaviour {
 	}
 
 	void OnTriggerExit(Collider other) {
-		if (inOpenFlag && TriggerCondition (other)) {
+		// Only the car is checked on the way out, so the door closes wherever the final point is now.
+		if (inOpenFlag && other.transform.root.gameObject.layer == LayerMask.NameToLayer (targetLayerName) && !other.isTrigger && other.transform.root.name.Contains ("car")) {
 			ToggleDoorState (false);
 		}
 

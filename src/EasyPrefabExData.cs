@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// One saved field: its name, the full name of its runtime type, and its ToString value.
+/// One saved field: its name, the full name of its runtime type, and its value as text.
 /// </summary>
 [System.Serializable]
 public class EasyPrefabsStringData
@@ -43,7 +43,7 @@ public class EasyPrefabExData : MonoBehaviour
 			}
 			if (list [i].type == "System.Single") {
 
-				GetType ().GetField (list [i].Name).SetValue (this, float.Parse (list [i].value));
+				GetType ().GetField (list [i].Name).SetValue (this, float.Parse (list [i].value, System.Globalization.CultureInfo.InvariantCulture));
 
 			}
 
@@ -66,9 +66,10 @@ public class EasyPrefabExData : MonoBehaviour
 
 		EasyPrefabsStringData data = new EasyPrefabsStringData();
 		data.Name = variable;
-		// The runtime type of addValue is used, so a null value throws here.
+		// The runtime type of addValue is used, so a null value throws here. Numbers are written
+		// the same way in every locale.
 		data.type = addValue.GetType ().FullName;
-		data.value =	addValue.ToString ();
+		data.value =	System.Convert.ToString (addValue, System.Globalization.CultureInfo.InvariantCulture);
  
 		dataList.Add (data);
 	

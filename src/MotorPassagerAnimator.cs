@@ -152,6 +152,7 @@ public class MotorPassagerAnimator : MonoBehaviour {
         isGettingOff = false;
         isGetOn = false;
         isGetOff = false;
+        skipGettingOn = false;
 
         pathPercent = 0;
         pathLength = 0;
@@ -228,6 +229,7 @@ public class MotorPassagerAnimator : MonoBehaviour {
         isGettingOff = true;
         isGetOn = false;
         isGetOff = false;
+        skipGettingOff = false;
 
         pathPercent = 0;
         pathLength = 0;

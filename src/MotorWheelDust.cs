@@ -35,17 +35,18 @@ public class MotorWheelDust : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         motorCurrentSpeed = targetMotorCycle.Speed;
+        float lastSpeedPercent = speedPercent;
         
         // Maps speed into 0..1. Example: a range of 10..50 at speed 30 gives 0.5. It divides by
         // zero if the min and max are equal.
         speedPercent = (motorCurrentSpeed - speedRange.x) / ( speedRange.y - speedRange.x);
         speedPercent = Mathf.Clamp01(speedPercent);
 
-        // While reversing with negative input, the value eases toward 0 at one unit per second
-        // instead of following speed.
+        // While reversing with negative input, the last frame's value eases toward 0 at one unit
+        // per second instead of following speed.
         if (targetMotorCycle.IsRevering && targetMotorCycle.GetMotorInput < 0)
         {
-            speedPercent = Mathf.MoveTowards(speedPercent, 0,  1 * Time.deltaTime);
+            speedPercent = Mathf.MoveTowards(lastSpeedPercent, 0,  1 * Time.deltaTime);
         }
 
         currentTargetEmissionRate = Mathf.Lerp(emissionRateRange.x, emissionRateRange.y, speedPercent);

@@ -30,6 +30,7 @@ public class PartyBus : MonoBehaviour
     public Camera FirstCamera;
     public Transform copyAttribute;
     MotorDriverAnimator target;
+    float lanHeight;
 
     /// <summary>
     /// True switches to the first-person camera and hides the driver's and current passenger's
@@ -178,9 +179,10 @@ public class PartyBus : MonoBehaviour
                 }
                 if (lan != null)
                 {
-                    // Scales the current height by unlocked/5, e.g. 3 unlocked gives 0.6; none
-                    // flattens it to zero.
-                    lan.localScale = new Vector3(lan.localScale.x, lan.localScale.y * (unlockedCount / 5f), lan.localScale.z);
+                    // Scales the height it was built with by unlocked/5, e.g. 3 unlocked gives
+                    // 0.6; none flattens it to zero until a board is unlocked.
+                    if (lanHeight == 0) lanHeight = lan.localScale.y;
+                    lan.localScale = new Vector3(lan.localScale.x, lanHeight * (unlockedCount / 5f), lan.localScale.z);
                 }
             }
             RMCRealisticMotorcycleController bike = GetComponent<RMCRealisticMotorcycleController>();

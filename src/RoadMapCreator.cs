@@ -222,8 +222,8 @@ public class RoadMapCreator : MonoBehaviour
 
     /// <summary>
     /// Picks one random tile and places it, or returns without placing if its difficulty budget is
-    /// empty. A tile flagged with more than one difficulty can spend one budget and then still
-    /// return on another.
+    /// empty. A tile flagged with more than one difficulty that returns on one budget gives back
+    /// what it spent of the others.
     /// </summary>
     private void CreatOne()
     {
@@ -249,6 +249,7 @@ public class RoadMapCreator : MonoBehaviour
             }
             else
             {
+                if (maps[index].GetComponent<Map>().easy) easyCountSave++;
                 return;
             }
         }
@@ -261,6 +262,8 @@ public class RoadMapCreator : MonoBehaviour
             }
             else
             {
+                if (maps[index].GetComponent<Map>().easy) easyCountSave++;
+                if (maps[index].GetComponent<Map>().medium) mediumCountSave++;
                 return;
             }
         }

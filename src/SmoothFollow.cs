@@ -95,15 +95,15 @@ public class SmoothFollow : MonoBehaviour
 
 	/// <summary>
 	/// Stores a copy so later edits to cdata do not reach the list. If the active view has this
-	/// name, nowFollowData points at the list entry, so per-frame drift then changes the stored
-	/// view too.
+	/// name, it takes its own copy of the new entry, so per-frame drift leaves the stored view as
+	/// it is.
 	/// </summary>
 	public  void OverrideCamera(SmoothFollowData cdata){
 		for (int i = 0; i < cameraList.Count; i++) {
 			if (cameraList [i].name == cdata.name) {
 				cameraList [i] =cdata.Copy();
 				if (nowFollowData.name == cameraList [i].name) {
-					nowFollowData = cameraList [i];
+					nowFollowData = cameraList [i].Copy();
 				}
 				return;
 			}	

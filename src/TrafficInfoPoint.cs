@@ -59,9 +59,10 @@ public class TrafficInfoPoint : MonoBehaviour
     /// </summary>
     public void AddColliderBox()
     {
-        // GetComponent returns the first SphereCollider, possibly one already on the object.
-        // Whichever it returns is made a trigger with radius 1.
-        gameObject.AddComponent<SphereCollider>().isTrigger = true;
+        // A SphereCollider is added only when the object has none; the one it has, or the new
+        // one, is made a trigger with radius 1.
+        if (GetComponent<SphereCollider>() == null)
+            gameObject.AddComponent<SphereCollider>().isTrigger = true;
         triggerbox = GetComponent<SphereCollider>();
 
         if (triggerbox)

@@ -242,6 +242,19 @@ public class GarageTests
     }
 
     [Fact]
+    public void BoardRack_StandsAtItsShareOfUnlockedBoards_HoweverOftenTheBusIsRefreshed()
+    {
+        var g = GarageScene.Open("int car1_Borad1_isunlcok 1", "int car1_Borad2_isunlcok 1", "int car1_Borad3_isunlcok 1");
+        PartyBus bus = g.Find("BusSpace/Bus1(Clone)").GetComponent<PartyBus>();
+        bus.lan = new GameObject("Rack").transform;
+        bus.lan.localScale = new Vector3(1, 2, 1);
+        bus.borads = new[] { new GameObject("Borad1"), new GameObject("Borad2"), new GameObject("Borad3") };
+        bus.boradHolders = new[] { new GameObject("Holder1"), new GameObject("Holder2"), new GameObject("Holder3") };
+        g.Run("click Canvas/Bottom/Tabs/PaintTab", "click " + GarageScene.Paints + "[0]", "frames 2", "click " + GarageScene.Paints + "[0]", "frames 2");
+        Assert.Equal(1.2f, bus.lan.localScale.y, 3);
+    }
+
+    [Fact]
     public void PaintList_FollowsTheCurrentCar_ACarWithFewerItemsHidesTheRest()
     {
         var g = GarageScene.Open("int car6_isunlcok 1");

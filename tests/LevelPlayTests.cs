@@ -208,6 +208,15 @@ public class LevelPlayTests
         Assert.NotEqual(Vector3.zero, camera.localPosition);
         g.Run("axis Vertical 0", "wait 1");
         Assert.Equal(Vector3.zero, camera.localPosition);
+
+        // A view overridden while it is on: its turning moves the camera, not the stored view.
+        SmoothFollowData turning = follow.ReturnCamera("Cam1").Copy();
+        turning.useLineRotate = true;
+        turning.rotateSpeed = new Vector3(0, 30, 0);
+        follow.OverrideCamera(turning);
+        g.Run("wait 1");
+        Assert.Equal(turning.angleOffset, follow.ReturnCamera("Cam1").angleOffset);
+        Assert.NotEqual(turning.angleOffset, follow.nowFollowData.angleOffset);
     }
 
     [Fact]
@@ -237,6 +246,18 @@ public class LevelPlayTests
         Assert.True(At("Level/GetOffMission1").activeSelf);
         Assert.False(At("HUD/Skip").activeSelf);
         Assert.True(Bus.GetComponent<RMCRealisticMotorcycleController>().enabled);
+
+        // A skipped walk does not stop the next one: the same passenger's later walks run to their end.
+        MotorDriverAnimator driver = Bus.GetComponent<MotorDriverAnimator>();
+        passager.BeginGetOn(driver.getOnPath, driver.passagerSeat);
+        g.Run("wait 3");
+        Assert.True(passager.isGetOn);
+        ParkAt(g, 0, 24);
+        g.Run("frames 3", "click HUD/Skip", "wait 0.6");
+        Assert.True(passager.isGetOff);
+        passager.BeginGetOff(driver.getOffPath, passager.getOffTargetEndPosition);
+        g.Run("wait 3");
+        Assert.True(passager.isGetOff);
     }
 
     [Fact]
