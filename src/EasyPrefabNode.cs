@@ -153,6 +153,7 @@ public class EasyPrefabNode : MonoBehaviour
 			if (tram.GetComponent<EasyPrefabNode> () != null) {
 		
 				easyPrefabNodeData.name = tram.GetComponent<EasyPrefabNode> ().assetName;
+				// The node's assetName is its prefab's path under Resources.
 				easyPrefabNodeData.prefab = Resources.Load<GameObject> (easyPrefabNodeData.name);
 				easyPrefabNodeData.position = tram.localPosition;
 				easyPrefabNodeData.angle = tram.localEulerAngles;

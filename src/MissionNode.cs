@@ -186,7 +186,7 @@ public class MissionNode : EasyPrefabExData
 
 		}
 
-		if (JumpType.BACK == jumpType&& transform.GetSiblingIndex () > 0) {
+		if (JumpType.BACK == jumpType&& transform.parent != null && transform.GetSiblingIndex () > 0) {
 
 
 			Transform st = transform.parent.GetChild (transform.GetSiblingIndex () - 1);
@@ -199,7 +199,7 @@ public class MissionNode : EasyPrefabExData
 		}
 
 		// JUMP uses JumpTo as an absolute sibling index under the same parent.
-		if (JumpType.JUMP == jumpType && transform.parent.childCount > JumpTo) {
+		if (JumpType.JUMP == jumpType && transform.parent != null && transform.parent.childCount > JumpTo) {
 
 
 			Transform st = transform.parent.GetChild (JumpTo);
