@@ -262,24 +262,24 @@ public class Dialog : MonoBehaviour {
        // pressed button (null on Escape or timeout).
        if (evt == yesButton)
         {
+            CloseDialog(evt);
+
             if (OnYes != null)
                 OnYes(returnSourceButton);
-
-            CloseDialog(evt);
         }
         else if (evt == noButton)
         {
+            CloseDialog(evt);
+
             if (OnNo != null)
                 OnNo(returnSourceButton);
-
-            CloseDialog(evt);
         }
         else if (evt == okButton)
         {
+            CloseDialog(evt);
+
             if (OnOk != null)
                 OnOk(returnSourceButton);
-
-            CloseDialog(evt);
         }
     }
 
@@ -309,13 +309,12 @@ public class Dialog : MonoBehaviour {
     public void CloseDialog(Button evt)
     {
         Debug.Log("On OnClose");
-        // OnClosed runs before deactivation, so a handler that reopens this same dialog is hidden
-        // again by the next line.
+        // OnClosed runs after deactivation, so a handler that reopens this same dialog stays shown.
         inShowing = false;
+        this.gameObject.SetActive(false);
+
         if (OnClosed != null)
             OnClosed(evt);
-
-        this.gameObject.SetActive(false);
     }
 
     public void Shake()

@@ -45,6 +45,20 @@ public class BackKeyTests
     }
 
     [Fact]
+    public void AnAnswerThatOpensAnotherDialog_LeavesItShownWithItsOwnCloseHandler()
+    {
+        var g = new TestGame();
+        bool closed = false;
+        global::Dialog.ShowDialog("Sure?", b => global::Dialog.ShowDialog("Really?", null, b2 => { }, null, b2 => closed = true));
+        g.Run("click " + Dialog + "/Root/Yes");
+        Assert.Equal("Really?", Message(g));
+        Assert.False(closed);
+        g.Run("click " + Dialog + "/Root/No");
+        Assert.True(closed);
+        Assert.Null(g.Find(Dialog));
+    }
+
+    [Fact]
     public void AWarningShowsAloneAndClosesByItselfAfterItsDuration_EvenWhenPaused()
     {
         var g = new TestGame();
