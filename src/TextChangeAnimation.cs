@@ -141,15 +141,12 @@ public class TextChangeAnimation : MonoBehaviour {
     }
 
     /// <summary>
-    /// Runs EndEvent and then clears state. Setting currentNum to 0 makes the next ChangeNum read
-    /// the label again.
+    /// Clears state and then runs EndEvent, so the event may start a new change. Setting currentNum
+    /// to 0 makes the next ChangeNum read the label again.
     /// </summary>
     void ResetData()
     {
-        if (EndEvent != null)
-        {
-            EndEvent.Invoke();
-        }
+        Action endEvent = EndEvent;
         //清除事件
         EndEvent = null;
 
@@ -172,6 +169,11 @@ public class TextChangeAnimation : MonoBehaviour {
             //停止声音播放
             MasterAudio.StopAllOfSound(soundName);
         }
+
+        if (endEvent != null)
+        {
+            endEvent.Invoke();
+        }
     }
 
 
@@ -181,8 +183,8 @@ public class TextChangeAnimation : MonoBehaviour {
         {
             text = GetComponent<Text>();
         }
-        // A label holding a prefix or any other non-digit text throws FormatException.
-        return int.Parse(text.text);
+        // The prefix is skipped; any other non-digit text throws FormatException.
+        return int.Parse(prefix != null && text.text.StartsWith(prefix) ? text.text.Substring(prefix.Length) : text.text);
     }
 	// Use this for initialization
 	void Start () {

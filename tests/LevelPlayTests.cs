@@ -226,6 +226,26 @@ public class LevelPlayTests
     }
 
     [Fact]
+    public void NumberAnimation_ChainsFromItsEndEvent_AndRunsAgainWithAPrefix()
+    {
+        var g = Level();
+        FinishMissions(g);
+        DriveIntoFinal(g);
+        var bonus = g.Find("HUD/WinPanel/TimeBonus").GetComponent<TextChangeAnimation>();
+        bool ended = false;
+        bonus.ChangeNum(10, () => bonus.ChangeNum(20, () => ended = true));
+        g.Run("wait 2.5");
+        Assert.Equal("20", Text(g, "HUD/WinPanel/TimeBonus"));
+        Assert.True(ended);
+
+        bonus.ChangeNum("x", 30);
+        g.Run("wait 1.5");
+        bonus.ChangeNum("x", 40);
+        g.Run("wait 1.5");
+        Assert.Equal("x40", Text(g, "HUD/WinPanel/TimeBonus"));
+    }
+
+    [Fact]
     public void SkipButton_SeatsTheWalkingPassengerAtOnce()
     {
         var g = Level();
