@@ -73,11 +73,11 @@ public class ImageNumberFont : MonoBehaviour
 
 			for (int i = 0; i < _text.Length; i++) {
 
-				// Leading '0's are hidden by text index, but the last character is always kept, so
-				// "0" still shows.
+				// Leading '0's are hidden in the slots that show them, but the last character is always
+				// kept, so "0" still shows.
 				if (_text [i] == '0' && i != _text.Length - 1) {
 
-					elements [i].SetActive (false);
+					elements [fillinfoFromRight ? i + elementImages.Length - elementImageTargetSprites.Count : i].SetActive (false);
 
 				} else {
 

@@ -385,6 +385,8 @@ public class ToolsTests
         g.Run("call Looks/Score ImageNumberFont.SetText 00000");
         Assert.Equal(new[] { "Element5" }, score.elements.Where(e => e.activeSelf).Select(e => e.name));
         Assert.Equal(1f, score.transform.localScale.x, 3);
+        g.Run("call Looks/Score ImageNumberFont.SetText 0012");
+        Assert.Equal(new[] { "Element4", "Element5" }, score.elements.Where(e => e.activeSelf).Select(e => e.name));
     }
 
     // The show-bus tool, on level 1's bus
