@@ -78,14 +78,12 @@ public class ImageSlot : MonoBehaviour {
 	public void Init(float max, float target)
 	{
 		currentSlot = 0;
-		// FreshInfo runs before maxSlot is set, so the first percent uses the previous max; a max
-		// of zero makes it divide by zero.
-		FreshInfo (currentSlot);
 		maxSlot = max;
 		targetSlot = target;
+		FreshInfo (currentSlot);
 		targetImage.fillAmount =  targetSlot / maxSlot;
-		if (currentPoleImage != null) {
-			currentPoleImage.rectTransform.localPosition = Vector3.Lerp (targetPoleStartLocalPosition, targetPoleEndLocalPosition, targetSlot / maxSlot);
+		if (targetPoleImage != null) {
+			targetPoleImage.rectTransform.localPosition = Vector3.Lerp (targetPoleStartLocalPosition, targetPoleEndLocalPosition, targetSlot / maxSlot);
 		}
 	}
 

@@ -72,6 +72,17 @@ public class GarageTests
         Assert.False(g.Shown("Canvas/CarLock"));
     }
 
+    [Fact]
+    public void StatBar_PutsItsTargetPoleAtTheTargetsShareOfTheMax()
+    {
+        var g = GarageScene.Open();
+        var bar = g.Find("Canvas/Stats/Speed").GetComponent<ImageSlot>();
+        bar.targetPoleImage = new GameObject("Pole").AddComponent<UnityEngine.UI.Image>();
+        bar.targetPoleEndLocalPosition = new Vector3(100, 0, 0);
+        bar.Init(200, 50);
+        Assert.Equal(new Vector3(25, 0, 0), bar.targetPoleImage.rectTransform.localPosition);
+    }
+
     static string[] ActiveBuses(TestGame g) =>
         Enumerable.Range(0, g.Find("BusSpace").transform.childCount).Select(i => g.Find("BusSpace").transform.GetChild(i).gameObject)
             .Where(b => b.activeSelf).Select(b => b.name).ToArray();
