@@ -43,9 +43,10 @@ public class OilAdder : ZallalinComponent
 
 		if (PlayerPrefs.GetInt ("fristStart_Oil", 0) == 0) {
 			PlayerPrefs.SetInt("fristStart_Oil" ,1);
-			// Times are stored as strings of seconds counted as DayOfYear * 86400 plus seconds
-			// into the day. The next refill is due one interval from now.
-			PlayerPrefs.SetString(lastRemainTime_Oil , ((System.DateTime.Now.DayOfYear*86400+System.DateTime.Now.TimeOfDay.TotalSeconds) + oneLifeWaitTime).ToString());
+			// Times are stored as strings of seconds: the refill time counted since DateTime.MinValue,
+			// the 24 hour deadline as DayOfYear * 86400 plus seconds into the day. The next refill is
+			// due one interval from now.
+			PlayerPrefs.SetString(lastRemainTime_Oil , ((System.DateTime.Now.Subtract(System.DateTime.MinValue).TotalSeconds) + oneLifeWaitTime).ToString());
 			PlayerPrefs.SetString(futureTime_24Hour_Oil , ((System.DateTime.Now.DayOfYear*86400+System.DateTime.Now.TimeOfDay.TotalSeconds) + WaitTime_24Hour ).ToString());
 			PlayerPrefs.SetInt(realMoneyBuy_Oil , 0);
 		}
@@ -60,7 +61,7 @@ public class OilAdder : ZallalinComponent
 	void Update () { // generatr life manage
 		
 		if (CanUpdateOil()) {
-			var lifeBonusTime = (float)(lastLifeTime - (System.DateTime.Now.DayOfYear * 86400+System.DateTime.Now.TimeOfDay.TotalSeconds));
+			var lifeBonusTime = (float)(lastLifeTime - (System.DateTime.Now.Subtract(System.DateTime.MinValue).TotalSeconds));
 			
 			// More than one interval has passed since the deadline, for example after time away
 			// from refilling, so whole intervals are credited at once. Example: interval 6 and
@@ -68,13 +69,13 @@ public class OilAdder : ZallalinComponent
 			if(lifeBonusTime < -(oneLifeWaitTime)){
 				int loopLifeBonusTime = (int)Mathf.Abs(lifeBonusTime / oneLifeWaitTime);
 				AddPlayerLife(loopLifeBonusTime);
-				PlayerPrefs.SetString(lastRemainTime_Oil , (System.DateTime.Now.DayOfYear*86400+System.DateTime.Now.TimeOfDay.TotalSeconds + oneLifeWaitTime).ToString());
+				PlayerPrefs.SetString(lastRemainTime_Oil , (System.DateTime.Now.Subtract(System.DateTime.MinValue).TotalSeconds + oneLifeWaitTime).ToString());
 				lastLifeTime = double.Parse (PlayerPrefs.GetString(lastRemainTime_Oil));
 			}
 			else{
 				if (lifeBonusTime <= 0){
 					AddPlayerLife(1);
-					PlayerPrefs.SetString(lastRemainTime_Oil , (System.DateTime.Now.DayOfYear*86400+System.DateTime.Now.TimeOfDay.TotalSeconds + oneLifeWaitTime).ToString());
+					PlayerPrefs.SetString(lastRemainTime_Oil , (System.DateTime.Now.Subtract(System.DateTime.MinValue).TotalSeconds + oneLifeWaitTime).ToString());
 					lastLifeTime = double.Parse (PlayerPrefs.GetString(lastRemainTime_Oil));
 				}
 				// Wait To Next Oil
@@ -83,12 +84,12 @@ public class OilAdder : ZallalinComponent
 		}
 		else{// Update when oil = MaxOIl or Scene == "ingame"
 			remainAddoilTime = (Main.Sington ().GetUserData().MaxOil - Main.Sington ().GetUserData().gameOil) * oneLifeWaitTime;
-			var lifeBonusTime = (float)(lastLifeTime - (System.DateTime.Now.DayOfYear * 86400+System.DateTime.Now.TimeOfDay.TotalSeconds));
+			var lifeBonusTime = (float)(lastLifeTime - (System.DateTime.Now.Subtract(System.DateTime.MinValue).TotalSeconds));
 			// While refilling is paused, the deadline keeps rolling forward. When refilling
 			// resumes, the paused time is not credited beyond one interval.
 			if (lifeBonusTime <= 0)
 			{
-				PlayerPrefs.SetString(lastRemainTime_Oil , (System.DateTime.Now.DayOfYear*86400+System.DateTime.Now.TimeOfDay.TotalSeconds + oneLifeWaitTime).ToString());
+				PlayerPrefs.SetString(lastRemainTime_Oil , (System.DateTime.Now.Subtract(System.DateTime.MinValue).TotalSeconds + oneLifeWaitTime).ToString());
 				lastLifeTime = double.Parse (PlayerPrefs.GetString(lastRemainTime_Oil));
 			}
 		}

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Counts lives up on a timer stored in PlayerPrefs as seconds, built as DayOfYear*86400 plus
-/// seconds of the day, so the count survives restarts.
+/// Counts lives up on a timer stored in PlayerPrefs as seconds since DateTime.MinValue, so the
+/// count survives restarts and the turn of the year.
 /// </summary>
 public class PPAdder : ZallalinComponent
 {
@@ -42,7 +42,7 @@ public class PPAdder : ZallalinComponent
 		if (PlayerPrefs.GetInt ("fristStart_Life", 0) == 0) {
 			PlayerPrefs.SetInt ("fristStart_Life", 1);
 			PlayerPrefs.SetInt ("playerLife", Main.Sington ().GetUserData ().gamePP);
-			PlayerPrefs.SetString ("lastRemainTime", (System.DateTime.Now.DayOfYear * 3600 * 24 + System.DateTime.Now.TimeOfDay.TotalSeconds + oneLifeWaitTime).ToString ());
+			PlayerPrefs.SetString ("lastRemainTime", (System.DateTime.Now.Subtract (System.DateTime.MinValue).TotalSeconds + oneLifeWaitTime).ToString ());
 			PlayerPrefs.SetString ("futureTime_24Hour", (System.DateTime.Now.DayOfYear * 3600 * 24 + System.DateTime.Now.TimeOfDay.TotalSeconds + WaitTime_24Hour).ToString ());
 			PlayerPrefs.SetInt ("RealMoneyBuyPP", 0);
 			
@@ -58,7 +58,7 @@ public class PPAdder : ZallalinComponent
 		if (waitToAddOne) {
 			
 			// Negative once the deadline has passed; its size is how long ago that was.
-			float remainTime = (float)(lastLifeTime - (System.DateTime.Now.DayOfYear * 3600 * 24 + System.DateTime.Now.TimeOfDay.TotalSeconds));
+			float remainTime = (float)(lastLifeTime - (System.DateTime.Now.Subtract (System.DateTime.MinValue).TotalSeconds));
 			
 			
 			// Wait of more than one full interval: grant the whole intervals passed. Example:
@@ -69,14 +69,14 @@ public class PPAdder : ZallalinComponent
 				AddPlayerLife (life);
 				// The new deadline starts from now, so any part interval already elapsed is
 				// dropped.
-				PlayerPrefs.SetString ("lastRemainTime", (System.DateTime.Now.DayOfYear * 3600 * 24 + System.DateTime.Now.TimeOfDay.TotalSeconds + oneLifeWaitTime).ToString ());
+				PlayerPrefs.SetString ("lastRemainTime", (System.DateTime.Now.Subtract (System.DateTime.MinValue).TotalSeconds + oneLifeWaitTime).ToString ());
 				lastLifeTime = double.Parse (PlayerPrefs.GetString ("lastRemainTime"));
 				
 			} else {
 				// Deadline just passed: one life, then the timer restarts.
 				if (remainTime <= 0) {
 					AddPlayerLife (1);
-					PlayerPrefs.SetString ("lastRemainTime", (System.DateTime.Now.DayOfYear * 3600 * 24 + System.DateTime.Now.TimeOfDay.TotalSeconds + oneLifeWaitTime).ToString ());
+					PlayerPrefs.SetString ("lastRemainTime", (System.DateTime.Now.Subtract (System.DateTime.MinValue).TotalSeconds + oneLifeWaitTime).ToString ());
 					lastLifeTime = double.Parse (PlayerPrefs.GetString ("lastRemainTime"));
 				
 				}

@@ -32,9 +32,9 @@ public class SpecialOfferTime : MonoBehaviour {
 			
 			PlayerPrefs.SetInt (SpecialOfferShowFlag, 0);
 			
-			PlayerPrefs.SetString (lastRemainTime, (System.DateTime.Now.DayOfYear * 3600 * 24 + System.DateTime.Now.TimeOfDay.TotalSeconds + waitTime).ToString ());
+			PlayerPrefs.SetString (lastRemainTime, (System.DateTime.Now.Subtract (System.DateTime.MinValue).TotalSeconds + waitTime).ToString ());
 			
-			PlayerPrefs.SetString (futureTime_30min,  (System.DateTime.Now.DayOfYear * 3600 * 24 + System.DateTime.Now.TimeOfDay.TotalSeconds + showTime).ToString());
+			PlayerPrefs.SetString (futureTime_30min,  (System.DateTime.Now.Subtract (System.DateTime.MinValue).TotalSeconds + showTime).ToString());
 			
 		}
 		
@@ -49,7 +49,7 @@ public class SpecialOfferTime : MonoBehaviour {
 			
 			hideSpecialOffer(false);
 			
-			float time = (float)(_lastRemainTime - (System.DateTime.Now.DayOfYear * 3600 * 24 + System.DateTime.Now.TimeOfDay.TotalSeconds));
+			float time = (float)(_lastRemainTime - (System.DateTime.Now.Subtract (System.DateTime.MinValue).TotalSeconds));
 
 			if(remainShowTime!=null)
 			{
@@ -62,10 +62,10 @@ public class SpecialOfferTime : MonoBehaviour {
 				// the end of this showing.
 				PlayerPrefs.SetInt (SpecialOfferShowFlag, 1);
 				
-				PlayerPrefs.SetString (lastRemainTime, (System.DateTime.Now.DayOfYear * 3600 * 24 + System.DateTime.Now.TimeOfDay.TotalSeconds + showTime + waitTime).ToString ());
+				PlayerPrefs.SetString (lastRemainTime, (System.DateTime.Now.Subtract (System.DateTime.MinValue).TotalSeconds + showTime + waitTime).ToString ());
 				_lastRemainTime = double.Parse (PlayerPrefs.GetString (lastRemainTime));
 				
-				PlayerPrefs.SetString (futureTime_30min, (System.DateTime.Now.DayOfYear * 3600 * 24 + System.DateTime.Now.TimeOfDay.TotalSeconds + showTime).ToString ());
+				PlayerPrefs.SetString (futureTime_30min, (System.DateTime.Now.Subtract (System.DateTime.MinValue).TotalSeconds + showTime).ToString ());
 				
 			}
 			
@@ -73,7 +73,7 @@ public class SpecialOfferTime : MonoBehaviour {
 		
 			showSpecialOffer();
 			
-			float time_30min = (float)(double.Parse (PlayerPrefs.GetString (futureTime_30min)) - (System.DateTime.Now.DayOfYear * 3600 * 24 + System.DateTime.Now.TimeOfDay.TotalSeconds));
+			float time_30min = (float)(double.Parse (PlayerPrefs.GetString (futureTime_30min)) - (System.DateTime.Now.Subtract (System.DateTime.MinValue).TotalSeconds));
 			
 			SetTime (remainTime, time_30min);
 			

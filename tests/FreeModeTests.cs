@@ -16,7 +16,7 @@ public class FreeModeTests
         return g.Run("wait 3", "load ingame", "frames 3");
     }
 
-    static string Now(double plusSeconds) => (DateTime.Now.DayOfYear * 86400 + DateTime.Now.TimeOfDay.TotalSeconds + plusSeconds).ToString();
+    static string Now(double plusSeconds) => (DateTime.Now.Subtract(DateTime.MinValue).TotalSeconds + plusSeconds).ToString();
 
     static Vector2 Anchored(TestGame g, string path) => g.Find(path).GetComponent<RectTransform>().anchoredPosition;
 

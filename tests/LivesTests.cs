@@ -13,8 +13,8 @@ public class LivesTests
 
     static readonly string[] Open = { "click Canvas/Menu/ProMode", "wait 3", "click Canvas/Play", "wait 0.5" };
 
-    // PPAdder's clock: seconds counted as DayOfYear * 86400 plus the time of day.
-    static string Now(double plusSeconds) => (DateTime.Now.DayOfYear * 86400 + DateTime.Now.TimeOfDay.TotalSeconds + plusSeconds).ToString();
+    // PPAdder's clock: seconds since DateTime.MinValue.
+    static string Now(double plusSeconds) => (DateTime.Now.Subtract(DateTime.MinValue).TotalSeconds + plusSeconds).ToString();
 
     static string[] Lives(int lives, double deadline) =>
         new[] { "int fristStart_Life 1", "int UserData_gamePP " + lives, "int playerLife " + lives, "string lastRemainTime " + Now(deadline) };
