@@ -70,6 +70,7 @@ public class LifeSlider : MonoBehaviour {
 					cells[cells.Length-1].transform.DOScale(new Vector3(0,0,0),1f);
 					cells[cells.Length-1].enabled=false;
 					NotificationCenter.DefaultCenter.PostNotification(this, "CheckBuyState");
+					break;
 				}else{
 					if(cells[i].enabled==false){
 						if(i-1>=0){

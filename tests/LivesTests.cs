@@ -71,6 +71,15 @@ public class LivesTests
     }
 
     [Fact]
+    public void Slider_WithEveryCellOn_LosesOneCellForOneLifeSpent()
+    {
+        var g = new TestGame(Lives(10, 200)).Run(Open);
+        Assert.Equal(10, Cells(g));
+        g.Run("call PPAdderSington PPAdder.DecreasePLayerLife", "frames 1");
+        Assert.Equal(9, Cells(g));
+    }
+
+    [Fact]
     public void RestartOrNext_WithNoLivesLeft_StaysInTheLevel()
     {
         var g = new TestGame(Lives(1, 200)).Run("load ingame", "frames 3");
