@@ -36,8 +36,8 @@ public class ChangeImage : MonoBehaviour
     /// </summary>
     public UnityEvent ClickEvent;
     /// <summary>
-    /// Static registry shared by every instance for the whole session; entries are only added,
-    /// never removed.
+    /// Static registry shared by every instance for the whole session; an entry is removed when
+    /// its object is destroyed.
     /// </summary>
     static Dictionary<string, List<ChangeImage>> allChangeImage = new Dictionary<string, List<ChangeImage>>(); 
     public static void AddChangeImage(string typename, ChangeImage changeImage) {
@@ -83,8 +83,7 @@ public class ChangeImage : MonoBehaviour
         _image = GetComponent<Image>();
         if (!_image)
         {
-            // The added Image is not assigned to _image, so SetImage then skips the sprite swap.
-            gameObject.AddComponent<Image>();
+            _image = gameObject.AddComponent<Image>();
         }
         button = GetComponent<Button>();
         if (!button)
@@ -96,6 +95,13 @@ public class ChangeImage : MonoBehaviour
 	void Start () {
         
 	}
+    void OnDestroy()
+    {
+        if (allChangeImage.ContainsKey(TypeName))
+        {
+            allChangeImage[TypeName].Remove(this);
+        }
+    }
     public void AddToGroupChangeImage() {
         AddChangeImage(TypeName, this);
     }

@@ -146,8 +146,8 @@ public class GameWindowInterface : MonoBehaviour {
         {
             if (Instance[info.ToString()] == null)
             {
+                allWindow.Remove(Instance[info.ToString()]);
                 Instance.Remove(info.ToString());
-                allWindow.Remove(wind);
             }
         }
 
@@ -255,7 +255,10 @@ public class GameWindowInterface : MonoBehaviour {
         //获取当前窗口
         GameWindowInterface window = GetSingle(WindowInfo[wind]);
         //储存主界面信息
-        window.lastWindow = LastWindow;
+        if (LastWindow != wind)
+        {
+            window.lastWindow = LastWindow;
+        }
 
         // Both callbacks are replaced on every open. Passing null clears earlier ones.
         window.OpenEvent = openEvent;

@@ -178,12 +178,14 @@ public class ItemBuyButton : MonoBehaviour
             lockc = Color.white * 0.5f;
             lockc.a = 1f;
             paintColor.sprite = Resources.Load<Sprite>("Icon/"+data.icon);
+            paintColor.color = lockc;
         }
         if (type == ItemType.car)
         {
             lockc = Color.white * 0.5f;
             lockc.a = 1f;   
             paintColor.sprite = Resources.Load<Sprite>("Icon/" + data.icon);
+            paintColor.color = lockc;
         }
 
         // The button background is always half-grey when locked, whatever the type.

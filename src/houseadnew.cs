@@ -116,6 +116,10 @@ public class houseadnew : ZallalinComponent
 
     IEnumerator makeclick()
     {
+        if (bannerurl == null)
+        {
+            yield break;
+        }
         WWW www=new WWW(bannerurl+"&givelink=1");
         yield return www;
         Application.OpenURL(www.text);
