@@ -175,6 +175,7 @@ public class GameWindowInterface : MonoBehaviour {
         // Drops a stale key so the Add below does not throw.
         if (Instance.ContainsKey(info.Name))//清除空缓存.防止节点树返回空
         {
+            allWindow.Remove(Instance[info.Name]);
             Instance.Remove(info.Name);
         }
         //创建对象
