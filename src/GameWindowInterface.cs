@@ -146,8 +146,8 @@ public class GameWindowInterface : MonoBehaviour {
         {
             if (Instance[info.ToString()] == null)
             {
+                allWindow.Remove(Instance[info.ToString()]);
                 Instance.Remove(info.ToString());
-                allWindow.Remove(wind);
             }
         }
 
@@ -175,6 +175,7 @@ public class GameWindowInterface : MonoBehaviour {
         // Drops a stale key so the Add below does not throw.
         if (Instance.ContainsKey(info.Name))//清除空缓存.防止节点树返回空
         {
+            allWindow.Remove(Instance[info.Name]);
             Instance.Remove(info.Name);
         }
         //创建对象
@@ -255,7 +256,10 @@ public class GameWindowInterface : MonoBehaviour {
         //获取当前窗口
         GameWindowInterface window = GetSingle(WindowInfo[wind]);
         //储存主界面信息
-        window.lastWindow = LastWindow;
+        if (LastWindow != wind)
+        {
+            window.lastWindow = LastWindow;
+        }
 
         // Both callbacks are replaced on every open. Passing null clears earlier ones.
         window.OpenEvent = openEvent;

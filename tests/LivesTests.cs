@@ -13,8 +13,8 @@ public class LivesTests
 
     static readonly string[] Open = { "click Canvas/Menu/ProMode", "wait 3", "click Canvas/Play", "wait 0.5" };
 
-    // PPAdder's clock: seconds counted as DayOfYear * 86400 plus the time of day.
-    static string Now(double plusSeconds) => (DateTime.Now.DayOfYear * 86400 + DateTime.Now.TimeOfDay.TotalSeconds + plusSeconds).ToString();
+    // PPAdder's clock: seconds since DateTime.MinValue.
+    static string Now(double plusSeconds) => (DateTime.Now.Subtract(DateTime.MinValue).TotalSeconds + plusSeconds).ToString();
 
     static string[] Lives(int lives, double deadline) =>
         new[] { "int fristStart_Life 1", "int UserData_gamePP " + lives, "int playerLife " + lives, "string lastRemainTime " + Now(deadline) };
@@ -68,6 +68,15 @@ public class LivesTests
         g.Restart(Lives(9, -1000));
         g.Run("load ingame", "frames 3");
         Assert.Equal(10, g.User.gamePP);
+    }
+
+    [Fact]
+    public void Slider_WithEveryCellOn_LosesOneCellForOneLifeSpent()
+    {
+        var g = new TestGame(Lives(10, 200)).Run(Open);
+        Assert.Equal(10, Cells(g));
+        g.Run("call PPAdderSington PPAdder.DecreasePLayerLife", "frames 1");
+        Assert.Equal(9, Cells(g));
     }
 
     [Fact]
