@@ -16,8 +16,6 @@ public class FreeModeTests
         return g.Run("wait 3", "load ingame", "frames 3");
     }
 
-    static string Now(double plusSeconds) => (DateTime.Now.Subtract(DateTime.MinValue).TotalSeconds + plusSeconds).ToString();
-
     static Vector2 Anchored(TestGame g, string path) => g.Find(path).GetComponent<RectTransform>().anchoredPosition;
 
     static GameObject Bus => Scenes.ingameBus;
@@ -81,17 +79,17 @@ public class FreeModeTests
     public void Fuel_RefillsOutsideTheCityUpToMax_NotInIt_KeptAcrossRestarts()
     {
         // Last refill due 60 s ago, 6 s a unit (oilAddTime 600 / MaxOil 100): 10 units owed.
-        var g = FreeCity("float UserData_gameOil 50", "int fristStart_Oil 1", "string lastRemainTime_Oil " + Now(-60));
+        var g = FreeCity("float UserData_gameOil 50", "int fristStart_Oil 1", "string lastRemainTime_Oil " + TestGame.Now(-60));
         g.Run("wait 1");
         Assert.Equal(50f, g.User.gameOil);
 
-        g.Restart("int fristStart_Oil 1", "string lastRemainTime_Oil " + Now(-60));
+        g.Restart("int fristStart_Oil 1", "string lastRemainTime_Oil " + TestGame.Now(-60));
         g.Run("load Garage", "frames 4");
         Assert.Equal(60f, g.User.gameOil);
         Assert.Contains("Percent \"60%\"", g.Run("show Canvas/OilPanel").Text);
         Assert.Contains("Remain \"04:", g.Text);
 
-        g.Restart("string lastRemainTime_Oil " + Now(-3600));
+        g.Restart("string lastRemainTime_Oil " + TestGame.Now(-3600));
         Assert.Equal(60f, g.User.gameOil);
         g.Run("load Garage", "frames 2");
         Assert.Equal(100f, g.User.gameOil);

@@ -13,11 +13,8 @@ public class LivesTests
 
     static readonly string[] Open = { "click Canvas/Menu/ProMode", "wait 3", "click Canvas/Play", "wait 0.5" };
 
-    // PPAdder's clock: seconds since DateTime.MinValue.
-    static string Now(double plusSeconds) => (DateTime.Now.Subtract(DateTime.MinValue).TotalSeconds + plusSeconds).ToString();
-
     static string[] Lives(int lives, double deadline) =>
-        new[] { "int fristStart_Life 1", "int UserData_gamePP " + lives, "int playerLife " + lives, "string lastRemainTime " + Now(deadline) };
+        new[] { "int fristStart_Life 1", "int UserData_gamePP " + lives, "int playerLife " + lives, "string lastRemainTime " + TestGame.Now(deadline) };
 
     static int Cells(TestGame g) => g.Find(Window + "/Lives").GetComponent<LifeSlider>().cells.Count(c => c.enabled);
 
@@ -57,7 +54,7 @@ public class LivesTests
         var g = new TestGame(Lives(2, -700)).Run("load ingame", "frames 3");
         Assert.Equal(1 + 2, g.User.gamePP);
         Assert.Equal(3, PlayerPrefs.GetInt("playerLife"));
-        Assert.InRange(double.Parse(PlayerPrefs.GetString("lastRemainTime")) - double.Parse(Now(0)), 290, 300);
+        Assert.InRange(double.Parse(PlayerPrefs.GetString("lastRemainTime")) - double.Parse(TestGame.Now(0)), 290, 300);
         g.Restart();
         Assert.Equal(3, g.User.gamePP);
 

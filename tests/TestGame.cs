@@ -25,6 +25,9 @@ public class TestGame
         Restart(prefs);
     }
 
+    /// <summary>The clock of the game's lives, fuel and offer timers, plusSeconds from now: seconds since DateTime.MinValue.</summary>
+    public static string Now(double plusSeconds) => (DateTime.Now.Subtract(DateTime.MinValue).TotalSeconds + plusSeconds).ToString();
+
     /// <summary>Starts again on the same PlayerPrefs; prefs ("setpref" lines) are applied before the start.</summary>
     public void Restart(params string[] prefs)
     {
