@@ -99,7 +99,7 @@ public static partial class Scenes
         return root;
     }
 
-    // The help window: no job opens it, but TestWindow closes it by type.
+    // The help window: nothing opens it, but TestWindow closes it by type.
     static GameObject BareWindow(string name, GameWindow type)
     {
         GameObject root = Ui(name, null);

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 9: the back key and its dialog, and warning messages.
+// The back key and its dialog, and warning messages.
 public class BackKeyTests
 {
     const string Dialog = "Dialog(Clone)";

@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 1: the cover menu.
+// The cover menu.
 public class CoverTests
 {
     static string Scene => SceneManager.GetActiveScene().name;

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 2: the daily bonus.
+// The daily bonus.
 public class DailyBonusTests
 {
     const string Window = "DailyBonusWindow(Clone)";

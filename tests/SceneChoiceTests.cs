@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 10 (scene choice): the scene skins of the data.
+// Scene choice: the scene skins of the data.
 public class SceneChoiceTests
 {
     static string Info(TestGame g) => g.Find("Canvas/Info").GetComponent<Text>().text;

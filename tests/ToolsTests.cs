@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 11: the level-building tools, run as a designer runs them: `call` on the LevelEditor workbench scene.
+// The level-building tools, run as a designer runs them: `call` on the LevelEditor workbench scene.
 public class ToolsTests
 {
     static TestGame Editor(params string[] lines) => new TestGame().Run("load LevelEditor").Run(lines);
