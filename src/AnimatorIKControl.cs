@@ -101,25 +101,25 @@ public class AnimatorIKControl : MonoBehaviour {
     /// <summary>
     /// 设置所有的Ik权重
     /// </summary>
-    /// <param name="targetHeigh"></param>
-    public void SetIkControlWeight(float targetHeigh)
+    /// <param name="weight"></param>
+    public void SetIkControlWeight(float weight)
     {
         // Overwrites every entry's weight, whether or not it is active.
         for (int i = 0; i < iKConfigures.Count; i++)
         {
-            iKConfigures[i].weight = targetHeigh;
+            iKConfigures[i].weight = weight;
         }
     }
     /// <summary>
     /// 设置指定的Ik权重
     /// </summary>
-    public void SetTargetIkControlWeight(AvatarIKGoal targetIk,float targetHeigh)
+    public void SetTargetIkControlWeight(AvatarIKGoal targetIk,float weight)
     {
         for (int i = 0; i < iKConfigures.Count; i++)
         {
             // Every entry with this goal is changed, not just the first.
             if (iKConfigures[i].targetIk == targetIk)
-                iKConfigures[i].weight = targetHeigh;
+                iKConfigures[i].weight = weight;
         }
     }
 }

@@ -46,7 +46,6 @@ public class Cover : ZallalinComponent
 
 	void Start()
 	{
-		string s = Main.Sington().GetUserData().nowcar;
 		UITween.ShowTween("Cover");
 		float? mixerVolume = PersistentAudioSettings.MixerVolume;
 		// HasValue is needed because GetValueOrDefault also returns 0 when nothing is stored. A

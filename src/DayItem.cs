@@ -143,16 +143,16 @@ public class DayItem : ZallalinComponent
         copyMoneyText.transform.localScale = Vector3.one;
         // The copy needs at least two UITweens: [0] rises 30 units from the money position, and
         // [1]'s showTime decides when the copy hides.
-        UITween[] tweenPro = copyMoneyText.GetComponents<UITween>();
-        tweenPro[0].showTargetPosition = money.GetComponent<RectTransform>().anchoredPosition;
-        tweenPro[0].showTargetPosition.y += 30;
-        tweenPro[0].showStartPosition = money.GetComponent<RectTransform>().anchoredPosition;
-        for (int i = 0; i < tweenPro.Length; i++)
+        UITween[] tweens = copyMoneyText.GetComponents<UITween>();
+        tweens[0].showTargetPosition = money.GetComponent<RectTransform>().anchoredPosition;
+        tweens[0].showTargetPosition.y += 30;
+        tweens[0].showStartPosition = money.GetComponent<RectTransform>().anchoredPosition;
+        for (int i = 0; i < tweens.Length; i++)
         {
-            tweenPro[i].Show();
+            tweens[i].Show();
         }
 
-        DOVirtual.DelayedCall(tweenPro[1].showTime, () =>
+        DOVirtual.DelayedCall(tweens[1].showTime, () =>
         {
             copyMoneyText.SetActive(false);
         });

@@ -58,7 +58,7 @@ public class DoorTrigger : MonoBehaviour {
 			if (CarParkGameRule.instanse.finalPoint == null || !CarParkGameRule.instanse.finalPoint.activeSelf) {
 				return false;
 			}
-			Vector3 v = (@transform.position - CarParkGameRule.instanse.finalPoint.transform.position);
+			Vector3 v = transform.position - CarParkGameRule.instanse.finalPoint.transform.position;
 			// Distance is measured on the ground plane, so height differences do not matter.
 			v.y = 0;
 			currentFinalPointDistance = v.magnitude;

@@ -143,74 +143,73 @@ public class EasyPrefabNode : MonoBehaviour
 	public void GetNowData ()
 	{
 		
-		// This local list shadows the nodeList field; the field is rebuilt from it at the end.
-		List<EasyPrefabNodeDataTree> nodeList = new List<EasyPrefabNodeDataTree> ();
+		List<EasyPrefabNodeDataTree> nodeTree = new List<EasyPrefabNodeDataTree> ();
 		for (int i = 0; i < transform.childCount; i++) {
 			EasyPrefabNodeDataTree easyPrefabNodeData = new EasyPrefabNodeDataTree ();	
-			Transform tram = transform.GetChild (i);
+			Transform child = transform.GetChild (i);
 		
 		
-			if (tram.GetComponent<EasyPrefabNode> () != null) {
+			if (child.GetComponent<EasyPrefabNode> () != null) {
 		
-				easyPrefabNodeData.name = tram.GetComponent<EasyPrefabNode> ().assetName;
+				easyPrefabNodeData.name = child.GetComponent<EasyPrefabNode> ().assetName;
 				// The node's assetName is its prefab's path under Resources.
 				easyPrefabNodeData.prefab = Resources.Load<GameObject> (easyPrefabNodeData.name);
-				easyPrefabNodeData.position = tram.localPosition;
-				easyPrefabNodeData.angle = tram.localEulerAngles;
-				easyPrefabNodeData.scale = tram.localScale;
+				easyPrefabNodeData.position = child.localPosition;
+				easyPrefabNodeData.angle = child.localEulerAngles;
+				easyPrefabNodeData.scale = child.localScale;
 			
-				if (tram.GetComponent<EasyPrefabExData> () != null) {
+				if (child.GetComponent<EasyPrefabExData> () != null) {
 			
-					tram.GetComponent<EasyPrefabExData> ().GetExData ();
+					child.GetComponent<EasyPrefabExData> ().GetExData ();
 					// The tree keeps the component's dataList itself, not a copy.
-					easyPrefabNodeData.exData = tram.GetComponent<EasyPrefabExData> ().dataList;
+					easyPrefabNodeData.exData = child.GetComponent<EasyPrefabExData> ().dataList;
 			
 				}
 			
 			
 				// Children of a node with CreatBySelf set are not recorded.
-				if (!tram.GetComponent<EasyPrefabNode> ().CreatBySelf) {
+				if (!child.GetComponent<EasyPrefabNode> ().CreatBySelf) {
 				
-					ReadFromTransfrom (tram, easyPrefabNodeData);
+					ReadFromTransfrom (child, easyPrefabNodeData);
 
 				}
 			
-				nodeList.Add (easyPrefabNodeData);
+				nodeTree.Add (easyPrefabNodeData);
 			}
 		}
-		this.nodeList = new List<EasyPrefabNodeData> ();
-		TreeDataToUseData (nodeList, 0);
+		nodeList = new List<EasyPrefabNodeData> ();
+		TreeDataToUseData (nodeTree, 0);
 	
 	}
 
 
 	//for custom,not for everyone
-	private void ReadFromTransfrom (Transform tram, EasyPrefabNodeDataTree parentNode)
+	private void ReadFromTransfrom (Transform parent, EasyPrefabNodeDataTree parentNode)
 	{
 
-		for (int j = 0; j < tram.childCount; j++) {
+		for (int j = 0; j < parent.childCount; j++) {
 			EasyPrefabNodeDataTree easyPrefabNodeData = new EasyPrefabNodeDataTree ();	
-			Transform tramChild = tram.GetChild (j);
+			Transform child = parent.GetChild (j);
 
 
-			if (tramChild.GetComponent<EasyPrefabNode> () != null) {
+			if (child.GetComponent<EasyPrefabNode> () != null) {
 			
-				easyPrefabNodeData.name = tramChild.GetComponent<EasyPrefabNode> ().assetName;
+				easyPrefabNodeData.name = child.GetComponent<EasyPrefabNode> ().assetName;
 				easyPrefabNodeData.prefab = Resources.Load<GameObject> (easyPrefabNodeData.name);
-				easyPrefabNodeData.position = tramChild.localPosition;
-				easyPrefabNodeData.angle = tramChild.localEulerAngles;
-				easyPrefabNodeData.scale = tramChild.localScale;
+				easyPrefabNodeData.position = child.localPosition;
+				easyPrefabNodeData.angle = child.localEulerAngles;
+				easyPrefabNodeData.scale = child.localScale;
 				
-				if (tramChild.GetComponent<EasyPrefabExData> () != null) {
+				if (child.GetComponent<EasyPrefabExData> () != null) {
 				
-					tramChild.GetComponent<EasyPrefabExData> ().GetExData ();
-					easyPrefabNodeData.exData= tramChild.GetComponent<EasyPrefabExData> ().dataList;
+					child.GetComponent<EasyPrefabExData> ().GetExData ();
+					easyPrefabNodeData.exData= child.GetComponent<EasyPrefabExData> ().dataList;
 				
 				}
 				
 				
-				if (!tramChild.GetComponent<EasyPrefabNode> ().CreatBySelf) {
-					ReadFromTransfrom (tramChild, easyPrefabNodeData);
+				if (!child.GetComponent<EasyPrefabNode> ().CreatBySelf) {
+					ReadFromTransfrom (child, easyPrefabNodeData);
 				}
 			
 				parentNode.list.Add (easyPrefabNodeData);

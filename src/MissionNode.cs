@@ -107,10 +107,10 @@ public class MissionNode : EasyPrefabExData
 			
 				if (transform.childCount > 0) {
 				
-					Transform st = transform.GetChild (0);
-					if (st.GetComponent<MissionNode> () != null) {
+					Transform child = transform.GetChild (0);
+					if (child.GetComponent<MissionNode> () != null) {
 				
-						st.GetComponent<MissionNode> ().MissionStart ();
+						child.GetComponent<MissionNode> ().MissionStart ();
 				
 					}
 				}
@@ -118,10 +118,10 @@ public class MissionNode : EasyPrefabExData
 			
 				for (int i = 0; i < transform.childCount; i++) {
 				
-					Transform st = transform.GetChild (i);
-					if (st.GetComponent<MissionNode> () != null) {
+					Transform child = transform.GetChild (i);
+					if (child.GetComponent<MissionNode> () != null) {
 					
-						st.GetComponent<MissionNode> ().MissionStart ();
+						child.GetComponent<MissionNode> ().MissionStart ();
 					
 					}
 				
@@ -176,10 +176,10 @@ public class MissionNode : EasyPrefabExData
 
 			if (transform.parent != null && transform.parent.childCount > (transform.GetSiblingIndex () + 1)) {
 
-				Transform st = transform.parent.GetChild (transform.GetSiblingIndex () + 1);
-				if (st.GetComponent<MissionNode> () != null) {
+				Transform sibling = transform.parent.GetChild (transform.GetSiblingIndex () + 1);
+				if (sibling.GetComponent<MissionNode> () != null) {
 
-					st.GetComponent<MissionNode> ().MissionStart ();
+					sibling.GetComponent<MissionNode> ().MissionStart ();
 
 				}
 			}
@@ -189,10 +189,10 @@ public class MissionNode : EasyPrefabExData
 		if (JumpType.BACK == jumpType&& transform.parent != null && transform.GetSiblingIndex () > 0) {
 
 
-			Transform st = transform.parent.GetChild (transform.GetSiblingIndex () - 1);
-			if (st.GetComponent<MissionNode> () != null) {
+			Transform sibling = transform.parent.GetChild (transform.GetSiblingIndex () - 1);
+			if (sibling.GetComponent<MissionNode> () != null) {
 
-				st.GetComponent<MissionNode> ().MissionStart ();
+				sibling.GetComponent<MissionNode> ().MissionStart ();
 
 			}
 
@@ -202,10 +202,10 @@ public class MissionNode : EasyPrefabExData
 		if (JumpType.JUMP == jumpType && transform.parent != null && transform.parent.childCount > JumpTo) {
 
 
-			Transform st = transform.parent.GetChild (JumpTo);
-			if (st.GetComponent<MissionNode> () != null) {
+			Transform sibling = transform.parent.GetChild (JumpTo);
+			if (sibling.GetComponent<MissionNode> () != null) {
 
-				st.GetComponent<MissionNode> ().MissionStart ();
+				sibling.GetComponent<MissionNode> ().MissionStart ();
 
 			}
 

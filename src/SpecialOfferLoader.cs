@@ -27,7 +27,7 @@ public class SpecialOfferLoader : MonoBehaviour {
 		// A new copy is created on each manual ShowSpecialOffer call, and the old reference is
 		// dropped.
 		specialOfferItem = Instantiate (specialOfferStoreItemPrefab);
-		RectTransform targetRectTransform = specialOfferItem.gameObject.GetComponent<RectTransform> ();
+		RectTransform targetRectTransform = specialOfferItem.GetComponent<RectTransform> ();
 		RectTransform sourceRectTransform = gameObject.GetComponent<RectTransform> ();
 		CopyRectTransformValues (ref targetRectTransform, ref sourceRectTransform);
 		HideLoaderFrame ();
