@@ -201,7 +201,7 @@ public static partial class Scenes
         Transform hud = ingameHud.transform;
         GameObject gauge = Ui("Oil", hud);
         gauge.GetComponent<RectTransform>().anchoredPosition = new Vector2(-450, 320);
-        OiShowlPanel oil = Add<OiShowlPanel>(gauge);
+        OilShowPanel oil = Add<OilShowPanel>(gauge);
         oil.pesentText = Label("Percent", gauge.transform);
         oil.pesentImage = Img("Bar", gauge.transform);
         oil.remainText = Label("Remain", gauge.transform);

@@ -193,7 +193,7 @@ public static partial class Scenes
 
         // The fuel panel (free mode only).
         GameObject oil = At(Ui("OilPanel", c), -450, 320);
-        OiShowlPanel oilShow = Add<OiShowlPanel>(oil);
+        OilShowPanel oilShow = Add<OilShowPanel>(oil);
         oilShow.pesentText = Label("Percent", oil.transform);
         oilShow.pesentImage = Img("Bar", oil.transform);
         oilShow.remainText = Label("Remain", oil.transform);

@@ -41,8 +41,8 @@ public class OilAddCanvas : ZallalinComponent {
     private void Start () {
         if (WatchReward != null)
         {
-            WatchReward.finishWatchAdAction = new Action(SuccessWatchADs);
-            WatchReward.availableActionButton = new Action<RewardWatchAdButton>(OnClickWatchVideo);
+            WatchReward.finishWatchAdAction = SuccessWatchADs;
+            WatchReward.availableActionButton = OnClickWatchVideo;
         }
 
         CheckBuyState();
@@ -66,7 +66,7 @@ public class OilAddCanvas : ZallalinComponent {
             waitBuyButton.SetActive(true);
             watchADsMask.SetActive(true);
             buyButtonMask.SetActive(true);
-            UnityEngine.Object.FindObjectOfType<OiShowlPanel>().button.SetActive(false);
+            UnityEngine.Object.FindObjectOfType<OilShowPanel>().button.SetActive(false);
 
         }
         else if (OilAdder.GetSington().OilIsFull()) {

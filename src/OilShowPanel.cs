@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-public class OiShowlPanel : MonoBehaviour
+public class OilShowPanel : MonoBehaviour
 {
 	public Text pesentText;
 	public Image pesentImage;
@@ -21,8 +21,7 @@ public class OiShowlPanel : MonoBehaviour
 	
 	public void FreshData(){
 		
-		float v=OilAdder.GetSington().remainAddoilTime;
-		OilAdder.GetSington().SetTime(remainText,v);
+		OilAdder.GetSington().SetTime(remainText,OilAdder.GetSington().remainAddoilTime);
 		pesentText.text=((int)OilAdder.GetSington().OilPesent()).ToString()+"%";
 		// The percentage runs from 0 to 100, so it is divided by 100 to fill the image from 0 to
 		// 1.
