@@ -4,13 +4,11 @@ using FluffyUnderware.Curvy;
 
 /// <summary>
 /// Curvy控制的AI车辆，移动方式
+/// Spline-following car that steers toward a point stepDistance ahead. In ghost mode it is
+/// hidden and only its distance advances.
 /// </summary>
 public class AICar : MonoBehaviour
 {
-    /// <summary>
-    /// Spline-following car that steers toward a point stepDistance ahead. In ghost mode it is
-    /// hidden and only its distance advances.
-    /// </summary>
     public CurvySpline path;
 
     public float speed = 3;
@@ -19,7 +17,7 @@ public class AICar : MonoBehaviour
     public float nowTF;//当前到下个点的百分比路线
     public bool isRun = true;
 
-    private Vector3 vec3 = Vector3.zero;
+    private Vector3 localTarget = Vector3.zero;
 
     public Vector3 targetPosition;
 
@@ -93,11 +91,11 @@ public class AICar : MonoBehaviour
         {
             // Local-space target. Steering is atan(x/z) radians times steerSpeed. A target 1 right
             // and 3 ahead gives 0.32 × 100 = 32°/s.
-            vec3 = transform.InverseTransformPoint(targetPosition);
-            if (vec3.z >= 0)
+            localTarget = transform.InverseTransformPoint(targetPosition);
+            if (localTarget.z >= 0)
             {
                 transform.Translate(0, 0, speed * Time.deltaTime);
-                transform.Rotate(0, Mathf.Atan(vec3.x / vec3.z) * steerSpeed * Time.deltaTime, 0);
+                transform.Rotate(0, Mathf.Atan(localTarget.x / localTarget.z) * steerSpeed * Time.deltaTime, 0);
 
             }
             else

@@ -17,11 +17,11 @@ public class BatchScene : MonoBehaviour
     [ContextMenu("clear")]
     void ClearPre()
     {
-        PrefabEvolution.EvolvePrefab[] preOnes = transform.GetComponentsInChildren<PrefabEvolution.EvolvePrefab>();
-        for (int i = 0; i < preOnes.Length; i++)
+        PrefabEvolution.EvolvePrefab[] evolvePrefabs = transform.GetComponentsInChildren<PrefabEvolution.EvolvePrefab>();
+        for (int i = 0; i < evolvePrefabs.Length; i++)
         {
             // DestroyImmediate is needed because Destroy is not allowed outside play mode.
-            DestroyImmediate(preOnes[i]);
+            DestroyImmediate(evolvePrefabs[i]);
         }
     }
 

@@ -58,10 +58,10 @@ public class CarShakeSpark : MonoBehaviour
             // particles.
             for (int i = 0; i < maximumContactSparkle; i++)
             {
-               GameObject woopsParticle = (GameObject)Instantiate(contactSparkle, this.transform.position, Quaternion.identity);
-                woopsParticle.transform.SetParent(allContactParticles.transform);
-                contactSparkeList.Add(woopsParticle.GetComponent<ParticleSystem>());
-                    woopsParticle.GetComponent<ParticleSystem>().enableEmission = false;
+               GameObject spark = Instantiate(contactSparkle, this.transform.position, Quaternion.identity);
+                spark.transform.SetParent(allContactParticles.transform);
+                contactSparkeList.Add(spark.GetComponent<ParticleSystem>());
+                    spark.GetComponent<ParticleSystem>().enableEmission = false;
             }
         }
     }

@@ -100,17 +100,17 @@ public class CopyTrafficPoint : MonoBehaviour {
                 }
             }
         }
-        // i3 holds the starting count and the inner check stops at the shrunken length; after a
-        // removal the next entry shifts into the slot and is not checked in this pass.
-        for (int i3 = allTrafficInfoPoint.Count ,i2= 0; i2 <i3; i2++)
+        // startCount holds the starting count and the inner check stops at the shrunken length;
+        // after a removal the next entry shifts into the slot and is not checked in this pass.
+        for (int startCount = allTrafficInfoPoint.Count ,i= 0; i <startCount; i++)
         {
-            if (i2 >= allTrafficInfoPoint.Count)
+            if (i >= allTrafficInfoPoint.Count)
             {
                 break;
             }
-            if (allTrafficInfoPoint[i2] == null)
+            if (allTrafficInfoPoint[i] == null)
             {
-                allTrafficInfoPoint.Remove(allTrafficInfoPoint[i2]);
+                allTrafficInfoPoint.Remove(allTrafficInfoPoint[i]);
             }
         }
         Debug.Log("合并完毕");
@@ -121,15 +121,15 @@ public class CopyTrafficPoint : MonoBehaviour {
     [ContextMenu("移除空节点")]
     void RemoveNullNode() {
         // Same removal loop as above, so two empty slots in a row need a second run.
-        for (int i3 = allTrafficInfoPoint.Count, i2 = 0; i2 < i3; i2++)
+        for (int startCount = allTrafficInfoPoint.Count, i = 0; i < startCount; i++)
         {
-            if (i2 == allTrafficInfoPoint.Count)
+            if (i == allTrafficInfoPoint.Count)
             {
                 break;
             }
-            if (allTrafficInfoPoint[i2] == null)
+            if (allTrafficInfoPoint[i] == null)
             {
-                allTrafficInfoPoint.Remove(allTrafficInfoPoint[i2]);
+                allTrafficInfoPoint.Remove(allTrafficInfoPoint[i]);
             }
         }
         Debug.Log("移除w完毕");

@@ -94,17 +94,17 @@ public class Garage : ZallalinComponent
 		List<string> keysBySchema = Main.Sington().GetKeysBySchema("Car");
 		for (int i = 0; i < keysBySchema.Count; i++)
 		{
-			GDECarData dataByString;
-			GDEDataManager.DataDictionary.TryGetCustom(keysBySchema[i], out dataByString);
-			cars.Add(dataByString);
+			GDECarData carData;
+			GDEDataManager.DataDictionary.TryGetCustom(keysBySchema[i], out carData);
+			cars.Add(carData);
 		}
 		for (int j = 0; j < cars.Count; j++)
 		{
 			// One preview is created per car, at the same index as cars. FreashPage depends on the
 			// two lists staying aligned.
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("ShowBus/" + cars[j].toshow));
-			gameObject.transform.SetParent(busSpace, false);
-			carShows.Add(gameObject);
+			GameObject carShow = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("ShowBus/" + cars[j].toshow));
+			carShow.transform.SetParent(busSpace, false);
+			carShows.Add(carShow);
 			if (cars[j].Key == Main.Sington().GetUserData().nowcar)
 			{
 				nowCar = j;
@@ -267,9 +267,9 @@ public class Garage : ZallalinComponent
 	{
 		for (int i = 0; i < carShows.Count; i++)
 		{
-			carShows[i].gameObject.SetActive(false);
+			carShows[i].SetActive(false);
 		}
-		carShows[nowCar].gameObject.SetActive(true);
+		carShows[nowCar].SetActive(true);
 		if (cars[nowCar].isunlcok)
 		{
 			// isnowPageLock makes the camera reset happen once on entering a locked car, and the
@@ -294,14 +294,14 @@ public class Garage : ZallalinComponent
 		upgradeNeedMoney.text = string.Empty + GetNowCar().upDateMoney;
 		// The bars scale against level 5. For example, speed 100 with speedAdd 4 at level 2 shows
 		// 108 out of 120.
-		float maxValue = (GetNowCar().speed + GetNowCar().speedAdd * 5) ;
-		float cu = GetNowCar().speed + GetNowCar().speedAdd * GetNowCar().nowLevel;
-		speedInfo.Init(maxSpeedValue, maxValue);
-		speedInfo.FreshInfo(cu);
-		float maxValue2 = (GetNowCar().handl + GetNowCar().handlAdd * 5);
-		float cu2 = GetNowCar().handl + GetNowCar().handlAdd * GetNowCar().nowLevel;
-		handingInfo.Init(maxHandingValue, maxValue2);
-		handingInfo.FreshInfo(cu2);
+		float maxSpeed = (GetNowCar().speed + GetNowCar().speedAdd * 5) ;
+		float currentSpeed = GetNowCar().speed + GetNowCar().speedAdd * GetNowCar().nowLevel;
+		speedInfo.Init(maxSpeedValue, maxSpeed);
+		speedInfo.FreshInfo(currentSpeed);
+		float maxHandling = (GetNowCar().handl + GetNowCar().handlAdd * 5);
+		float currentHandling = GetNowCar().handl + GetNowCar().handlAdd * GetNowCar().nowLevel;
+		handingInfo.Init(maxHandingValue, maxHandling);
+		handingInfo.FreshInfo(currentHandling);
 		if (cars[nowCar].nowLevel >= 5)
 		{
 			UITween.HideTween("UpgradeButton");
@@ -353,8 +353,7 @@ public class Garage : ZallalinComponent
 		if (Main.Sington().GetUserData().money >= cars[nowCar].upDateMoney)
 		{
 			Main.Sington().GetUserData().money -= cars[nowCar].upDateMoney;
-			GDECarData gDECarData = cars[nowCar];
-			gDECarData.nowLevel++;
+			cars[nowCar].nowLevel++;
 			FreashPage();
 			MasterAudio.PlaySound("WheelUpdate");
 		}

@@ -29,14 +29,14 @@ public class LifeSlider : MonoBehaviour {
 	}
 	
 	public void OnBuy(){
-		GameObject o=(GameObject)Instantiate(Resources.Load("PPAddCanvas"));	
+		Instantiate(Resources.Load("PPAddCanvas"));	
 	}	
 	int oldLifeNumber;
 	/// <summary>
 	/// Moves at most one cell per call toward the saved life count, so a large difference is closed
 	/// over several frames.
 	/// </summary>
-	public void SetPesent(int pecent){
+	public void SetPesent(int lifeCount){
 		oldLifeNumber=0;
 		for(int i=0;i<cells.Length;i++){
 			if(cells[i].enabled){
@@ -44,9 +44,9 @@ public class LifeSlider : MonoBehaviour {
 			}
 		}
 		
-		if(oldLifeNumber<pecent){
+		if(oldLifeNumber<lifeCount){
 			AddLife(1);
-		}else if(oldLifeNumber>pecent){
+		}else if(oldLifeNumber>lifeCount){
 			AddLife(-1);
 		}
 
@@ -98,12 +98,10 @@ public class LifeSlider : MonoBehaviour {
 		}else{
 			TimeSpan t = TimeSpan.FromSeconds( time );
 			
-			string answer = string.Format("{0:D2}:{1:D2}:{2:D2}", 
+			text.text = string.Format("{0:D2}:{1:D2}:{2:D2}", 
 			                              t.Hours, 
 			                              t.Minutes, 
 			                              t.Seconds);
-			
-			text.text=answer;
 		}
 	}
 	

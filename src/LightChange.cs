@@ -6,15 +6,15 @@ using DG.Tweening;
 /// </summary>
 public class LightChange : MonoBehaviour
 {
-    private Light slight;
+    private Light lightSource;
     // Use this for initialization
     void Start()
     {
-        slight= GetComponent<Light>();
+        lightSource= GetComponent<Light>();
         Sequence s = DOTween.Sequence();
-        s.Append(slight.DOColor(Color.red, 0.5f));
-        s.Append(slight.DOColor(Color.green, 0.5f));
-        s.Append(slight.DOColor(Color.blue, 0.5f));
+        s.Append(lightSource.DOColor(Color.red, 0.5f));
+        s.Append(lightSource.DOColor(Color.green, 0.5f));
+        s.Append(lightSource.DOColor(Color.blue, 0.5f));
         s.SetLoops(-1, LoopType.Yoyo);
     }
 

@@ -51,21 +51,21 @@ public class RewardMoneyScript : MonoBehaviour {
 
         // The bonus equals this level's earnings once. Example: 150 earned adds 150 to the extra
         // counter, the total counter and the money.
-        int exAdd = CarParkGameRule.instanse.uiCtrl.nowGameGetMoney * (1);
+        int exAdd = CarParkGameRule.instanse.uiCtrl.nowGameGetMoney;
 
         // GetNume parses the label text, so the label must hold a plain integer.
-        int nowone = Oextrat.GetNume() + exAdd;
+        int newValue = Oextrat.GetNume() + exAdd;
 
-        Oextrat.ChangeNum(nowone);
+        Oextrat.ChangeNum(newValue);
 
-        Debug.Log("额外奖励1：" + nowone);
-
-
-        nowone = Totaltext.GetNume() + exAdd;
+        Debug.Log("额外奖励1：" + newValue);
 
 
-        Totaltext.ChangeNum(nowone);
-        Debug.Log("额外奖励2：" + nowone);
+        newValue = Totaltext.GetNume() + exAdd;
+
+
+        Totaltext.ChangeNum(newValue);
+        Debug.Log("额外奖励2：" + newValue);
 
         RewardMoney(exAdd);
 

@@ -72,7 +72,7 @@ public class RigdbodyAnimation : MonoBehaviour {
 
 
         //记录其实位置
-        RecoverInitPos();
+        RecordInitPos();
 
         isSound = false;
 
@@ -86,7 +86,7 @@ public class RigdbodyAnimation : MonoBehaviour {
     }
 
 
-    void RecoverInitPos()
+    void RecordInitPos()
     {
         initPosition = transform.position;
         initRotation = transform.eulerAngles;

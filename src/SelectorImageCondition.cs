@@ -68,26 +68,26 @@ public class  SelectorImageCondition : SelectorCondition{
 			Image currentTargetImage = targetSelector.results [i] as Image;
 
 			
-			bool existFlag = false;
+			bool noMatch = false;
 			
 			
 			for (int j = 0; j < expectSpriteList.Count; j++) {
 
-				// A match keeps the entry; existFlag stays true only when no listed sprite
+				// A match keeps the entry; noMatch stays true only when no listed sprite
 				// matched.
 				if (currentTargetImage.sprite == expectSpriteList [j]) {
 					
-					existFlag = false;
+					noMatch = false;
 					break;
 					
 
 				} else {
 					
-					existFlag = true;
+					noMatch = true;
 				}
 			}
 
-			if (existFlag) {
+			if (noMatch) {
 
 				targetSelector.results.RemoveAt (i);
 				i--;

@@ -8,8 +8,8 @@ public class SetScreen : MonoBehaviour
 
 	void Awake ()
 	{
-		float ScreenLength = Screen.height * 5.0f / 3.0f;
-		Screen.SetResolution ((int)ScreenLength, Screen.height, false);
+		float screenWidth = Screen.height * 5.0f / 3.0f;
+		Screen.SetResolution ((int)screenWidth, Screen.height, false);
 		
 		Debug.Log ("SetScreen");
 	}

@@ -88,7 +88,7 @@ public class SmoothFollow : MonoBehaviour
 	/// </summary>
 	public void ChangeCameraByNameWithFade (string getCameraName, float ftime = 0.5f, float keeptime = 0)
 	{
-		sfdsave = ReturnCamera (getCameraName);
+		fadeTargetData = ReturnCamera (getCameraName);
 		FadeEffect.DoFade (ftime,gameObject,"FadeChange",keeptime);
 	}
 
@@ -109,13 +109,13 @@ public class SmoothFollow : MonoBehaviour
 			}	
 		}
 	}
-	SmoothFollowData sfdsave;
+	SmoothFollowData fadeTargetData;
 	/// <summary>
 	/// 黑场转场
 	/// </summary>
 	void FadeChange(){
 		// Always a hard cut, because the fade hides the jump.
-		GetCameraValue (sfdsave, false);
+		GetCameraValue (fadeTargetData, false);
 	}
 
 	/// <summary>
@@ -296,7 +296,7 @@ public class SmoothFollow : MonoBehaviour
 				// Casts from the target to the offset camera point; the hit is expressed in the
 				// rig's local space relative to positionOffset. The offset is left unchanged when
 				// wall detection is off.
-				if (Physics.Linecast (target.position, transform.position + nowFollowData.positionOffset, out hit, ((int)nowFollowData.cullLayer))) {
+				if (Physics.Linecast (target.position, transform.position + nowFollowData.positionOffset, out hit, nowFollowData.cullLayer)) {
 
 					crossWallOffset = transform.InverseTransformPoint (hit.point) - nowFollowData.positionOffset;
 				} else {
@@ -353,12 +353,10 @@ public class SmoothFollow : MonoBehaviour
 		}
 	}
 
+	// The target's speed is the change in its position since the last Update divided by the frame
+	// time.
 	public Vector3 targetSpeed = Vector3.zero;
-	Vector3 oldSpeed = Vector3.zero;
-	/// <summary>
-	/// The stored position is the target's, despite the name; speed is the change since the last
-	/// Update divided by the frame time.
-	/// </summary>
+	Vector3 lastTargetPosition = Vector3.zero;
 	void LateUpdate () 
 	{
 		if (updateType == SmoothFollowUpdateType.LateUpdate) {
@@ -375,10 +373,10 @@ public class SmoothFollow : MonoBehaviour
 
 		// Skipped when the frame time is zero, such as while paused, to avoid dividing by zero.
 		if (Time.deltaTime != 0 && target) {
-			targetSpeed =( target.position- oldSpeed) / Time.deltaTime;
+			targetSpeed =( target.position- lastTargetPosition) / Time.deltaTime;
 		}
 		if (target) {
-			oldSpeed = target.position;
+			lastTargetPosition = target.position;
 		}
 	}
 	void FixedUpdate ()

@@ -49,7 +49,7 @@ public class TextChangeAnimation : MonoBehaviour {
 
 
 
-    float GetTargetNum()
+    float GetTotalChange()
     {
         return targetNum - startNum;
     }
@@ -265,13 +265,13 @@ public class TextChangeAnimation : MonoBehaviour {
 
         // Linear interpolation. Example: start 100, target 300, changeTime 2; after 0.5 s, add is
         // 0.25, giving 150.
-        currentNum = startNum +  (int)(GetTargetNum() * add);
+        currentNum = startNum +  (int)(GetTotalChange() * add);
 
 
         // Once add reaches 1, the value snaps to the target and the run finishes.
         if (add >= 1)
         {
-            currentNum = (int)targetNum;
+            currentNum = targetNum;
 
             isEnd = true;
         }
@@ -293,7 +293,7 @@ public class TextChangeAnimation : MonoBehaviour {
         {
             if (ignoreTimeScale)
             {
-                return (float)(Time.unscaledTime - nowTime) / changeTime;
+                return (Time.unscaledTime - nowTime) / changeTime;
             }
             return ( Time.time - nowTime) / changeTime;
         }

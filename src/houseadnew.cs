@@ -56,9 +56,9 @@ public class houseadnew : ZallalinComponent
 
         if(showCount.Length > 0)
         {
-            int timse = PlayerPrefs.GetInt(bannerid + saveKey + "Timse", 0);
+            int times = PlayerPrefs.GetInt(bannerid + saveKey + "Timse", 0);
             int showId = PlayerPrefs.GetInt(bannerid + saveKey + "Index", 0);
-            if(timse >= showCount[showId])
+            if(times >= showCount[showId])
             {
                 PlayerPrefs.SetInt(bannerid + saveKey + "Timse", 0);
                 if(showCount.Length > (showId + 1))
@@ -68,8 +68,8 @@ public class houseadnew : ZallalinComponent
             }
             else
             {
-                timse++;
-                PlayerPrefs.SetInt(bannerid + saveKey + "Timse",timse);
+                times++;
+                PlayerPrefs.SetInt(bannerid + saveKey + "Timse",times);
                 transform.localScale = Vector3.zero;
                 return;
             }

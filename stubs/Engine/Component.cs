@@ -43,7 +43,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        internal bool awoken, started, isOn;
+        internal bool awoken, started, onEnableSent;
 
         public static void print(object message) => Debug.Log(message);
 

@@ -86,7 +86,7 @@ namespace UnityEngine
             {
                 again = false;
                 foreach (MonoBehaviour b in behaviours.ToArray())
-                    if (b.isOn && !b.started && !b.destroyed)
+                    if (b.onEnableSent && !b.started && !b.destroyed)
                     {
                         b.started = again = true;
                         if (Send(b, "Start", null) is IEnumerator routine) StartCoroutine(b, routine);
@@ -98,7 +98,7 @@ namespace UnityEngine
         internal static void SendToAll(string message)
         {
             foreach (MonoBehaviour b in behaviours.ToArray())
-                if (b.isOn && b.started && !b.destroyed) Send(b, message, null);
+                if (b.onEnableSent && b.started && !b.destroyed) Send(b, message, null);
         }
 
         internal static bool SendToObject(GameObject go, string method, object arg)
@@ -169,14 +169,14 @@ namespace UnityEngine
                 Send(b, "Awake", null);
             }
             bool on = !b.destroyed && b.enabledFlag && b.gameObject.activeInHierarchy;
-            if (on && !b.isOn)
+            if (on && !b.onEnableSent)
             {
-                b.isOn = true;
+                b.onEnableSent = true;
                 Send(b, "OnEnable", null);
             }
-            else if (!on && b.isOn)
+            else if (!on && b.onEnableSent)
             {
-                b.isOn = false;
+                b.onEnableSent = false;
                 Send(b, "OnDisable", null);
             }
             if (!b.gameObject.activeInHierarchy) StopCoroutines(b);
@@ -235,7 +235,7 @@ namespace UnityEngine
                 foreach (GameObject g in tree) g.dying = true;
                 foreach (GameObject g in tree)
                     foreach (Component c in g.components.ToArray())
-                        if (c is MonoBehaviour b && b.isOn) Disable(b);
+                        if (c is MonoBehaviour b && b.onEnableSent) Disable(b);
                 foreach (GameObject g in tree)
                     foreach (Component c in g.components.ToArray())
                         if (c is MonoBehaviour b && b.awoken) Send(b, "OnDestroy", null);
@@ -255,7 +255,7 @@ namespace UnityEngine
             {
                 if (c is MonoBehaviour b)
                 {
-                    if (b.isOn) Disable(b);
+                    if (b.onEnableSent) Disable(b);
                     if (b.awoken) Send(b, "OnDestroy", null);
                 }
                 c.gameObject.components.Remove(c);
@@ -266,7 +266,7 @@ namespace UnityEngine
 
         static void Disable(MonoBehaviour b)
         {
-            b.isOn = false;
+            b.onEnableSent = false;
             Send(b, "OnDisable", null);
         }
 
