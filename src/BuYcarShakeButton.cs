@@ -3,10 +3,6 @@ using DG.Tweening;
 
 public class BuYcarShakeButton : MonoBehaviour
 {
-    public BuYcarShakeButton()
-    {
-    }
-
     private void Start()
     {
         

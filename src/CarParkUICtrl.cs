@@ -72,9 +72,9 @@ public class CarParkUICtrl : MonoBehaviour
 	public void ClosePause()
 	{
 		UITween.HideTween("Pause");
-		// The panel is deactivated one second later, after the hide tween has played. The id lets
-		// OpenPause cancel this call.
-		DOVirtual.DelayedCall(1f, delegate()
+		// The panel is deactivated hideMenuDuration later, after the hide tween has played. The id
+		// lets OpenPause cancel this call.
+		DOVirtual.DelayedCall(hideMenuDuration, delegate()
 		{
 			pause.SetActive(false);
 		}).SetId("ClosePause");

@@ -280,7 +280,6 @@ public class DailyBonusCtrl : GameWindowInterface
     /// </summary>
     public static bool IsGot()
     {
-        int bouns = PlayerPrefs.GetInt("DailyBouns", -1);
         int day = PlayerPrefs.GetInt("NowDay", 0);
 
         if (System.DateTime.Now.DayOfYear != day)

@@ -232,7 +232,7 @@ public class GameWindowInterface : MonoBehaviour {
         // Returns true whenever a last window is recorded, even if that window is already closed.
         if (LastWindow != GameWindow.None)
         {
-          GameWindowInterface wind =  CloseWindow(LastWindow);
+          CloseWindow(LastWindow);
           return true;
         }
         return false;

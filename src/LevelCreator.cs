@@ -86,8 +86,7 @@ public class LevelCreator : MonoBehaviour
         for (int i = 0; i < missionCount; i++)
         {
             tempMission = availableMissionList[Random.Range(0, availableMissionList.Count * 100) % availableMissionList.Count];
-            GameObject go = null;
-            go = CreateMissionPoint(tempMission, currentLevelMap.motorGetOnAreaPrefab, false);
+            GameObject go = CreateMissionPoint(tempMission, currentLevelMap.motorGetOnAreaPrefab, false);
             // The area component sits on a child; the list keeps the child and destroy/show calls
             // go through its parent.
             motorGetOnAreaList.Add(go.GetComponentInChildren<ParkingGetOnArea>());

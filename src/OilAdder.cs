@@ -39,7 +39,7 @@ public class OilAdder : ZallalinComponent
 	{
 		// Seconds needed to refill one unit of oil, so an empty tank refills in oilAddTime.
 		// Example: oilAddTime 600 and MaxOil 100 give 6 seconds per unit.
-		oneLifeWaitTime = ((float)Main.Sington ().GetUserData ().oilAddTime / (float)Main.Sington ().GetUserData ().MaxOil);
+		oneLifeWaitTime = (Main.Sington ().GetUserData ().oilAddTime / Main.Sington ().GetUserData ().MaxOil);
 
 		if (PlayerPrefs.GetInt ("fristStart_Oil", 0) == 0) {
 			PlayerPrefs.SetInt("fristStart_Oil" ,1);
@@ -120,7 +120,7 @@ public class OilAdder : ZallalinComponent
 	}
 
 	public bool OilIsFull() { // check oil when player shoe back to scene "select level"
-		if (Main.Sington().GetUserData().gameOil >= (float)Main.Sington().GetUserData().MaxOil) {
+		if (Main.Sington().GetUserData().gameOil >= Main.Sington().GetUserData().MaxOil) {
 			return true;
 		}
 		return false;

@@ -20,7 +20,7 @@ public class TestWindow : MonoBehaviour {
         // The pressed button is hidden before the shop opens.
         but.SetActive(false);
 
-        Shop  s = GameWindowInterface.OpenWindow(GameWindow.Shop) as Shop;
+        GameWindowInterface.OpenWindow(GameWindow.Shop);
 
         if (GameWindowInterface.GetWindow(GameWindow.Setting).isActivate)
         {
@@ -57,7 +57,7 @@ public class TestWindow : MonoBehaviour {
 
     public void OpenLevelWindow()
     {       
-        LevelSelect lw = GameWindowInterface.OpenWindow(GameWindow.LevelSelect) as LevelSelect;
+        GameWindowInterface.OpenWindow(GameWindow.LevelSelect);
 
         // Records the current garage car as nowcar when level select opens.
         Main.Sington().GetUserData().nowcar = Garage.garage.GetNowCar().Key;
