@@ -1,4 +1,3 @@
-// Common ingame objects for BuildFreeModeParts: ingameBus "Bus<n>car" (RMC, PartyBus, CarMachineCtrl, MotorDriverAnimator; ParkCube, CameraTarget; the rest in IngameBusParts), ingameStart "StartPoint" (origin, facing +z), ingameHud "HUD" (CarParkUICtrl).
 using System.Collections.Generic;
 using FluffyUnderware.Curvy;
 using UnityEngine;
@@ -9,6 +8,9 @@ using UnityEngine.UI;
 // the final point, a few metres apart) or, in free mode, the city's parts (BuildFreeModeParts, Scenes.City.cs).
 public static partial class Scenes
 {
+    // Common ingame objects for BuildFreeModeParts: ingameBus "Bus<n>car" (RMC, PartyBus,
+    // CarMachineCtrl, MotorDriverAnimator; ParkCube, CameraTarget; the rest in IngameBusParts),
+    // ingameStart "StartPoint" (origin, facing +z), ingameHud "HUD" (CarParkUICtrl).
     public static GameObject ingameBus, ingameStart, ingameHud;
 
     static partial void BuildFreeModeParts();

@@ -75,7 +75,6 @@ namespace GameDataEditor
                         
             set
             {
-                // Float fields use exact equality here, so even a tiny change is saved.
                 if (_isunlcok != value)
                 {
                     _isunlcok = value;
@@ -180,9 +179,6 @@ namespace GameDataEditor
                 if (_Time != value)
                 {
                     _Time = value;
-                    						// The property named Time hides UnityEngine.Time
-                    						// inside this class; refer to the engine type by its
-                    						// full name here.
                     						GDEDataManager.SetFloat(_key + "_" + TimeKey, _Time);
                 }
             }
